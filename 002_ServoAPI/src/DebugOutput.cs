@@ -1,0 +1,7 @@
+namespace ServoAPI
+{
+    /// <summary>
+    /// Receives one string of debug text.
+    /// </summary>
+    public delegate void DebugOutput(string strOut);
+}
