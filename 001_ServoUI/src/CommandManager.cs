@@ -1,8 +1,7 @@
 using ServoAPI;
 using ServoAPI.app.models;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using ServoAPI.app.views;
-using ServoUI.app.util;
 using ServoUI.app.views;
 using System;
 using System.Collections.Generic;

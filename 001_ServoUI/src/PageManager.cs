@@ -1,5 +1,5 @@
 using ServoAPI;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using ServoUI.app.views;
 using ServoUI.app.views.Tool;
 using System;

@@ -9,7 +9,7 @@ namespace ServoAPI
     using ServoAPI.app.views;
 
     using ServoAPI.app.models;
-    using ServoAPI.app.models.DataStructure;
+    using static ServoAPI.app.models.DataStructure;
     using ServoAPI.app.controllers;
 
     /// <summary>
@@ -414,7 +414,7 @@ namespace ServoAPI
             // contents are not changed for the caller.
             var state = this._hscV2Worker.ReadWriteParameter(parameterName, ref value, ioType);
 
-            return (state == ErrorCode.SUCCESS)? true: false;
+            return (state == HscDataOutput.ErrorType.SUCCESS)? true: false;
         }
 
         /// <summary>
@@ -430,7 +430,7 @@ namespace ServoAPI
             var ioType = CommandIOType.READ;
             var state = this._hscV2Worker.ReadWriteParameter(parameterName, ref res, ioType);
 
-            if (state == ErrorCode.SUCCESS)
+            if (state == HscDataOutput.ErrorType.SUCCESS)
                 value = res;
             else
                 return false;
@@ -450,7 +450,7 @@ namespace ServoAPI
             // The count sent is the array length cast to byte, so arrays longer than 255 elements
             // wrap around.
             var state = this._hscV2Worker.ReadWriteUniqueParameter(type, (byte)dataWrite.Length, ref dataWrite, ioType);
-            return (state == ErrorCode.SUCCESS) ? ErrorCode.SUCCESS : ErrorCode.ERROR;
+            return (state == HscDataOutput.ErrorType.SUCCESS) ? ErrorCode.SUCCESS : ErrorCode.ERROR;
         }
 
         /// <summary>
@@ -466,7 +466,7 @@ namespace ServoAPI
             // dataRead starts as null and is filled by the worker. Every non-success state is
             // collapsed to ErrorCode.ERROR.
             var state = this._hscV2Worker.ReadWriteUniqueParameter(type, quantity, ref dataRead, ioType);
-            return (state == ErrorCode.SUCCESS) ? ErrorCode.SUCCESS : ErrorCode.ERROR;
+            return (state == HscDataOutput.ErrorType.SUCCESS) ? ErrorCode.SUCCESS : ErrorCode.ERROR;
         }
 
         /// <summary>

@@ -12,7 +12,12 @@ namespace ServoAPI
         ERROR    = 1 << 0,
         ERROR_CMD_FAIL    = 1 << 1,
         ERROR_ARGUMENT_FAIL   = 1 << 2,
-        ERROR_NO_EFFECT =1 << 3
+        ERROR_NO_EFFECT =1 << 3,
+        PARAM_DATA_WRITE_FAILURE = 1 << 4,
+        PARAM_ACC_TIME_UPDATE_FAIL = 1 << 5,
+        ERROR_CHANGE_VALUE_FAIL = 1 << 6,
+        ERROR_CHANGE_ACCTIME_FAIL = 1 << 7,
+        ERROR_GET_STATUS_FAIL = 1 << 8
     }
 
     /// <summary>
@@ -98,5 +103,52 @@ namespace ServoAPI
         ERROR_READ_FAIL     = (uint)ErrorCodeType.POSITION + 0x010,
         ERROR_COMMAND_FAIL  = (uint)ErrorCodeType.POSITION + 0x020       
     }
-    
+
+    public enum AutoTuningErrorCode : uint
+    {
+        SUCCESS             = (UInt32)0,
+        ERROR               = (uint)ErrorCodeType.AUTO_TUNING + 1,
+        ERROR_CANNOT_ACTIVE = (uint)ErrorCodeType.AUTO_TUNING + 2,
+        ERROR_WRITE_FAIL    = (uint)ErrorCodeType.AUTO_TUNING + 8,
+        ERROR_READ_FAIL     = (uint)ErrorCodeType.AUTO_TUNING + 0x010,
+        ERROR_COMMAND_FAIL  = (uint)ErrorCodeType.AUTO_TUNING + 0x020
+    }
+
+    public enum ECamErrorCode : uint
+    {
+        SUCCESS             = (UInt32)0,
+        ERROR               = (uint)ErrorCodeType.ECAM + 1,
+        ERROR_WRITE_FAIL    = (uint)ErrorCodeType.ECAM + 8,
+        ERROR_READ_FAIL     = (uint)ErrorCodeType.ECAM + 0x010,
+        ERROR_COMMAND_FAIL  = (uint)ErrorCodeType.ECAM + 0x020
+    }
+
+    public enum DIOErrorCode : uint
+    {
+        SUCCESS             = (UInt32)0,
+        ERROR               = (uint)ErrorCodeType.DIO + 1,
+        ERROR_CANNOT_ACTIVE = (uint)ErrorCodeType.DIO + 2,
+        ERROR_WRITE_FAIL    = (uint)ErrorCodeType.DIO + 8,
+        ERROR_READ_FAIL     = (uint)ErrorCodeType.DIO + 0x010
+    }
+
+    public enum FRAErrorCode : uint
+    {
+        SUCCESS             = (UInt32)0,
+        ERROR               = (uint)ErrorCodeType.FRA + 1,
+        ERROR_CANNOT_ACTIVE = (uint)ErrorCodeType.FRA + 2,
+        ERROR_WRITE_FAIL    = (uint)ErrorCodeType.FRA + 8,
+        ERROR_READ_FAIL     = (uint)ErrorCodeType.FRA + 0x010,
+        ERROR_COMMAND_FAIL  = (uint)ErrorCodeType.FRA + 0x020
+    }
+
+    public enum MachineAnalysisErrorCode : uint
+    {
+        SUCCESS             = (UInt32)0,
+        ERROR               = (uint)ErrorCodeType.MACHINE_ANALYSIS + 1,
+        ERROR_CANNOT_ACTIVE = (uint)ErrorCodeType.MACHINE_ANALYSIS + 2,
+        ERROR_WRITE_FAIL    = (uint)ErrorCodeType.MACHINE_ANALYSIS + 8,
+        ERROR_READ_FAIL     = (uint)ErrorCodeType.MACHINE_ANALYSIS + 0x010,
+        ERROR_COMMAND_FAIL  = (uint)ErrorCodeType.MACHINE_ANALYSIS + 0x020
+    }
 }

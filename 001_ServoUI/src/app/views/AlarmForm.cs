@@ -1,6 +1,5 @@
 #region Refrences
-using ServoAPI.app.models.Define;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using System.Collections.Generic;
 using System.Windows.Forms;
 

@@ -1,6 +1,6 @@
 using LitGraph;
 using ServoAPI.app.models;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using ServoUI.app.models;
 using System;
 using System.Collections.Generic;

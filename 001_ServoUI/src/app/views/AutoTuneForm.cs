@@ -1,4 +1,4 @@
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,5 +1,5 @@
 #region Refrences
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;

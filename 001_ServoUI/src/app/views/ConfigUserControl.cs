@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO.Ports;
 using System.Windows.Forms;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using System.Threading;
 using System.Globalization;
 using System.Data;

@@ -1,4 +1,4 @@
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using ServoUI.Custom;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using ServoUI.Properties;
 using ServoUI.app.models;
-using ServoSystem;
 using ServoAPI;
 using ServoAPI.app.models;
 using ServoUI.app;

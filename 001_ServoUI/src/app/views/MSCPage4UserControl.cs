@@ -1,5 +1,5 @@
 using ServoAPI.app.models;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Drawing;
 using ServoUI.Custom;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 
 namespace ServoUI.app.views
 {

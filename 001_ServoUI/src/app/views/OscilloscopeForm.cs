@@ -10,11 +10,10 @@ using System.Windows.Forms;
 
 using LitGraph;
 using ServoUI.app.models;
-using ServoUI.app.business;
 using ServoUI.app.views.Scope;
 using ServoUI.app.views.LitGraph;
 using ServoAPI;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 namespace ServoUI.app.views
 {
     public class OscilloscopeForm : BaseForm

@@ -1,5 +1,4 @@
-using ServoUI.app.control;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;

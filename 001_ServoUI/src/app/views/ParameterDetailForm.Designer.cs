@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 
 namespace ServoUI.app.views
 {

@@ -6,10 +6,8 @@ using System.Drawing;
 using ServoUI.Custom;
 using System.ComponentModel;
 using System.Data;
-using ServoUI.hellper;
 using ServoUI.Properties;
 using System.Globalization;
-using ServoUI.helper;
 
 namespace ServoUI.app.views
 {

@@ -7,7 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Threading;
 using ServoAPI.comm;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 
 using ServoUI.infra;
 using ServoUI.app.views;

@@ -1,12 +1,8 @@
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Timer = System.Threading.Timer;
-using ServoAPI.protocol;
-using ServoAPI.app.models.DataStructure;
-using ServoUI.hellper;
-using ServoAPI.app.models.helper;
+using static ServoAPI.app.models.DataStructure;
 using System.Threading;
-using ServoAPI.protocol.Frames;
 using System;
 using ServoUI.Custom;
 using System.Drawing;

@@ -1,5 +1,5 @@
 using ServoAPI;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using System;
 using System.Drawing;
 using System.Linq;

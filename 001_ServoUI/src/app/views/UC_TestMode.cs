@@ -5,8 +5,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using ServoAPI;
-using ServoAPI.app.models.DataStructure;
-using ServoUI.Lib.StringLib;
+using static ServoAPI.app.models.DataStructure;
 using ServoUI.Properties;
 
 namespace ServoUI.app.views

@@ -1,7 +1,7 @@
 using System.Threading;
 using System.Collections.Generic;
 using ServoAPI.app.models;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using ServoAPI.app.views;
 using System;
 using System.Linq;

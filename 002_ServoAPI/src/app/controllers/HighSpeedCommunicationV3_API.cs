@@ -1,7 +1,7 @@
 namespace ServoAPI.app.controllers
 {
     using ServoAPI.app.models;
-    using ServoAPI.app.models.DataStructure;
+    using static ServoAPI.app.models.DataStructure;
     using System;
     using System.Collections.Generic;
     using System.Linq;

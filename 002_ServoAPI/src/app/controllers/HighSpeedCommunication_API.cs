@@ -5,7 +5,7 @@ using ServoAPI.app.models;
 using System.Timers;
 using System.Data;
 using System.Globalization;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using ServoAPI.app.views;
 
 namespace ServoAPI.app.controllers

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SQLite;
 
 using ServoAPI.app.models;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 
 namespace ServoAPI.app.controllers
 {

@@ -8,7 +8,7 @@ using System.Globalization;
 
 using ServoAPI.app;
 using ServoAPI.app.models;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using ServoAPI.app.views;
 
 namespace ServoAPI.app.controllers

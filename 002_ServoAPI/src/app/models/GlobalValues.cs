@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows;
 
-using DataStructure;
+using static ServoAPI.app.models.DataStructure;
 
 namespace ServoAPI.app.models
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ServoAPI.app.models.DataStructure;
+using static ServoAPI.app.models.DataStructure;
 using ServoAPI.app.views;
 
 namespace ServoAPI.app.views

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using ServoUI.Custom;
-using ServoUI.MultiLanguage;
 using LitGraph;
 
 namespace ServoUI.app.views.Scope

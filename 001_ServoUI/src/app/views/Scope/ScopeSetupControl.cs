@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using ServoLib.UI;
 namespace ServoUI.app.views.Scope
 {
     public partial class ScopeSetupControl : UserControl

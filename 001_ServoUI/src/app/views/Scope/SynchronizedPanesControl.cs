@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using ServoLib.UI;
 using ServoUI.app.views.LitGraph;
 using LitGraph;
 using System.Windows.Forms;

@@ -1,0 +1,9 @@
+#!/usr/bin/env bash
+# Builds the solution's built projects and runs the tests under Xvfb (net48 on Mono).
+set -euo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+export APPDATA="${APPDATA:-$HOME/.servo-appdata}"
+mkdir -p "$APPDATA"
+dotnet build tests/ServoTests.csproj -nologo -v q
+xvfb-run -a dotnet test tests/ServoTests.csproj --no-build -nologo
