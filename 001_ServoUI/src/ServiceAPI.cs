@@ -20,8 +20,8 @@ namespace ServoUI
             if (_inst == null)
             {
                 _inst = new DeviceService();
-                // The first caller gets a service already set to the serial drive type.
-                _inst.SetDriveType(DeviceType.SERIAL);
+                // The first caller gets a service set to the SERVO type: the installed, encrypted copies.
+                _inst.SetDriveType(DeviceType.SERVO);
             }
             return _inst;
         }

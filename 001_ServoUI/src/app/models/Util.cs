@@ -29,7 +29,7 @@ namespace ServoUI.app.models
                 Directory.CreateDirectory(folder_path);
             }
 
-            ServoAPI.ServiceAPI.GetInst().EncryptDatabase(ver);
+            ServiceAPI.GetInst().EncryptDatabase(ver);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace ServoUI.app.models
         {
             bool version_exist = false;
 
-            version_exist = ServoAPI.ServiceAPI.GetInst().VerifyDatabaseFiles(version);
+            version_exist = ServiceAPI.GetInst().VerifyDatabaseFiles(version);
 
 
             return version_exist;
