@@ -36,7 +36,6 @@ INSERT INTO products (product, product_series) VALUES ('ISA-7', 'ISA'), ('ISA-7X
 -- matched with LIKE '%id%'.
 INSERT INTO parameter_category VALUES (1, 'Basic'), (2, 'Gain'), (3, 'Filter'), (4, 'Digital I/O'), (5, 'Motion'),
     (6, 'Communication'), (7, 'Multi-step control');
-INSERT INTO parameter_categories SELECT id, category FROM parameter_category;
 
 CREATE TEMP TABLE grp (id INTEGER PRIMARY KEY, code TEXT, name TEXT, cat TEXT);
 INSERT INTO grp VALUES (1, 'PA', 'Basic settings', '1'), (2, 'PB', 'Gain and filter', '2'), (3, 'PC', 'Digital I/O', '4'),
@@ -60,6 +59,8 @@ SELECT g.grp_id, g.code, COALESCE(m.abbr, replace(replace(g.code, '-', ''), '.',
 FROM gen g LEFT JOIN named m ON m.code = g.code ORDER BY g.grp_id, g.nn;
 
 INSERT INTO product_parameters SELECT id, 1, id, 0 FROM parameters;
+DELETE FROM parameter_category WHERE NOT EXISTS (SELECT 1 FROM parameters p WHERE p.category_id LIKE '%' || parameter_category.id || '%');
+INSERT INTO parameter_categories SELECT id, category FROM parameter_category;
 INSERT INTO parameter_options
 SELECT p.id, p.id, printf('"%s"..."%s":%s', COALESCE(m.minv, '0'), COALESCE(m.maxv, '1000'), COALESCE(m.fmt, 'DEC')), COALESCE(m.def, '0')
 FROM parameters p LEFT JOIN named m ON m.code = p.parameter_group_code;
