@@ -164,6 +164,7 @@ namespace ServoUI.app.views
             int durationMs = duration;
             List<double> frequencies = GetFrequencyList((double)nudStartFreq.Value, (double)nudEndFreq.Value, RESPONSE_POINTS);
             m_captureThread = new Thread(() => captureThread(durationMs, samplingRate, frequencies));
+            m_captureThread.IsBackground = true;
             m_captureThread.Start();
         }
 
@@ -196,7 +197,9 @@ namespace ServoUI.app.views
                 List<TrendChannel> listValues = ServiceAPI.GetInst().GetHSIntervalSignal(m_dtRealStartTime, m_dtRealStopTime);
                 if (listValues == null || listValues.Count == 0)
                 {
-                    if (GlobalValues.HighSpeedCommStop || !PageManager.GetInst().IsConnected())
+                    // The stream also counts as ended 10 s after the sweep should have finished.
+                    if (GlobalValues.HighSpeedCommStop || !PageManager.GetInst().IsConnected() ||
+                        (DateTime.Now - startTime).TotalMilliseconds > durationMs + 10000)
                         break;
                     Thread.Sleep(10);
                     continue;
@@ -209,7 +212,7 @@ namespace ServoUI.app.views
                 }
 
                 int progress = Math.Min(99, (int)((DateTime.Now - startTime).TotalMilliseconds * 100 / Math.Max(1, durationMs)));
-                this.BeginInvoke((MethodInvoker)delegate { progressBar1.Value = progress; lblProgress.Text = progress + " %"; });
+                invokeIfOpen(delegate { progressBar1.Value = progress; lblProgress.Text = progress + " %"; });
             }
 
             PointPairList gainList = new PointPairList();
@@ -217,19 +220,36 @@ namespace ServoUI.app.views
             if (!m_stop)
                 CalculateResponse(m_torqueList.ToArray(), m_speedList.ToArray(), samplingRate, frequencies, gainList, phaseList);
 
-            this.BeginInvoke((MethodInvoker)delegate { processEnd(gainList, phaseList); });
+            // The drive and the monitor are put back here, so this happens even when the page
+            // was closed during the sweep.
+            bool isConnected = PageManager.GetInst().IsConnected();
+            if (isConnected && !stopSent) ServiceAPI.GetInst().StopMachineAnalysis();
+            PageManager.GetInst().StartMonitor();
+
+            invokeIfOpen(delegate { processEnd(gainList, phaseList, isConnected); });
         }
 
         /// <summary>
-        /// Stops the analysis on the drive, restarts the monitor and shows the result. A sweep
-        /// that was stopped, lost its connection or gave no response counts as cancelled.
+        /// Runs the action on the UI thread unless the page is already closed.
         /// </summary>
-        private void processEnd(PointPairList gainList, PointPairList phaseList)
+        private void invokeIfOpen(MethodInvoker action)
         {
-            bool isConnected = PageManager.GetInst().IsConnected();
-            if (isConnected && !m_stop) ServiceAPI.GetInst().StopMachineAnalysis();
-            PageManager.GetInst().StartMonitor();
+            try
+            {
+                if (!IsDisposed && IsHandleCreated)
+                    BeginInvoke(action);
+            }
+            catch (InvalidOperationException)
+            {
+            }
+        }
 
+        /// <summary>
+        /// Shows the result. A sweep that was stopped, lost its connection or gave no response
+        /// shows why instead.
+        /// </summary>
+        private void processEnd(PointPairList gainList, PointPairList phaseList, bool isConnected)
+        {
             if (gainList.Count > 0)
             {
                 synchronizedPanesControl1.Clear();

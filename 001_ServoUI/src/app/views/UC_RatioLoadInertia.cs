@@ -65,6 +65,24 @@ namespace ServoUI.app.views
         {
             InitializeComponent();
             SetButtonCalculateVisible(false);
+            showValues();
+        }
+
+        /// <summary>
+        /// Puts every stored estimate in its box; values never read show "-".
+        /// </summary>
+        private void showValues()
+        {
+            tbResponseLevel.Text = m_responseLevel.ToString();
+            showValue(tbRatio, m_ratioOfLoadInertia);
+            showValue(tbResonanceFrequency, m_resonanceFrequency);
+            showValue(tbNatchFilterDepth, m_natchFilterDepth);
+            showValue(tbNatchFilterWidth, m_natchFilterWidth);
+            showValue(tbResonanceFrequency2, m_resonanceFrequency2);
+            showValue(tbNatchFilterDepth2, m_natchFilterDepth2);
+            showValue(tbNatchFilterWidth2, m_natchFilterWidth2);
+            showValue(tbVibrationFrequency, m_vibrationFrequency);
+            showValue(tbVibrationSuppressionGain, m_vibrationSuppressionGain);
         }
 
         #region Properties

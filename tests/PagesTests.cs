@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using PointPairList = LitGraph.PointPairList;
+using ServoUI.app.views;
+using Xunit;
+using static ServoAPI.app.models.DataStructure;
+
+namespace ServoTests
+{
+    // The pages and controls of issue 7, driven as their callers drive them (needs the UI project
+    // referenced and a display: xvfb-run).
+    public class PagesTests
+    {
+        class Host : Form, IMainWindow
+        {
+            public Host() { IsMdiContainer = true; }
+            public void AddWindowList(object sender, EventArgs e) { }
+            public void RemoveWindowList(object sender, EventArgs e) { }
+            public Form GetInstance() { return this; }
+        }
+
+        static T Field<T>(object o, string name) =>
+            (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+
+        [Fact]
+        public void RegenerationFormShowsEnergyAndPowers()
+        {
+            using (var host = new Host())
+            {
+                host.Show();
+                var form = new RegenerationPowerCalculationForm(host);
+                form.Show();
+                // 0.5 + 1.5 kg·cm² at 3000 rpm: 1/2 · 2e-4 · (100π)² = 9.87 J, over 100 ms and 2 s.
+                Field<TextBox>(form, "tbMotorInertia").Text = "0.5";
+                Field<TextBox>(form, "tbLoadInertia").Text = "1.5";
+                Field<TextBox>(form, "tbSpeed").Text = "3000";
+                Field<TextBox>(form, "tbDecelerationTime").Text = "100";
+                Field<TextBox>(form, "tbCycleTime").Text = "2";
+                Field<Button>(form, "btnCalculate").PerformClick();
+                Assert.Equal(9.87, double.Parse(Field<Label>(form, "lblEnergyValue").Text), 2);
+                Assert.Equal(98.7, double.Parse(Field<Label>(form, "lblDecelerationPowerValue").Text), 1);
+                Assert.Equal(4.93, double.Parse(Field<Label>(form, "lblAveragePowerValue").Text), 2);
+            }
+        }
+
+        [Fact]
+        public void RegenerationRejectsACycleShorterThanTheDeceleration()
+        {
+            double e, p, a;
+            Assert.Equal(RegenerationPowerCalculationForm.InputError.CYCLE_TIME,
+                RegenerationPowerCalculationForm.Calculate(0.5, 1.5, 3000, 500, 0.2, out e, out p, out a));
+            Assert.Equal(RegenerationPowerCalculationForm.InputError.LOAD_INERTIA,
+                RegenerationPowerCalculationForm.Calculate(0.5, -1, 3000, 100, 2, out e, out p, out a));
+        }
+
+        static ListView ParseIntoTab(ImportType type, string content, string tab, bool isISA8 = false)
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, content);
+            var host = new Host();
+            var form = new ImportForm(host, null);
+            Field<CheckBox>(form, "ProductCheckBox").Checked = isISA8;
+            Field<ImportFilePathSelection>(form, "m_selectionPage").m_dictImportPath[type] = path;
+            form.GetType().GetMethod("parseFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { type });
+            File.Delete(path);
+            var page = Field<TabControl>(form, "importTabCtrl").TabPages.Cast<TabPage>().FirstOrDefault(t => t.Text == tab);
+            return page == null ? null : (ListView)page.Controls[0];
+        }
+
+        [Fact]
+        public void ImportedParameterRowsKeepTheColumnsTheDatabaseWriteReads()
+        {
+            string file = "Header\nNo\tMode\tAbbr\tUnit\tConv\tMin\tMax\tFmt\tDef\tRes\tCat\t1028\t1033\t2052\n" +
+                          "PB-03\tP/S\tGAIN 1\trad/s\t1\t0\t100\tDEC\t10\t0\t1.2\tzh\ten\tcn\n" +
+                          "PB-04\t\t\t\t\t\t\t\t\t1\t\t\t\t\n// DataEnd\n";
+            ListView rows = ParseIntoTab(ImportType.Parameters, file, "PB");
+            // No, reserved, mode, abbr, 1033, 1028, 2052, address, convert, unit, range, default, category.
+            var first = rows.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray();
+            Assert.Equal(new[] { "03", "0", "P,S", "GAIN1", "en", "zh", "cn", "0x0106", "1", "rad/s", "\"0\"...\"100\":DEC", "10", "1,2" }, first);
+            Assert.Equal("1", rows.Items[1].SubItems[1].Text);
+            Assert.Equal("0x0108", rows.Items[1].SubItems[7].Text);
+        }
+
+        [Fact]
+        public void ImportedMaskBecomesParentValueAndOptionRows()
+        {
+            string file = "Header\nPA-01\t\t\tctl\tctl_tw\tctl_cn\n\t0x000F\t\tmode\tmode_tw\tmode_cn\n\t\t0\tpos\tpos_tw\tpos_cn\n";
+            ListView rows = ParseIntoTab(ImportType.ParametersMask, file, "ParametersMask");
+            Assert.Equal(3, rows.Items.Count);
+            Assert.Equal("PA-01", rows.Items[0].Text);
+            Assert.Equal(new[] { "", "0x000F", "" }, rows.Items[1].SubItems.Cast<ListViewItem.ListViewSubItem>().Take(3).Select(s => s.Text));
+            Assert.Equal(new[] { "", "", "0", "pos" }, rows.Items[2].SubItems.Cast<ListViewItem.ListViewSubItem>().Take(4).Select(s => s.Text));
+        }
+
+        [Fact]
+        public void ImportOfAnEmptyFileAddsNoTab()
+        {
+            Assert.Null(ParseIntoTab(ImportType.Monitor, "", "Monitor"));
+        }
+
+        [Fact]
+        public void ECamTableOverTheCurveAreaIsRefused()
+        {
+            var xs = Enumerable.Range(0, ECamForm.MAX_POINTS + 1).Select(i => i.ToString()).ToList();
+            var ys = xs.Select(x => "0").ToList();
+            ushort[] x; int[] y; int row;
+            Assert.Equal(ECamForm.TableError.POINT_COUNT, ECamForm.CheckTable(xs, ys, out x, out y, out row));
+            Assert.Equal(ECamForm.TableError.NONE, ECamForm.CheckTable(xs.Take(ECamForm.MAX_POINTS).ToList(), ys.Take(ECamForm.MAX_POINTS).ToList(), out x, out y, out row));
+        }
+
+        [Fact]
+        public void ECamTableWithFallingMasterPositionIsRefusedAtThatRow()
+        {
+            ushort[] x; int[] y; int row;
+            Assert.Equal(ECamForm.TableError.X_ORDER,
+                ECamForm.CheckTable(new[] { "0", "100", "50" }, new[] { "0", "-5", "7" }, out x, out y, out row));
+            Assert.Equal(2, row);
+        }
+
+        [Fact]
+        public void MachineAnalysisResponseGivesGainAndPhaseOfTheSpeed()
+        {
+            // Speed = 2 x torque, 90 degrees behind, at 50 Hz sampled at 5 kHz for 1 s.
+            int fs = 5000;
+            double[] t = new double[fs], s = new double[fs];
+            for (int i = 0; i < fs; i++)
+            {
+                t[i] = Math.Sin(2 * Math.PI * 50 * i / fs) + 3;
+                s[i] = 2 * Math.Sin(2 * Math.PI * 50 * i / fs - Math.PI / 2);
+            }
+            var gain = new PointPairList();
+            var phase = new PointPairList();
+            MachineAnalysisForm.CalculateResponse(t, s, fs, new List<double> { 50 }, gain, phase);
+            Assert.Equal(20 * Math.Log10(2), gain[0].Y, 2);
+            Assert.Equal(-90, phase[0].Y, 1);
+        }
+
+        [Fact]
+        public void MscPage2ReportsItsFailedWritesAndLeavesOtherPagesEntries()
+        {
+            var page = new MSCPage2UserControl();
+            MscResponse status = MscResponse.EMPTY;
+            string option = null;
+            page.SetCallback(new Action<MscResponse, string>((r, o) => { status = r; option = o; }));
+            var pg = new ParameterCategoryInfo("PG", 87);
+            pg.ParameterChanged["PG-05"] = new ParameterCell("PG-05", "7") { Result = ParameterWriteResult.Error };
+            pg.ParameterChanged["PG-12"] = new ParameterCell("PG-12", "1");
+            page.ParseResult(new List<ParameterCategoryInfo> { pg }, "Page 2");
+            Assert.Equal(MscResponse.WRITE_FAIL, status);
+            Assert.Equal(": PG-05", option);
+            Assert.Equal(new[] { "PG-12" }, pg.ParameterChanged.Keys);
+        }
+
+        [Fact]
+        public void RatioControlHandsTheDriveUnitsToTheCallback()
+        {
+            var control = new UC_RatioLoadInertia();
+            control.SetButtonCalculateVisible(true);
+            control.RatioOfLoadInertia = 3.5;
+            control.ResponseLevel = 12;
+            control.VibrationFrequency = 12.3;
+            OneTouchTuningParameters received = null;
+            control.InfoCallbackFunc = p => received = p;
+            control.GetType().GetMethod("btnCalculate_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, EventArgs.Empty });
+            Assert.Equal(35, received.RatioOfLoadInertia);
+            Assert.Equal(12, received.ResponseLevel);
+            Assert.Equal(123, received.VibrationFrequency);
+            Assert.Equal(0, received.ResonanceFrequency);
+        }
+    }
+}
