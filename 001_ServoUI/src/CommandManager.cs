@@ -76,24 +76,24 @@ namespace ServoUI
 
         /// <summary>
         /// Updates the handler's control flag for the action and, when immediately is true, sends
-        /// the packet. It returns NORMAL_ERROR for a null handler. With immediately false only the
-        /// flag changes and NORMAL_OP is returned.
+        /// the packet. It returns ERROR for a null handler. With immediately false only the
+        /// flag changes and SUCCESS is returned.
         /// </summary>
         public ErrorCode ExecuteMotionCmd(UniqueCmdDataPacketBuilder cmdHandler, MotionState action, bool immediately=true)
         {
             if (cmdHandler == null)
             {
                 Console.WriteLine("handler is null");
-                return ErrorCode.NORMAL_ERROR;
+                return ErrorCode.ERROR;
             }
 
-            ErrorCode ret = ErrorCode.NORMAL_OP;
+            ErrorCode ret = ErrorCode.SUCCESS;
             bool controlFlagOnly = false;
             if (cmdHandler.UniqueCmdType == UniqueCommandType.JOG
-                    && action != MotionState.DISABLE)
+                    && action != MotionState.INACTIVE)
             {
                 // Reading IsSettingsChanged clears it, so the jog speed and acceleration are
-                // pushed once per change. They are sent only for JOG actions other than DISABLE.
+                // pushed once per change. They are sent only for JOG actions other than INACTIVE.
                 if (cmdHandler.IsSettingsChanged)
                 {
                     if (GlobalValues.HighSpeedCommStop)
@@ -110,19 +110,19 @@ namespace ServoUI
                 // Setting new distance to position mode
                 switch (action)
                 {
-                    case MotionState.FORWARD:
-                    case MotionState.REVERSE:
-                    case MotionState.REPEAT:
+                    case MotionState.ROTATE_UP:
+                    case MotionState.ROTATE_DOWN:
+                    case MotionState.RESUME:
                     case MotionState.PAUSE:
                         break;
-                    // ENABLE, DISABLE and the servo-on and e-gear toggles send a one-word packet
+                    // ACTIVE, INACTIVE and the servo-on and e-gear toggles send a one-word packet
                     // carrying only the control flag, so distance and speed are not resent.
                     default:
                         controlFlagOnly = true;
                         break;
                 }
             }
-            else if (cmdHandler.UniqueCmdType == UniqueCommandType.FFT)
+            else if (cmdHandler.UniqueCmdType == UniqueCommandType.AUTO_TUNING)
             {
                 controlFlagOnly = true;
             }
@@ -167,9 +167,9 @@ namespace ServoUI
             if (currSpeed == 0)
                 CommandParameter.SetParameterValue(MotionParameterType.SCURVE, 1);
 
-            ErrorCode ret = ExecuteMotionCmd(cmdHandler, MotionState.ENABLE);
+            ErrorCode ret = ExecuteMotionCmd(cmdHandler, MotionState.ACTIVE);
             // The timeout flag is set only after the drive accepted the enable.
-            if (ret == ErrorCode.NORMAL_OP)
+            if (ret == ErrorCode.SUCCESS)
                 SetTimeoutFlag(true, PageType.JOG);
             return ret;
 
@@ -179,28 +179,28 @@ namespace ServoUI
         public ErrorCode EnableJOG()
         {
             UniqueCmdDataPacketBuilder cmdHandler = GetUniqueCmdHandler(UniqueCommandType.JOG);
-            ErrorCode ret = ExecuteMotionCmd(cmdHandler, MotionState.ENABLE);
-            if (ret == ErrorCode.NORMAL_OP)
+            ErrorCode ret = ExecuteMotionCmd(cmdHandler, MotionState.ACTIVE);
+            if (ret == ErrorCode.SUCCESS)
                 SetTimeoutFlag(true, PageType.SCOPE);
             return ret;
         }
 
         /// <summary>
-        /// Always returns NORMAL_OP, even if the disable command fails. The handler is dropped
+        /// Always returns SUCCESS, even if the disable command fails. The handler is dropped
         /// afterwards, so the next jog starts from a fresh handler without saved defaults.
         /// </summary>
         public ErrorCode DisableJOG(PageType pageID = PageType.JOG)
         {   
             UniqueCmdDataPacketBuilder cmdHandler = GetUniqueCmdHandler(UniqueCommandType.JOG);
-            ExecuteMotionCmd(cmdHandler, MotionState.DISABLE);
+            ExecuteMotionCmd(cmdHandler, MotionState.INACTIVE);
 
             // True only when defaults were saved and jog values were written since. The restored
             // values are then written back as drive parameters.
             if (cmdHandler.RestoreJOGDefaultInfo())
             {
                 ServiceAPI.GetInst().SetParameterValue(MotionParameterType.SPEED, cmdHandler.RotationSpeed);
-                ServiceAPI.GetInst().SetParameterValue(MotionParameterType.ACCELERATION, cmdHandler.AccTime);
-                ServiceAPI.GetInst().SetParameterValue(MotionParameterType.DECELERATION, cmdHandler.DecTime);
+                ServiceAPI.GetInst().SetParameterValue(MotionParameterType.ACCTIME, cmdHandler.AccTime);
+                ServiceAPI.GetInst().SetParameterValue(MotionParameterType.DECTIME, cmdHandler.DecTime);
                 ServiceAPI.GetInst().SetParameterValue(MotionParameterType.SCURVE, cmdHandler.SCurve);
 
 
@@ -208,29 +208,29 @@ namespace ServoUI
             }
             RemoveUniqueCmdHandler(UniqueCommandType.JOG);
             SetTimeoutFlag(false, pageID);
-            return ErrorCode.NORMAL_OP;
+            return ErrorCode.SUCCESS;
         }
 
         /// <summary>
         /// Only stores the values. They are sent, and flagged for restore, on the next JOG action
-        /// other than DISABLE.
+        /// other than INACTIVE.
         /// </summary>
         public ErrorCode SetJogInfo(int speed, int accDecTime)
         {
             UniqueCmdDataPacketBuilder cmdHandler = GetUniqueCmdHandler(UniqueCommandType.JOG);
             cmdHandler.RotationSpeed = (ushort)speed;
             cmdHandler.AccTime = (ushort)accDecTime;
-            return ErrorCode.NORMAL_OP;
+            return ErrorCode.SUCCESS;
         }
 
         /// <summary>
-        /// Only FORWARD, REVERSE and STOP are accepted; any other direction returns NORMAL_ERROR
+        /// Only ROTATE_UP, ROTATE_DOWN and STOP are accepted; any other direction returns ERROR
         /// without sending anything.
         /// </summary>
         public ErrorCode JogRotate(MotionState direction)
         {
-            ErrorCode ret = ErrorCode.NORMAL_ERROR;
-            if (direction == MotionState.FORWARD || direction == MotionState.REVERSE || direction == MotionState.STOP)
+            ErrorCode ret = ErrorCode.ERROR;
+            if (direction == MotionState.ROTATE_UP || direction == MotionState.ROTATE_DOWN || direction == MotionState.STOP)
             {
                 UniqueCmdDataPacketBuilder cmdHandler = GetUniqueCmdHandler(UniqueCommandType.JOG);
                 ret = ExecuteMotionCmd(cmdHandler, direction);
@@ -251,7 +251,7 @@ namespace ServoUI
         public UniqueCmdDataPacketBuilder EnablePositionMode(PageType pageID = PageType.POSITION)
         {
             UniqueCmdDataPacketBuilder cmdHandler = GetUniqueCmdHandler(UniqueCommandType.POSITION);
-            if (ExecuteMotionCmd(cmdHandler, MotionState.ENABLE) == ErrorCode.NORMAL_OP)
+            if (ExecuteMotionCmd(cmdHandler, MotionState.ACTIVE) == ErrorCode.SUCCESS)
             {
                 SetTimeoutFlag(true, pageID);
                 return cmdHandler;
@@ -280,11 +280,11 @@ namespace ServoUI
 
         public ErrorCode DisablePositionMode(PageType pageID = PageType.POSITION)
         {
-            ErrorCode ret = ErrorCode.NORMAL_ERROR;
+            ErrorCode ret = ErrorCode.ERROR;
             // Getting the handler here creates one if none exists, so disabling is sent even when
             // position mode was never enabled.
             UniqueCmdDataPacketBuilder cmdHandler = CmdInst.GetUniqueCmdHandler(UniqueCommandType.POSITION);
-            ret = ExecuteMotionCmd(cmdHandler, MotionState.DISABLE);
+            ret = ExecuteMotionCmd(cmdHandler, MotionState.INACTIVE);
 
             SetTimeoutFlag(false, pageID);
             RemoveUniqueCmdHandler(UniqueCommandType.POSITION);
@@ -293,13 +293,13 @@ namespace ServoUI
         }
 
         /// <summary>
-        /// Sending ENABLE rebuilds the flag from Enable plus the kept SUPSON, SON and EGear bits,
+        /// Sending ACTIVE rebuilds the flag from Enable plus the kept SUPSON, SON and EGear bits,
         /// which clears any Up, Down, Pause or Stop bit.
         /// </summary>
         public void ResetPositionMode()
         {
             UniqueCmdDataPacketBuilder cmdHandler = GetUniqueCmdHandler(UniqueCommandType.POSITION);
-            ExecuteMotionCmd(cmdHandler, MotionState.ENABLE);
+            ExecuteMotionCmd(cmdHandler, MotionState.ACTIVE);
             
         }
 
@@ -314,8 +314,8 @@ namespace ServoUI
 
             UniqueCmdDataPacketBuilder cmdHandler = GetUniqueCmdHandler(UniqueCommandType.TIMEOUT);
             
-            ErrorCode ret = ExecuteMotionCmd(cmdHandler, (isActive ? MotionState.ENABLE : MotionState.DISABLE));
-            if (ret == ErrorCode.NORMAL_OP)
+            ErrorCode ret = ExecuteMotionCmd(cmdHandler, (isActive ? MotionState.ACTIVE : MotionState.INACTIVE));
+            if (ret == ErrorCode.SUCCESS)
             {
                 Console.WriteLine(string.Format("CMC Set Timeout Flag {0} by {1}", isActive, pageID));
                 InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_TIMEOUT_FLAG, isActive);
@@ -330,13 +330,13 @@ namespace ServoUI
 
         public ErrorCode StartAutoTuning(bool isLowRigidity)
         {
-            UniqueCmdDataPacketBuilder cmdHandler = GetUniqueCmdHandler(UniqueCommandType.FFT);
-            return ExecuteMotionCmd(cmdHandler, (isLowRigidity ? MotionState.S_FFT_LOW : MotionState.S_FFT_HIGH));
+            UniqueCmdDataPacketBuilder cmdHandler = GetUniqueCmdHandler(UniqueCommandType.AUTO_TUNING);
+            return ExecuteMotionCmd(cmdHandler, (isLowRigidity ? MotionState.START_LOW_RIGIDITY : MotionState.START_NORMAL_RIGIDITY));
         }
         
         public ErrorCode StopAutoTuning()
         {
-            UniqueCmdDataPacketBuilder cmdHandler = GetUniqueCmdHandler(UniqueCommandType.FFT);
+            UniqueCmdDataPacketBuilder cmdHandler = GetUniqueCmdHandler(UniqueCommandType.AUTO_TUNING);
             return ExecuteMotionCmd(cmdHandler, MotionState.STOP);   
         }
         
@@ -354,7 +354,7 @@ namespace ServoUI
             
             InfoCenter.GetInst().SetInfo(sender, NotificationInfoType.TYPE_OSC_TEST_MODE, false);
 
-            return ErrorCode.NORMAL_OP;
+            return ErrorCode.SUCCESS;
         }
 
         public IParameterRW CommandParameter { get { return _deviceService; } }
@@ -419,7 +419,7 @@ namespace ServoUI
                 {UniqueCommandType.POSITION, 9},
                 {UniqueCommandType.TIMEOUT, 1},
                 {UniqueCommandType.LUT_ACTION, 7},
-                {UniqueCommandType.FFT, 11},
+                {UniqueCommandType.AUTO_TUNING, 11},
                 {UniqueCommandType.SOFT_SENSOR, 5},
                 {UniqueCommandType.ALARM, 3},
                 {UniqueCommandType.POSITION_GAIN, 8}
@@ -477,26 +477,26 @@ namespace ServoUI
             {
                 switch (_cmdType)
                 {
-                    // Each jog action replaces the whole flag. For example, FORWARD gives 1|2 = 3,
-                    // REVERSE gives 1|4 = 5, and STOP falls back to 1.
+                    // Each jog action replaces the whole flag. For example, ROTATE_UP gives 1|2 = 3,
+                    // ROTATE_DOWN gives 1|4 = 5, and STOP falls back to 1.
                     case UniqueCommandType.JOG:
                         switch (action)
                         {
-                            case MotionState.ENABLE:
+                            case MotionState.ACTIVE:
                                 _controlFlag = (ushort)JogModeControl.Enable;
                                 break;
-                            case MotionState.FORWARD:
+                            case MotionState.ROTATE_UP:
                                 _controlFlag = (ushort)JogModeControl.Enable;
                                 _controlFlag |= (ushort)JogModeControl.Up;
                                 break;
-                            case MotionState.REVERSE:
+                            case MotionState.ROTATE_DOWN:
                                 _controlFlag = (ushort)JogModeControl.Enable;
                                 _controlFlag |= (ushort)JogModeControl.Down;
                                 break;
                             case MotionState.STOP:
                                 _controlFlag = (ushort)JogModeControl.Enable;
                                 break;
-                            case MotionState.DISABLE:
+                            case MotionState.INACTIVE:
                                 _controlFlag = (ushort)JogModeControl.Disable;
                                 break;
                             default:
@@ -507,50 +507,50 @@ namespace ServoUI
                     case UniqueCommandType.POSITION:
                         // The flag is rebuilt from Enable or Disable on each call. SUPSON is
                         // always kept, while SON and EGear are carried over only when the action
-                        // is not DISABLE.
-                        ushort _tmpControlFlag= (action == MotionState.DISABLE ? (ushort)PositionModeControl.Disable : (ushort)PositionModeControl.Enable);
+                        // is not INACTIVE.
+                        ushort _tmpControlFlag= (action == MotionState.INACTIVE ? (ushort)PositionModeControl.Disable : (ushort)PositionModeControl.Enable);
 
                         if (IsServoOnSupported)
                             _tmpControlFlag |= (ushort)PositionModeControl.SUPSON;
 
-                        if (IsServoOn && action != MotionState.DISABLE)
+                        if (IsServoOn && action != MotionState.INACTIVE)
                             _tmpControlFlag |= (ushort)PositionModeControl.SON;
 
-                        if (IsEGearRatioOn && action != MotionState.DISABLE)
+                        if (IsEGearRatioOn && action != MotionState.INACTIVE)
                             _tmpControlFlag |= (ushort)PositionModeControl.EGear;
 
                         switch (action)
                         {
-                            case MotionState.ENABLE:
-                            case MotionState.DISABLE:
+                            case MotionState.ACTIVE:
+                            case MotionState.INACTIVE:
                                 break;
-                            case MotionState.EGEAR_ON:
+                            case MotionState.E_GEAR_ON:
                                 _tmpControlFlag |= (ushort)PositionModeControl.EGear;
                                 break;
-                            case MotionState.EGEAR_OFF:
+                            case MotionState.E_GEAR_OFF:
                                 // 0xFFFD clears bit value 2 (EGear) and keeps all others.
                                 _tmpControlFlag &= 0xFFFD;    // Remove EGEAR flag
                                 break;
-                            case MotionState.ON:
+                            case MotionState.SERVO_ON:
                                 _tmpControlFlag |= (ushort)PositionModeControl.SON;
                                 break;
-                            case MotionState.OFF:
+                            case MotionState.SERVO_OFF:
                                 // 0xFEFF clears bit value 256 (SON) and keeps all others.
                                 _tmpControlFlag &= 0xFEFF;    // Remove SON flag
                                 break;
                             case MotionState.PAUSE:
                                 _tmpControlFlag |= (ushort)PositionModeControl.Pause;
                                 break;
-                            case MotionState.FORWARD:
+                            case MotionState.ROTATE_UP:
                                 _tmpControlFlag |= (ushort)PositionModeControl.Up;
                                 break;
-                            case MotionState.REVERSE:
+                            case MotionState.ROTATE_DOWN:
                                 _tmpControlFlag |= (ushort)PositionModeControl.Down;
                                 break;
                             case MotionState.STOP:
                                 _tmpControlFlag |= (ushort)PositionModeControl.Stop;
                                 break;
-                            case MotionState.FSTOP:
+                            case MotionState.FORCE_STOP:
                                 _tmpControlFlag |= (ushort)PositionModeControl.Fstop;
                                 break;
                             default:
@@ -559,28 +559,28 @@ namespace ServoUI
                         }
                         _controlFlag = _tmpControlFlag;
                         break;
-                    // Actions other than ENABLE and DISABLE leave the timeout flag unchanged.
+                    // Actions other than ACTIVE and INACTIVE leave the timeout flag unchanged.
                     case UniqueCommandType.TIMEOUT:
                         // Timeout flag is handled independently.
                         switch (action)
                         {
-                            case MotionState.ENABLE:
+                            case MotionState.ACTIVE:
                                 _controlFlag = (ushort)PositionModeControl.Enable;
                                 break;
-                            case MotionState.DISABLE:
+                            case MotionState.INACTIVE:
                                 _controlFlag = (ushort)PositionModeControl.Disable;
                                 break;
                         }
                         break;
-                    case UniqueCommandType.FFT:
+                    case UniqueCommandType.AUTO_TUNING:
                         switch (action)
                         {
-                            case MotionState.S_FFT_LOW:
+                            case MotionState.START_LOW_RIGIDITY:
                                 // 0x41 is the low-rigidity bit 0x40 plus the start bit 0x01. High
                                 // rigidity sends only 0x01.
                                 _controlFlag = 0x41;
                                 break;
-                            case MotionState.S_FFT_HIGH:
+                            case MotionState.START_NORMAL_RIGIDITY:
                                 _controlFlag = 0x01;
                                 break;
                             case MotionState.STOP:
@@ -624,7 +624,7 @@ namespace ServoUI
                             cmdPkt.SetValue(_isOneWayRepeat, 8);
                         }
                         break;
-                    case UniqueCommandType.FFT:
+                    case UniqueCommandType.AUTO_TUNING:
                         cmdPkt.SetValue((ushort)_controlFlag, 0);
                         break;
                 }

@@ -66,7 +66,7 @@ namespace ServoUI
             _dictSettingsValue.Add(SystemSettingsType.TYPE_SON_SUPPORTED, true);
             _dictSettingsValue.Add(SystemSettingsType.TYPE_MSIGNAL_SUPPORTED, false);
             _dictSettingsValue.Add(SystemSettingsType.TYPE_DISCONNECTED, true);
-            _dictSettingsValue.Add(SystemSettingsType.TYPE_PRODUCT_MODEL, DriveProductModel.ISA_NONE);
+            _dictSettingsValue.Add(SystemSettingsType.TYPE_PRODUCT_MODEL, DriveProductModel.NONE);
             _dictSettingsValue.Add(SystemSettingsType.TYPE_AUTO_TUNING_MODE, false);
             _dictSettingsValue.Add(SystemSettingsType.TYPE_LANGUAGE, "ENGLISH");
 
@@ -284,7 +284,7 @@ namespace ServoUI
                           (settings_value.ToString().Equals("ISA-8E"))
                             ? DriveProductModel.ISA_8E
                             : (settings_value.ToString().Equals("ISA-7")) ? DriveProductModel.ISA_7
-                            : (settings_value.ToString().Equals("ISA-7X")) ? DriveProductModel.ISA_7X : DriveProductModel.ISA_NONE;
+                            : (settings_value.ToString().Equals("ISA-7X")) ? DriveProductModel.ISA_7X : DriveProductModel.NONE;
                     _dictSettingsValue[SystemSettingsType.TYPE_PRODUCT_MODEL] = model_enum;
 
                 }

@@ -1,4 +1,5 @@
 using ServoAPI;
+using ServoAPI.app.models;
 using static ServoAPI.app.models.DataStructure;
 using ServoUI.app.views;
 using ServoUI.app.views.Tool;
@@ -407,14 +408,14 @@ namespace ServoUI
                     // takes about 600 ms plus read time instead of about 100 ms.
                     if (m_isMonitorOn)
                     {
-                        ParameterAlarmMonitor = GetParameter(ParameterType.TYPE_MONITOR);
+                        ParameterAlarmMonitor = GetParameter(ParameterType.AlarmMonitor);
                         if (ParameterAlarmMonitor != null)
                             _dtMonitor = ParameterAlarmMonitor.Data_Table.Copy();
                     }
                     else
                     {
                         System.Threading.Thread.Sleep(500);
-                        ParameterAlarmMonitor = GetParameter(ParameterType.TYPE_ALARM_MONITOR);
+                        ParameterAlarmMonitor = GetParameter(ParameterType.AlarmOnly);
                     }
 
                     if (ParameterAlarmMonitor != null && ParameterAlarmMonitor.Alarm_lTable != null && ParameterAlarmMonitor.Alarm_lTable.Count != 0)
@@ -555,7 +556,7 @@ namespace ServoUI
         public DataTable GetMonitorDBInfo()
         {
 
-            ParameterTable paraTable = ServiceAPI.GetInst().GetParameter(ParameterType.TYPE_MONITOR_DB, null, true);
+            ParameterTable paraTable = ServiceAPI.GetInst().GetParameter(ParameterType.MonitorInfo, null, true);
 
             if (paraTable != null)
             {
@@ -649,12 +650,12 @@ namespace ServoUI
 
         public ParameterTable GetOverviewParameter()
         {
-            return ServiceAPI.GetInst().GetParameter(ParameterType.TYPE_OVERVIEW, null, IsConnected());
+            return ServiceAPI.GetInst().GetParameter(ParameterType.OverView, null, IsConnected());
         }
 
         public ParameterTable GetDigitalIOParameter()
         {
-            return ServiceAPI.GetInst().GetParameter(ParameterType.TYPE_DIGITAL_IO, null, true);
+            return ServiceAPI.GetInst().GetParameter(ParameterType.DigitalIO, null, true);
         }
 
         public ParameterTable GetParameter(ParameterType parametertype)
@@ -677,7 +678,7 @@ namespace ServoUI
 
         public ParameterWriteResult SaveParameter(List<ParameterCell> cells)
         {
-            ParameterWriteResult result = ParameterWriteResult.ERR;
+            ParameterWriteResult result = ParameterWriteResult.Error;
             if (!(bool)InfoCenter.GetInst().GetSettingsValue(SystemSettingsType.TYPE_DISCONNECTED))
             {
                 // The timer is paused around the write so no page refresh runs against the drive
@@ -807,7 +808,7 @@ namespace ServoUI
                 if (ServiceAPI.GetInst().GetPositionModeInfo(ref isCompleted, ref settlingTime))
                     return ErrorCode.SUCCESS;
                 else
-                    return ErrorCode.FAIL;
+                    return ErrorCode.ERROR;
 
             }
             else
@@ -1262,7 +1263,7 @@ namespace ServoUI
             {
                 lock (m_lockList[33])
                 {
-                    ServiceAPI.GetInst().CheckeCam_Process(ref _result,ref _pnum);
+                    ServiceAPI.GetInst().CheckeCam_Process(out _result,out _pnum);
                 }
 
             }

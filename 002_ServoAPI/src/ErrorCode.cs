@@ -17,7 +17,12 @@ namespace ServoAPI
         PARAM_ACC_TIME_UPDATE_FAIL = 1 << 5,
         ERROR_CHANGE_VALUE_FAIL = 1 << 6,
         ERROR_CHANGE_ACCTIME_FAIL = 1 << 7,
-        ERROR_GET_STATUS_FAIL = 1 << 8
+        ERROR_GET_STATUS_FAIL = 1 << 8,
+        AMP_TCP_CONNECTION_DISCONNECTED = 1 << 9,
+        TRANSPORT_COMM_FAIL = 1 << 10,
+        ERROR_SERVO_ON_FIRST = 1 << 11,
+        SCOPE_ALREADY_INITIALIZED = 1 << 12,
+        SCOPE_INITIALIZATION_FAILED = 1 << 13
     }
 
     /// <summary>

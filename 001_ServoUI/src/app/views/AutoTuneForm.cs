@@ -39,7 +39,7 @@ namespace ServoUI.app.views
         /// This seed only matters together with the null list. The null list always forces the
         /// first read to build the list, even if TargetDriveModel equals the seed.
         /// </summary>
-        DriveProductModel _currentProductModel = DriveProductModel.MSPark;
+        DriveProductModel _currentProductModel = DriveProductModel.NONE;
         List<string> _lCurrentTuningParameters = null;
         PageNum m_currentPage = PageNum.Page1;
 
@@ -72,7 +72,7 @@ namespace ServoUI.app.views
         {
             List<string> lTuningParameters = null;
 
-            if (TargetDriveModel == DriveProductModel.MSParkNew)
+            if (TargetDriveModel == DriveProductModel.ISA_8E)
             {
                 lTuningParameters = new List<string>
                 {
@@ -139,15 +139,15 @@ namespace ServoUI.app.views
 
             }
             // isMSPro is true for every model except MSParkNew, including any model added later.
-            bool isMSPro = (TargetDriveModel == DriveProductModel.MSParkNew ? false : true);
+            bool isMSPro = (TargetDriveModel == DriveProductModel.ISA_8E ? false : true);
             int maxEncoderPulse = 0;
 
             DriveProductResolution encoder = (DriveProductResolution)InfoCenter.GetInst().GetSettingsValue(SystemSettingsType.TYPE_ENCODER_RESOLUTION);
             // Pulse limit = 2^bits × 10. High gives 2^20·10 = 10,485,760, VeryHigh gives 2^23·10 =
             // 83,886,080, and any other value gives 2^17·10 = 1,310,720. All three fit in int.
-            if (encoder == DriveProductResolution.High)
+            if (encoder == DriveProductResolution.Bit20)
                 maxEncoderPulse = (int)Math.Pow(2, 20) * 10;
-            else if (encoder == DriveProductResolution.VeryHigh)
+            else if (encoder == DriveProductResolution.Bit23)
                 maxEncoderPulse = (int)Math.Pow(2, 23) * 10;
             else
                 maxEncoderPulse = (int)Math.Pow(2, 17) * 10;
@@ -302,7 +302,7 @@ namespace ServoUI.app.views
             // gives 600.
             int speedBandWidth = AutoTuneBWList[parameters.ResponseLevel - 1];
             Dictionary<string, double> parameterList = new Dictionary<string, double>();
-            if (TargetDriveModel == DriveProductModel.MSParkNew)
+            if (TargetDriveModel == DriveProductModel.ISA_8E)
             {
                 parameterList.Add("PB.101", parameters.ResponseLevel);
                 parameterList.Add("PB.119", parameters.ResonanceFrequency);

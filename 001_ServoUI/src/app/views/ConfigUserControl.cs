@@ -233,12 +233,12 @@ namespace ServoUI.app.views
                 if (this.SetupProductComboBox.SelectedItem.ToString().Contains("X"))
                 {
                     InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_SAMPLING_FREQUENCY, 8000);
-                    InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_ENCODER_RESOLUTION, DriveProductResolution.Driver_17bit);
+                    InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_ENCODER_RESOLUTION, DriveProductResolution.Bit17);
                 }
                 else
                 {
                     InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_SAMPLING_FREQUENCY, 10000);
-                    InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_ENCODER_RESOLUTION, DriveProductResolution.Driver_20bit);
+                    InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_ENCODER_RESOLUTION, DriveProductResolution.Bit20);
                 }
             }
             else if (this.SetupProductComboBox.SelectedItem.ToString().Contains("ISA-8"))
@@ -246,7 +246,7 @@ namespace ServoUI.app.views
                 supportMsc = false;
                 this.IsUSBCommunication = true;
                 InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_SAMPLING_FREQUENCY, 16000);
-                InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_ENCODER_RESOLUTION, DriveProductResolution.Driver_23bit);
+                InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_ENCODER_RESOLUTION, DriveProductResolution.Bit23);
                 // This model always uses station 0x7F with the station list locked. "7F" matches
                 // the X2 item format.
                 CommandManager.CmdInst.CommandConfig.SetDriveStationID(0x7F);
@@ -257,7 +257,7 @@ namespace ServoUI.app.views
             {
                 supportMsc = false;
                 InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_SAMPLING_FREQUENCY, 10000);
-                InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_ENCODER_RESOLUTION, DriveProductResolution.Driver_20bit);
+                InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_ENCODER_RESOLUTION, DriveProductResolution.Bit20);
             }
             
             CommandManager.CmdInst.CommandConfig.SetCurrentProduct(this.SetupProductComboBox.SelectedItem.ToString());
@@ -493,7 +493,7 @@ namespace ServoUI.app.views
             // Cleared first so that an exception in GetDriveOption leaves null, and the completion
             // handler then takes the failure path.
             m_lDriveInfo = null;
-            m_lDriveInfo = CommandManager.CmdInst.CommandConfig.GetDriveOption(ConnectMethod.OFFLINE_SCAN);
+            m_lDriveInfo = CommandManager.CmdInst.CommandConfig.GetDriveOption(ConnectMethod.Auto);
         }
 
         private void bwAutoDetect_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -516,7 +516,7 @@ namespace ServoUI.app.views
                                 // port becomes the default that DefaultConnectionExist tests.
                                 CommandManager.CmdInst.CommandConfig.SaveConnection("123");
 
-                                if (CommandManager.CmdInst.CommandConfig.DefaultConnectionExist() == ConnectStatus.CONNECTED)
+                                if (CommandManager.CmdInst.CommandConfig.DefaultConnectionExist() == ConnectStatus.ConnectSuccess)
                                 {
                                     CommandManager.CmdInst.CommandConfig.SetLatencyTimerOfDongle(1);
                                     refreshSystemInfo();
@@ -580,7 +580,7 @@ namespace ServoUI.app.views
             m_lDriveInfo = null;
             // Same hand-over through m_lDriveInfo as the auto-detect worker. e.Argument is the
             // ComPort built on the UI thread.
-            m_lDriveInfo = CommandManager.CmdInst.CommandConfig.GetDriveOption(ConnectMethod.OFFLINE_MANUAL, e.Argument);
+            m_lDriveInfo = CommandManager.CmdInst.CommandConfig.GetDriveOption(ConnectMethod.Manual, e.Argument);
         }
 
         private void bwManualConnect_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -603,7 +603,7 @@ namespace ServoUI.app.views
                             {
                                 CommandManager.CmdInst.CommandConfig.SaveConnection("123");
 
-                                if (CommandManager.CmdInst.CommandConfig.DefaultConnectionExist() == ConnectStatus.CONNECTED)
+                                if (CommandManager.CmdInst.CommandConfig.DefaultConnectionExist() == ConnectStatus.ConnectSuccess)
                                 {
                                     CommandManager.CmdInst.CommandConfig.SetLatencyTimerOfDongle(1);
                                     refreshSystemInfo();
@@ -737,7 +737,7 @@ namespace ServoUI.app.views
             string sProduct = string.Empty;
             int iSamplingFrq = 10000;
             DriveProductModel eSystemModel = (DriveProductModel)InfoCenter.GetInst().GetSettingsValue(SystemSettingsType.TYPE_PRODUCT_MODEL);
-            DriveProductResolution eEncoderRes = DriveProductResolution.Driver_20bit;
+            DriveProductResolution eEncoderRes = DriveProductResolution.Bit20;
 
             DriveProductInfo prodInfo = CommandManager.CmdInst.CommandConfig.GetProductCode();
             // On reconnection only the model is checked against the one already in settings.
@@ -783,7 +783,7 @@ namespace ServoUI.app.views
                 sProduct = "ISA-7";
                 iSamplingFrq = 10000;
                 eSystemModel = DriveProductModel.ISA_7;
-                eEncoderRes = DriveProductResolution.Driver_20bit;
+                eEncoderRes = DriveProductResolution.Bit20;
             }
 
             // Any product name containing "8" is treated as a USB link.
@@ -824,7 +824,7 @@ namespace ServoUI.app.views
 
         private void timerReconnect_Tick(object sender, EventArgs e)
         {
-            if (CommandManager.CmdInst.CommandConfig.DefaultConnectionExist() == ConnectStatus.CONNECTED)
+            if (CommandManager.CmdInst.CommandConfig.DefaultConnectionExist() == ConnectStatus.ConnectSuccess)
             {
                 try
                 {

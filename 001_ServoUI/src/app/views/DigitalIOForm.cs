@@ -546,7 +546,7 @@ namespace ServoUI.app.views
         {
             bool bIsMCS = (bool)InfoCenter.GetInst().GetSettingsValue(SystemSettingsType.TYPE_MSC_SUPPORTED);               //是否multi-axis products
             int numOfDI = 0, numOfDO = 0;
-            ServiceAPI.GetInst().GetNumberOfDIOPin(ref numOfDI, ref numOfDO);
+            ServiceAPI.GetInst().GetNumberOfDIOPin(out numOfDI, out numOfDO);
 
             lvDI.Columns[2].Width =  lvDI.Width - lvDI.Columns[0].Width - lvDI.Columns[1].Width - 5;
             lvDO.Columns[2].Width = lvDO.Width - lvDO.Columns[0].Width - lvDO.Columns[1].Width - 5;
@@ -745,7 +745,7 @@ namespace ServoUI.app.views
                     arrVal.Add(((m_tmpDIOSettings[orgKey].IsContactA == true) ? 0x100 : 0) + m_tmpDIOSettings[orgKey].FunctionCode);
                 }
                 
-                if (PageManager.GetInst().WriteParameters("PC-01", arrVal.ToArray()) != ParameterWriteResult.SUCCESS)
+                if (PageManager.GetInst().WriteParameters("PC-01", arrVal.ToArray()) != ParameterWriteResult.Success)
                 {
                     int index = 0; string strError = string.Empty;
                     CommandManager.CmdInst.CommandAll.GetErrorMessage(ref index, ref strError);
@@ -769,11 +769,11 @@ namespace ServoUI.app.views
                         arrVal_tmp.Add(((m_tmpDIOSettings[orgKey].IsContactA == true) ? 0x100 : 0) + m_tmpDIOSettings[orgKey].FunctionCode);
                 }
 
-                if (PageManager.GetInst().WriteParameters("PC.000", arrVal_1.ToArray()) != ParameterWriteResult.SUCCESS) 
+                if (PageManager.GetInst().WriteParameters("PC.000", arrVal_1.ToArray()) != ParameterWriteResult.Success) 
                 {
                     MessageBox.Show("Write DI parameters: Fail!");
                 }
-                if (PageManager.GetInst().WriteParameters("PC.100", arrVal_2.ToArray()) != ParameterWriteResult.SUCCESS)
+                if (PageManager.GetInst().WriteParameters("PC.100", arrVal_2.ToArray()) != ParameterWriteResult.Success)
                 {
                     MessageBox.Show("Write DO parameters: Fail!");
                 }
@@ -796,7 +796,7 @@ namespace ServoUI.app.views
             this.refreshButton_Click(null, null);
 
             int numOfDI = 0, numOfDO = 0;
-            ServiceAPI.GetInst().GetNumberOfDIOPin(ref numOfDI, ref numOfDO);
+            ServiceAPI.GetInst().GetNumberOfDIOPin(out numOfDI, out numOfDO);
             Dictionary<ListViewEx, int> tmpDict = new Dictionary<ListViewEx, int>()
             {
                 { this.lvDI, numOfDI },

@@ -60,7 +60,7 @@ namespace ServoUI.app.views
                 var result = EnableJOG();
                 // ERROR_SERVO_ON_FIRST leaves the jog-mode flag as it was. Any other failure
                 // clears it.
-                if (result == ErrorCode.ERROR_NONE)
+                if (result == ErrorCode.SUCCESS)
                 {
                     InfoCenter.GetInst().SetInfo(this, NotificationInfoType.TYPE_JOG_MODE, true);
                 }
@@ -83,7 +83,7 @@ namespace ServoUI.app.views
             // than SUCCESS the boxes keep their old text.
             var err = (ErrorCode)CommandManager.CmdInst.EnableJOG(ref speed, ref accDecTime);
             if (err != ErrorCode.SUCCESS)
-                return ErrorCode.ERROR_FAIL;
+                return ErrorCode.ERROR;
 
             try
             {
@@ -96,10 +96,10 @@ namespace ServoUI.app.views
             catch
             {
                 System.Console.WriteLine("EnableJOG Exception");
-                return ErrorCode.ERROR_EXCEPTION;
+                return ErrorCode.ERROR;
             }
 
-            return ErrorCode.ERROR_NONE;
+            return ErrorCode.SUCCESS;
         }
 
         private void DisableJOG()
@@ -150,19 +150,19 @@ namespace ServoUI.app.views
                     if ((sender as Button).Name.Contains("up"))
                     {
                         downButton.Enabled = false;
-                        CommandManager.CmdInst.JogRotate(ServoAPI.app.models.DataStructure.MotionState.MOTION_CW_START);
+                        CommandManager.CmdInst.JogRotate(ServoAPI.app.models.DataStructure.MotionState.ROTATE_UP);
                     }
                     else
                     {
                         upButton.Enabled = false;
-                        CommandManager.CmdInst.JogRotate(ServoAPI.app.models.DataStructure.MotionState.MOTION_CCW_START);
+                        CommandManager.CmdInst.JogRotate(ServoAPI.app.models.DataStructure.MotionState.ROTATE_DOWN);
                     }
                 }
                 else
                 {
                     // STOP is always sent, even if nothing started, and then both buttons are
                     // re-enabled.
-                    CommandManager.CmdInst.JogRotate(ServoAPI.app.models.DataStructure.MotionState.MOTION_STOP);
+                    CommandManager.CmdInst.JogRotate(ServoAPI.app.models.DataStructure.MotionState.STOP);
                     upButton.Enabled = true;
                     downButton.Enabled = true;
                 }
@@ -284,7 +284,7 @@ namespace ServoUI.app.views
                 if ((sender as GroupBox).Enabled)
                 {
                     var result = EnableJOG();
-                    if (result == ErrorCode.ERROR_NONE)
+                    if (result == ErrorCode.SUCCESS)
                         InfoCenter.GetInst().SetInfo(this, NotificationInfoType.TYPE_JOG_MODE, true);
                     else if (result != ErrorCode.ERROR_SERVO_ON_FIRST)
                         InfoCenter.GetInst().SetInfo(this, NotificationInfoType.TYPE_JOG_MODE, false);

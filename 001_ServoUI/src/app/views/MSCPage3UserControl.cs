@@ -158,7 +158,7 @@ namespace ServoUI.app.views
                     if (categories[0].ParameterChanged.ContainsKey(paramName))
                     {
                         isEncounted = true;
-                        if (categories[0].ParameterChanged[paramName].Result != ParameterWriteResult.RESULT_SUCCESS)
+                        if (categories[0].ParameterChanged[paramName].Result != ParameterWriteResult.Success)
                         {
                             // The first failed name is prefixed with ": " and the rest are joined
                             // with ", ", e.g. ": PG-12, PG-30".

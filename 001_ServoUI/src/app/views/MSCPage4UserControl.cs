@@ -405,7 +405,7 @@ namespace ServoUI.app.views
 
                         // A failed write keeps the row's red mark and Tag, so the value is sent
                         // again on the next Finalize.
-                        if (paramList[0].ParameterChanged[conditionStr].Result != ParameterWriteResult.SUCCEED)
+                        if (paramList[0].ParameterChanged[conditionStr].Result != ParameterWriteResult.Success)
                         {
                             if (failparam.Equals(string.Empty))
                                 failparam = ": ";

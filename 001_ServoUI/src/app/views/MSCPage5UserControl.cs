@@ -463,7 +463,7 @@ namespace ServoUI.app.views
                     {
                         isTransactionCompleted = true;
 
-                        if (lParam[settingParamName].Result != ParameterWriteResult.SUCCESS || lParam[valueParamName].Result != ParameterWriteResult.SUCCESS)
+                        if (lParam[settingParamName].Result != ParameterWriteResult.Success || lParam[valueParamName].Result != ParameterWriteResult.Success)
                         {
                             if (failList.Equals(String.Empty))
                                 failList = ": ";

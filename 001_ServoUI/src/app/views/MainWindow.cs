@@ -1,7 +1,6 @@
 using ServoUI.app.views;
 using ServoUI.app.views.Tool;
 using ServoUI.Custom;
-using ServoUI.Forms;
 using ServoUI.Properties;
 using System;
 using System.Collections.Generic;
@@ -1006,7 +1005,7 @@ namespace ServoUI.app.views
             this.toolStripStatusLabel1 = new System.Windows.Forms.ToolStripStatusLabel();
             this.lanStripStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.configPanel = new System.Windows.Forms.Panel();
-            this.configUserControl1 = new ServoUI.Forms.ConfigUserControl();
+            this.configUserControl1 = new ServoUI.app.views.ConfigUserControl();
             this.btnHide = new System.Windows.Forms.Button();
             this.paramEditMenuStrip.SuspendLayout();
             this.paramEditStatusStrip.SuspendLayout();

@@ -60,7 +60,7 @@ namespace ServoUI.app.views
             int totalWidth = 0;
             int diRowQty = 0;
             int doRowQty = 0;
-            ServiceAPI.GetInst().GetNumberOfDIOPin(ref diRowQty, ref doRowQty);
+            ServiceAPI.GetInst().GetNumberOfDIOPin(out diRowQty, out doRowQty);
 
             //Adding the correct number of empty rows to the DI Status List View
             DIListView.Items.Clear();

@@ -37,8 +37,8 @@ namespace ServoUI.app.views
         private int m_SIGChannelNo = 0;
 
         int _currentSamplingRate = 10000;
-        HscBaudRate _hscBaudRate = HscBaudRate.HSC_DEFAULT_BAUD;
-        HscUpdateRate _hscTransmiteRate = HscUpdateRate.HSC_DEFAULT_RATE;
+        HscBaudRate _hscBaudRate = HscBaudRate.Baud_Default;
+        HscUpdateRate _hscTransmiteRate = HscUpdateRate.Update_Off;
         short _hscGetDataInterval = 50;
 
         LitGraphControl _targetGraphControl;
@@ -446,13 +446,13 @@ namespace ServoUI.app.views
                 int index = 0;
                 switch (_hscBaudRate)
                 {
-                    case HscBaudRate.HSC_HALF_BAUD:
+                    case HscBaudRate.Baud_450k:
                         switch (_hscTransmiteRate)
                         {
-                            case HscUpdateRate.HSC_HALF_RATE:
+                            case HscUpdateRate.Update_HalfSampling:
                                 index = m_displayTime.Count;
                                 break;
-                            case HscUpdateRate.HSC_FULL_RATE:
+                            case HscUpdateRate.Update_SamplingRate:
                                 if (m_SIGChannelNo == 1)
                                     index = m_displayTime.Count;
                                 else
@@ -463,13 +463,13 @@ namespace ServoUI.app.views
                                 break;
                         }
                         break;
-                    case HscBaudRate.HSC_FULL_BAUD:
+                    case HscBaudRate.Baud_625k:
                         switch (_hscTransmiteRate)
                         {
-                            case HscUpdateRate.HSC_HALF_RATE:
+                            case HscUpdateRate.Update_HalfSampling:
                                 index = m_displayTime.Count;
                                 break;
-                            case HscUpdateRate.HSC_FULL_RATE:
+                            case HscUpdateRate.Update_SamplingRate:
                                 if (m_SIGChannelNo == 1)
                                     index = m_displayTime.Count;
                                 else if (m_SIGChannelNo == 2)
@@ -1223,7 +1223,7 @@ namespace ServoUI.app.views
                     // zeros. For example, 1000 points gives exponent 10 and 1024 slots, with the
                     // last 24 set to 0.
                     UInt32 exponent = (UInt32)Math.Ceiling(Math.Log(num, 2));
-                    ServoUI.app.models.FFT fft = new ServoUI.app.models.FFT();
+                    FFT fft = new FFT();
                     fft.init(exponent);
                     int num1 = (int)Math.Pow(2, exponent);
                     double[] x = new double[(int)num1];
@@ -1248,7 +1248,7 @@ namespace ServoUI.app.views
                     // The bin spacing is the effective sample rate divided by the FFT length. Half
                     // rate halves the sample rate. For example, 10000 Hz over 1024 points gives
                     // bins about 9.77 Hz apart.
-                    num2 = _hscTransmiteRate == HscUpdateRate.HSC_HALF_RATE ? _currentSamplingRate / 2 : _currentSamplingRate;
+                    num2 = _hscTransmiteRate == HscUpdateRate.Update_HalfSampling ? _currentSamplingRate / 2 : _currentSamplingRate;
                     double totalNumber = num2 / (double)num1;
                     for (int i = 0; i < num1; i++)
                     {
@@ -1831,7 +1831,7 @@ namespace ServoUI.app.views
                 // normal path. Otherwise it is written over HSC with a 40 ms pause between writes.
                 if (ServoAPI.app.models.GlobalValues.HighSpeedCommStop)
                 {
-                    if (PageManager.GetInst().WriteParameters(paramName, new int[] { val }) == ParameterWriteResult.SUCCESS)
+                    if (PageManager.GetInst().WriteParameters(paramName, new int[] { val }) == ParameterWriteResult.Success)
                         ok = true;
                 }
                 else
@@ -1883,7 +1883,7 @@ namespace ServoUI.app.views
                     string paramName = row.Cells[0].Value.ToString();
                     int val = 0;
                     System.Threading.Thread.Sleep(40);
-                    if (CommandManager.CmdInst.CommandHsc.ReadHscParameter(paramName, ref val))
+                    if (CommandManager.CmdInst.CommandHsc.ReadHscParameter(paramName, out val))
                     {
                         row.Cells[1].Value = val.ToString();
                     }

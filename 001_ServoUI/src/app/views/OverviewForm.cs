@@ -449,7 +449,7 @@ namespace ServoUI.app.views
             {
                 // Every selected cell that did not report WRITTEN is listed by number in a single
                 // message box.
-                if (oneCell.Result != ParameterWriteResult.WRITTEN)
+                if (oneCell.Result != ParameterWriteResult.Success)
                 {
                     if (errorMessage.Equals(string.Empty))
                         errorMessage = PageManager.GetInst().GetMultiLanguageString("STRING_FAIL_TO_WRITE") + " ";

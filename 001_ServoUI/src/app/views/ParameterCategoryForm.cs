@@ -386,7 +386,7 @@ namespace ServoUI.app.views
                 // and others still highlighted.
                 foreach (ParameterCell p in paraList)
                 {
-                    if (p.Result != ParameterWriteResult.RESULT_WRITE_SUCCESS)
+                    if (p.Result != ParameterWriteResult.Success)
                     {
                         if (!failedList.Equals(string.Empty))
                             failedList += ", ";
@@ -419,7 +419,7 @@ namespace ServoUI.app.views
                         PageManager.GetInst().GetMultiLanguageString("STRING_FAIL_TO_WRITE");
                     // The over-range text depends on the overall result of the call, not on any
                     // single failed cell.
-                    if (result == ParameterWriteResult.RESULT_WRITE_FAIL_OVER_RANGE)
+                    if (result == ParameterWriteResult.Error_OverRange)
                     {
                         msg += PageManager.GetInst().GetMultiLanguageString("STRING_OVER_RANGE");
                     }

@@ -128,7 +128,7 @@ namespace ServoUI.app.views
             ParameterWriteResult result = PageManager.GetInst().SaveParameter(lstCell);
 
             // On failure the cursor is reset and no callback runs; the caller keeps its old value.
-            if (result != ParameterWriteResult.COMPLETED)
+            if (result != ParameterWriteResult.Success)
             {
                 string msg = PageManager.GetInst().GetMultiLanguageString("STRING_FAIL_TO_WRITE") + " " + Text;
                 MessageBox.Show(msg);

@@ -6,12 +6,11 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using System.Threading;
-using ServoAPI.comm;
+using ServoAPI;
 using static ServoAPI.app.models.DataStructure;
 
-using ServoUI.infra;
 using ServoUI.app.views;
-using CommandManager;
+using static ServoUI.CommandManager;
 
 namespace ServoUI.app.views
 {
@@ -55,8 +54,12 @@ namespace ServoUI.app.views
             get { return chkOneWayRepeat.Checked; }
         }
         private UniqueCmdDataPacketBuilder _posCmdHdr = null;
-        private MotionState _currentDirection = MotionState.MOVE_UP;
-        private MotionState m_currentState = MotionState.STATE_IDLE;
+        private MotionState _currentDirection = MotionState.ROTATE_UP;
+        /// <summary>
+        /// The page's own state of the move (not a drive command).
+        /// </summary>
+        private enum MoveState { STATE_IDLE, STATE_RUNNING, MOVE_PAUSE, MOVE_STOP, MOVE_ABORT }
+        private MoveState m_currentState = MoveState.STATE_IDLE;
         private Thread m_CheckStateThread = null;
         private Action ResetToDefault;
 
@@ -147,9 +150,9 @@ namespace ServoUI.app.views
             _posCmdHdr.IsOneWayRepeat = _isOneWayRepeat;
             // The direction comes from the control name, and only "upButton" contains "up".
             // Renaming either button changes the direction it sends.
-            _currentDirection = (sender as Button).Name.Contains("up") ? MotionState.MOVE_UP : MotionState.MOVE_DOWN;
+            _currentDirection = (sender as Button).Name.Contains("up") ? MotionState.ROTATE_UP : MotionState.ROTATE_DOWN;
 
-            if(CmdInst.ExecuteMotionCmd(_posCmdHdr, _currentDirection) != CommandErrorType.ERROR_NONE)
+            if(CmdInst.ExecuteMotionCmd(_posCmdHdr, _currentDirection) != ErrorCode.SUCCESS)
             {
                 MessageBox.Show(PageManager.GetInst().GetMultiLanguageString("STRING_FAIL"));
                 return;
@@ -158,7 +161,7 @@ namespace ServoUI.app.views
             {
                 // The state must be RUNNING before the thread starts, or the thread would find an
                 // idle state on its first pass and keep sleeping.
-                m_currentState = MotionState.STATE_RUNNING;
+                m_currentState = MoveState.STATE_RUNNING;
 
                 m_CheckStateThread = new Thread(this.checkMotionState);
                 m_CheckStateThread.Name = "checkMotionState";
@@ -189,28 +192,28 @@ namespace ServoUI.app.views
             // 暫停
             if (pauseButton.Text.Equals(m_comResMgr.GetString("pauseButton.Text")))
             {
-                if (CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOVE_PAUSE) != CommandErrorType.ERROR_NONE)
+                if (CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.PAUSE) != ErrorCode.SUCCESS)
                 {
                     MessageBox.Show( PageManager.GetInst().GetMultiLanguageString("STRING_FAIL") );
                     return;
                 }
                 else
                 {
-                    m_currentState = MotionState.MOVE_PAUSE;
+                    m_currentState = MoveState.MOVE_PAUSE;
                     pauseButton.Text = PageManager.GetInst().GetMultiLanguageString("STRING_RESUME");
                 }
             }
             // 執行
             else
             {
-                if (CmdInst.ExecuteMotionCmd(_posCmdHdr, _currentDirection) != CommandErrorType.ERROR_NONE)
+                if (CmdInst.ExecuteMotionCmd(_posCmdHdr, _currentDirection) != ErrorCode.SUCCESS)
                 {
                     MessageBox.Show(PageManager.GetInst().GetMultiLanguageString("STRING_FAIL"));
                     return;
                 }
                 else
                 {
-                    m_currentState = MotionState.STATE_RUNNING;
+                    m_currentState = MoveState.STATE_RUNNING;
                     pauseButton.Text = m_comResMgr.GetString("pauseButton.Text");
                 }
             }
@@ -228,8 +231,8 @@ namespace ServoUI.app.views
             reset();
             // Setting the state to MOVE_STOP makes the polling thread leave its loop on its next
             // pass, which happens within about one second.
-            m_currentState = MotionState.MOVE_STOP;
-            CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOVE_STOP);
+            m_currentState = MoveState.MOVE_STOP;
+            CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.STOP);
         }
 
         // 強制停止按鈕
@@ -242,9 +245,9 @@ namespace ServoUI.app.views
             }
 
             reset();
-            m_currentState = MotionState.MOVE_ABORT;
-            CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOVE_ABORT);
-            // Unchecking servo-on fires chkServoOn_CheckedChanged, which sends MOVE_DISABLE when
+            m_currentState = MoveState.MOVE_ABORT;
+            CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.FORCE_STOP);
+            // Unchecking servo-on fires chkServoOn_CheckedChanged, which sends SERVO_OFF when
             // servo-on is supported.
             chkServoOn.Checked = false; // disable SON
         }
@@ -289,9 +292,9 @@ namespace ServoUI.app.views
                         // After reconnecting, the electronic gear state is sent again so the drive
                         // matches the checkbox.
                         if (_isElectronicGearValid)
-                            CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOVE_ELECTRONIC_GEAR_VALID);
+                            CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.E_GEAR_ON);
                         else
-                            CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOVE_ELECTRONIC_GEAR_INVALID);
+                            CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.E_GEAR_OFF);
                     }
                 }
             }
@@ -325,11 +328,11 @@ namespace ServoUI.app.views
                         _posCmdHdr = CmdInst.EnablePositionMode(PageType.POSITION);
                         InfoCenter.GetInst().SetInfo(this, NotificationInfoType.TYPE_POSITION_MODE, true, PageType.NONE);
                         if (_isElectronicGearValid)
-                            CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOVE_ELECTRONIC_GEAR_VALID);
+                            CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.E_GEAR_ON);
                         // When capture ends, the gear and servo-on choices are sent again before
                         // the controls are re-enabled.
                         if (_isServoOn)
-                            CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOVE_ENABLE);
+                            CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.SERVO_ON);
                         reset();
                     }
                 }
@@ -378,7 +381,7 @@ namespace ServoUI.app.views
         {
             while(true)
             {
-                if (m_currentState == MotionState.STATE_RUNNING)
+                if (m_currentState == MoveState.STATE_RUNNING)
                 {
                     // While high-speed capture runs, the drive is not polled. The move is still
                     // treated as running, and the loop checks again every second.
@@ -404,8 +407,8 @@ namespace ServoUI.app.views
                         break;
                     }
                 }
-                else if (m_currentState == MotionState.MOVE_STOP ||
-                         m_currentState == MotionState.MOVE_ABORT)
+                else if (m_currentState == MoveState.MOVE_STOP ||
+                         m_currentState == MoveState.MOVE_ABORT)
                     break;
                 Thread.Sleep(1000);
             }
@@ -463,7 +466,7 @@ namespace ServoUI.app.views
                 return;
             // _posCmdHdr is null when the form opened without a connection, so no enable command
             // can be sent until one exists.
-            if (_posCmdHdr != null) CmdInst.ExecuteMotionCmd(_posCmdHdr, _isServoOn ? MotionState.MOVE_ENABLE : MotionState.MOVE_DISABLE);
+            if (_posCmdHdr != null) CmdInst.ExecuteMotionCmd(_posCmdHdr, _isServoOn ? MotionState.SERVO_ON : MotionState.SERVO_OFF);
             operateGroupBox.Enabled = _isServoOn;
         }
 
@@ -473,7 +476,7 @@ namespace ServoUI.app.views
                 return;
             // This sends the command even when _posCmdHdr is null, because only the connection
             // state is checked.
-            CmdInst.ExecuteMotionCmd(_posCmdHdr, _isElectronicGearValid ? MotionState.MOVE_ELECTRONIC_GEAR_VALID : MotionState.MOVE_ELECTRONIC_GEAR_INVALID);
+            CmdInst.ExecuteMotionCmd(_posCmdHdr, _isElectronicGearValid ? MotionState.E_GEAR_ON : MotionState.E_GEAR_OFF);
         }
 
         protected override void Dispose(bool disposing)

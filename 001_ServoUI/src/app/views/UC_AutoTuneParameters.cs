@@ -324,14 +324,14 @@ namespace ServoUI.app.views
                 paramList.Add(new ParameterCell(lvi.SubItems[0].Text, lvi.SubItems[2].Text));
             }
             ParameterWriteResult result = PageManager.GetInst().SaveParameter(paramList);
-            if (result == ParameterWriteResult.SUCCESS)
+            if (result == ParameterWriteResult.Success)
             {
                 MessageBox.Show(PageManager.GetInst().GetMultiLanguageString("STRING_SUCCESS"));
             }
             else
             {
                 String errorString = PageManager.GetInst().GetMultiLanguageString("STRING_FAIL_TO_WRITE");
-                if (result == ParameterWriteResult.FAILED_OUT_OF_RANGE)
+                if (result == ParameterWriteResult.Error_OverRange)
                 {
                     errorString += PageManager.GetInst().GetMultiLanguageString("STRING_OVER_RANGE");
                 }

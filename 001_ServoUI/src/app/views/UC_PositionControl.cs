@@ -187,7 +187,7 @@ namespace ServoUI.app.views
 
         private void btnStart_Click(object sender, EventArgs e)
         {
-            var retCode = ErrorCode.HOST_ERR_NONE;
+            var retCode = ErrorCode.SUCCESS;
             var distance = (uint)0;
             var motorSpeed = (ushort)0;
             var accDecTime = (ushort) 0;
@@ -223,20 +223,20 @@ namespace ServoUI.app.views
                     // SelectedIndex 1 selects the second system type; index 0 is set as the
                     // default in the constructor.
                     retCode = CommandManager.CmdInst.StartAutoTuning(cbSystemType.SelectedIndex == 1 ? true : false);
-                    if (retCode != ErrorCode.HOST_ERR_NONE)
+                    if (retCode != ErrorCode.SUCCESS)
                     {
                         Console.WriteLine("StartAutoTuning failed!");
                     }
                 }
                 // Position mode
-                _posCmdHdr = CommandManager.CmdInst.GetUniqueCmdHandler(UniqueCommandType.UCT_POSITION);
+                _posCmdHdr = CommandManager.CmdInst.GetUniqueCmdHandler(UniqueCommandType.POSITION);
                 // The position handler is fetched and driven in both modes; in Auto_Tuning the
                 // same handler carries the tuning move, so this block runs after StartAutoTuning
                 // regardless of its result.
                 if ((bool)InfoCenter.GetInst().GetSettingsValue(SystemSettingsType.TYPE_SON_SUPPORTED))
                 {
-                    retCode = CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOTION_SERVO_ON, true);
-                    if (retCode != ErrorCode.HOST_ERR_NONE)
+                    retCode = CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.SERVO_ON, true);
+                    if (retCode != ErrorCode.SUCCESS)
                     {
                         Console.WriteLine("Cannot servo on");
                     }
@@ -250,9 +250,9 @@ namespace ServoUI.app.views
                 _posCmdHdr.DwellTime = dwellTime;
                 _posCmdHdr.IsOneWayRepeat = false;
                 retCode = CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr,
-                                                                  chkMotorDirectionDown.Checked ? MotionState.MOTION_POSITION_REVERSAL : MotionState.MOTION_POSITION_FORWARD,
+                                                                  chkMotorDirectionDown.Checked ? MotionState.ROTATE_DOWN : MotionState.ROTATE_UP,
                                                                   true);
-                if (retCode != ErrorCode.HOST_ERR_NONE)
+                if (retCode != ErrorCode.SUCCESS)
                 {
                     Console.WriteLine("Cannot start position mode");
                 }
@@ -277,14 +277,14 @@ namespace ServoUI.app.views
         /// </summary>
         private void btnStop_Click(object sender, EventArgs e)
         {
-            CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOTION_SLOW_STOP, true);
+            CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.STOP, true);
             // Only Auto_Tuning turns the servo off here; in Position mode the servo stays on so
             // the jog buttons can be used again.
             if (m_currentMode == ControlMode.Auto_Tuning)
             {
                 if ((bool)InfoCenter.GetInst().GetSettingsValue(SystemSettingsType.TYPE_SON_SUPPORTED))
                 {
-                    CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOTION_SERVO_OFF, true);
+                    CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.SERVO_OFF, true);
                     if (chkServoOn.Checked) chkServoOn.Checked = false;
                 }
                 CommandManager.CmdInst.StopAutoTuning();
@@ -328,10 +328,10 @@ namespace ServoUI.app.views
             {
                 autoTuneTimer.Stop();
                 positionTimer.Stop();
-                CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOTION_SLOW_STOP, true);
+                CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.STOP, true);
                 if (m_currentMode == ControlMode.Auto_Tuning
                     && (bool)InfoCenter.GetInst().GetSettingsValue(SystemSettingsType.TYPE_SON_SUPPORTED))
-                    CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOTION_SERVO_OFF, true);
+                    CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.SERVO_OFF, true);
                 CommandManager.CmdInst.StopAutoTuning();
                 MessageBox.Show(PageManager.GetInst().GetMultiLanguageString("STRING_DISTANCE_TOO_SHORT"));
                 if (StatusCallbackFunc != null)
@@ -413,7 +413,7 @@ namespace ServoUI.app.views
                 {
                     if ((bool)InfoCenter.GetInst().GetSettingsValue(SystemSettingsType.TYPE_SON_SUPPORTED))
                     {
-                        CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOTION_SERVO_OFF, true);
+                        CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.SERVO_OFF, true);
                         if (chkServoOn.Checked) chkServoOn.Checked = false;
                     }
                     AutoTuningParameters = PageManager.GetInst().GetAutoTuningInfo();
@@ -488,12 +488,12 @@ namespace ServoUI.app.views
                 _posCmdHdr.IsOneWayRepeat = chkOneWayRepeat.Checked;
 
                var ret = CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr,
-                                                                 (sender as Button).Name.Contains("Up") ? MotionState.MOTION_POSITION_FORWARD : MotionState.MOTION_POSITION_REVERSAL, 
+                                                                 (sender as Button).Name.Contains("Up") ? MotionState.ROTATE_UP : MotionState.ROTATE_DOWN, 
                                                                  true);
 
                // Buttons and polling change only when the command succeeded, so a failed jog
                // leaves the controls as they were.
-               if (ret != ErrorCode.HOST_ERR_NONE)
+               if (ret != ErrorCode.SUCCESS)
                {
                    MessageBox.Show(PageManager.GetInst().GetMultiLanguageString("STRING_FAIL"));
                }
@@ -518,7 +518,7 @@ namespace ServoUI.app.views
             if (!(bool)InfoCenter.GetInst().GetSettingsValue(SystemSettingsType.TYPE_SON_SUPPORTED))
                 return;
 
-            _posCmdHdr = CommandManager.CmdInst.GetUniqueCmdHandler(UniqueCommandType.UCT_POSITION);
+            _posCmdHdr = CommandManager.CmdInst.GetUniqueCmdHandler(UniqueCommandType.POSITION);
             if ((sender as CheckBox).Checked)
             {
                 if (PageManager.GetInst().IsConnected())
@@ -527,7 +527,7 @@ namespace ServoUI.app.views
                     // The servo command is sent only when auto-tuning mode is set, but the jog
                     // buttons are enabled either way.
                     if((bool)InfoCenter.GetInst().GetSettingsValue(SystemSettingsType.TYPE_AUTO_TUNING_MODE))
-                        CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOTION_SERVO_ON, true);
+                        CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.SERVO_ON, true);
                     else Console.WriteLine("UC position SERVO_ON no needed");
                     this.Cursor = Cursors.Default;
                     btnRotateUp.Enabled = true;
@@ -540,7 +540,7 @@ namespace ServoUI.app.views
                 {
                     this.Cursor = Cursors.WaitCursor;
                     if ((bool)InfoCenter.GetInst().GetSettingsValue(SystemSettingsType.TYPE_AUTO_TUNING_MODE))
-                        CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.MOTION_SERVO_OFF, true);
+                        CommandManager.CmdInst.ExecuteMotionCmd(_posCmdHdr, MotionState.SERVO_OFF, true);
                     else Console.WriteLine("UC position SERVO_OFF no needed");
                     positionTimer.Stop();
                     this.Cursor = Cursors.Default;
@@ -617,8 +617,8 @@ namespace ServoUI.app.views
 
         private void chkGearInvalid_CheckedChanged(object sender, EventArgs e)
         {
-            CommandManager.CmdInst.ExecuteMotionCmd(CommandManager.CmdInst.GetUniqueCmdHandler(UniqueCommandType.UCT_POSITION),
-                                                    chkGearInvalid.Checked ? MotionState.MOTION_ELEC_GEAR_INVALID : MotionState.MOTION_CANCEL_ELEC_GEAR_INVALID,
+            CommandManager.CmdInst.ExecuteMotionCmd(CommandManager.CmdInst.GetUniqueCmdHandler(UniqueCommandType.POSITION),
+                                                    chkGearInvalid.Checked ? MotionState.E_GEAR_OFF : MotionState.E_GEAR_ON,
                                                     true);
         }
 
@@ -628,8 +628,8 @@ namespace ServoUI.app.views
             if (this.Enabled)
             {
                 if (chkGearInvalid.Checked)
-                    CommandManager.CmdInst.ExecuteMotionCmd(CommandManager.CmdInst.GetUniqueCmdHandler(UniqueCommandType.UCT_POSITION), 
-                                                            MotionState.MOTION_ELEC_GEAR_INVALID, 
+                    CommandManager.CmdInst.ExecuteMotionCmd(CommandManager.CmdInst.GetUniqueCmdHandler(UniqueCommandType.POSITION), 
+                                                            MotionState.E_GEAR_OFF, 
                                                             true);
             }
             else if(!this.Enabled && chkServoOn.Checked) 

@@ -1,5 +1,4 @@
-using CommandManager;
-using PageManager;
+using static ServoUI.CommandManager;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -38,7 +37,12 @@ namespace ServoUI.app.views
         /// Shared with the polling thread without a lock; the UI thread writes it and
         /// checkMotionState only reads it.
         /// </summary>
-        private ServoAPI.app.models.DataStructure.MotionState _currentPositionState = ServoAPI.app.models.DataStructure.MotionState.NONE;
+        private PositionState _currentPositionState = PositionState.NONE;
+        /// <summary>
+        /// The page's own state of position mode (not a drive command): off, servo on and idle,
+        /// moving, stopped.
+        /// </summary>
+        private enum PositionState { NONE, HOLD, DISTINVALID, STOP }
         /// <summary>
         /// Position command handle; null while the servo is off in position mode, created on servo
         /// on or on first move.
@@ -91,7 +95,7 @@ namespace ServoUI.app.views
                 _parameterValue.Add(tbMotorSpeed, _orgSettings.Speed);
                 _parameterValue.Add(tbAccDecTime, _orgSettings.AccTime);
 
-                return ErrorCode.NONE;
+                return ErrorCode.SUCCESS;
             }
             else
             {
@@ -175,10 +179,10 @@ namespace ServoUI.app.views
                 {
                     // Reset is sent before leaving position mode, while the handle is still valid;
                     // the handle is dropped afterwards.
-                    CmdInst.ExecuteMotionCmd(_posCmdHdr, ServoAPI.app.models.DataStructure.MotionState.RST, true);
+                    CmdInst.ExecuteMotionCmd(_posCmdHdr, ServoAPI.app.models.DataStructure.MotionState.ACTIVE, true);
                     CmdInst.DisablePositionMode(PageType.SCOPE);
                     _posCmdHdr = null;
-                    _currentPositionState = ServoAPI.app.models.DataStructure.MotionState.NONE;
+                    _currentPositionState = PositionState.NONE;
                 }
             }
             else
@@ -201,9 +205,9 @@ namespace ServoUI.app.views
                     // Gear state follows the check box from the start, since its own handler only
                     // reacts to later changes.
                     _posCmdHdr = CmdInst.EnablePositionMode(PageType.SCOPE);
-                    CmdInst.ExecuteMotionCmd(_posCmdHdr, ServoAPI.app.models.DataStructure.MotionState.SERVOON, true);
-                    if (chkGearInvalid.Checked) CmdInst.ExecuteMotionCmd(_posCmdHdr, ServoAPI.app.models.DataStructure.MotionState.GEARINVALID, true);
-                    _currentPositionState = ServoAPI.app.models.DataStructure.MotionState.HOLD;
+                    CmdInst.ExecuteMotionCmd(_posCmdHdr, ServoAPI.app.models.DataStructure.MotionState.SERVO_ON, true);
+                    if (chkGearInvalid.Checked) CmdInst.ExecuteMotionCmd(_posCmdHdr, ServoAPI.app.models.DataStructure.MotionState.E_GEAR_OFF, true);
+                    _currentPositionState = PositionState.HOLD;
                 }
             }
             // Flipped last so both branches above see the state from before the click.
@@ -233,17 +237,17 @@ namespace ServoUI.app.views
             _posCmdHdr.DwellTime = Convert.ToUInt16(tbDwellTime.Text);
 
             CmdInst.ExecuteMotionCmd(_posCmdHdr, (sender as Button).Name.Equals(btnPositionRotateUp.Name) ? 
-                ServoAPI.app.models.DataStructure.MotionState.POSITIVE : ServoAPI.app.models.DataStructure.MotionState.NAGATIVE, true);
+                ServoAPI.app.models.DataStructure.MotionState.ROTATE_UP : ServoAPI.app.models.DataStructure.MotionState.ROTATE_DOWN, true);
             // Set before the thread starts so the first poll already waits for completion instead
             // of exiting at once.
-            _currentPositionState = ServoAPI.app.models.DataStructure.MotionState.DISTINVALID;
+            _currentPositionState = PositionState.DISTINVALID;
             _checkPositionStateThread.Start();
         }
 
         private void btnPositionStop_Click(object sender, EventArgs e)
         {
             CmdInst.ExecuteMotionCmd(_posCmdHdr, ServoAPI.app.models.DataStructure.MotionState.STOP, true);
-            _currentPositionState = ServoAPI.app.models.DataStructure.MotionState.STOP;
+            _currentPositionState = PositionState.STOP;
             btnPositionRotateUp.Enabled = true;
             btnPositionRotateDown.Enabled = true;
             btnPositionStop.Enabled = false;
@@ -251,24 +255,24 @@ namespace ServoUI.app.views
 
         /// <summary>
         /// Runs off the UI thread. Polls every 800 ms until the drive reports the move done, then
-        /// sends HOLD; it also exits when Stop or servo off set STOP or NONE.
+        /// sends ACTIVE (move bits cleared); it also exits when Stop or servo off set STOP or NONE.
         /// </summary>
         private void checkMotionState()
         {
             while(true)
             {
-                if(_currentPositionState == ServoAPI.app.models.DataStructure.MotionState.DISTINVALID)
+                if(_currentPositionState == PositionState.DISTINVALID)
                 {
                     bool isOK = false;
                     PageManager.GetInst().GetPositionModeData2(ref isOK);
                     if(isOK)
                     {
-                        CmdInst.ExecuteMotionCmd(_posCmdHdr, ServoAPI.app.models.DataStructure.MotionState.HOLD, true);
+                        CmdInst.ExecuteMotionCmd(_posCmdHdr, ServoAPI.app.models.DataStructure.MotionState.ACTIVE, true);
                         break;
                     }
                 }
-                else if(_currentPositionState == ServoAPI.app.models.DataStructure.MotionState.STOP ||
-                        _currentPositionState == ServoAPI.app.models.DataStructure.MotionState.NONE)
+                else if(_currentPositionState == PositionState.STOP ||
+                        _currentPositionState == PositionState.NONE)
                 {
                     break;
                 }
@@ -317,7 +321,7 @@ namespace ServoUI.app.views
                 {
                     // When the stop command fails, jog mode is disabled entirely so the motor does
                     // not keep turning.
-                    if (CmdInst.JogRotate(ServoAPI.app.models.DataStructure.MotionState.STOP) != ErrorCode.NONE)
+                    if (CmdInst.JogRotate(ServoAPI.app.models.DataStructure.MotionState.STOP) != ErrorCode.SUCCESS)
                         CmdInst.DisableJOG(PageType.SCOPE);
                 }
             }
@@ -331,12 +335,12 @@ namespace ServoUI.app.views
             if ((sender as Button).Name.Equals(btnJogRotateUp.Name))
             {
                 btnJogRotateDown.Enabled = false;
-                JogRotate(Rotation.START, ServoAPI.app.models.DataStructure.MotionState.POSITIVE);
+                JogRotate(Rotation.START, ServoAPI.app.models.DataStructure.MotionState.ROTATE_UP);
             }
             else
             {
                 btnJogRotateUp.Enabled = false;
-                JogRotate(Rotation.START, ServoAPI.app.models.DataStructure.MotionState.NAGATIVE);
+                JogRotate(Rotation.START, ServoAPI.app.models.DataStructure.MotionState.ROTATE_DOWN);
             }
         }
 
@@ -466,7 +470,7 @@ namespace ServoUI.app.views
             if (_currentType == TestModeType.POSITION)
             {
                 CmdInst.ExecuteMotionCmd(_posCmdHdr, chkGearInvalid.Checked ? 
-                    ServoAPI.app.models.DataStructure.MotionState.GEARINVALID : ServoAPI.app.models.DataStructure.MotionState.GEARVALID, true);
+                    ServoAPI.app.models.DataStructure.MotionState.E_GEAR_OFF : ServoAPI.app.models.DataStructure.MotionState.E_GEAR_ON, true);
             }
         }
     }

@@ -102,7 +102,7 @@ namespace ServoUI.app.views{
 	public class SlidingZoomDataEventArgs : EventArgs {
 	    public int ChannelNo { get; set; }
 		public System.String ChannelName { get; set; }
-	    public LitGraph.CurveList Curves { get; set; }
+	    public global::LitGraph.CurveList Curves { get; set; }
 		/// <summary>
 		/// dx and dy are separate lists: dx holds one value per sample, and each dy entry is an
 		/// array of values.

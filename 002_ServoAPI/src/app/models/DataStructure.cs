@@ -627,6 +627,8 @@ namespace ServoAPI.app.models
             ISA_7 = 0x01,
             ISA_7X = 0x02,
             ISA_8E = 0x03,
+            ASDB2 = 0x04,
+            HCP = 0x05,
         }
 
         public enum DriveProductMotor : byte {
@@ -816,8 +818,20 @@ namespace ServoAPI.app.models
             AUTO_TUNING=4,
             ECAM=5,
             MACHINE_ANALYSIS=6,
-            MODEL_CODE=7
+            MODEL_CODE=7,
+            LUT_ACTION=8,
+            SOFT_SENSOR=9,
+            ALARM=10,
+            POSITION_GAIN=11
+        }
 
+        /// <summary>
+        /// Index of a group in the MSC page's parameter list (MSCForm adds PG, PH, PJ in that order).
+        /// </summary>
+        public enum ParameterCategory : int
+        {
+            MSC_INSTRUCTION_PH = 1,
+            MSC_INSTRUCTION_PJ = 2
         }
 
         public enum eCam_CMD : int

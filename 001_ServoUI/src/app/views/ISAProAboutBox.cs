@@ -1,0 +1,46 @@
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace ServoUI.app.views
+{
+    /// <summary>
+    /// Help > About: the program name and the assembly version.
+    /// </summary>
+    public class ISAProAboutBox : Form
+    {
+        public ISAProAboutBox()
+        {
+            Label nameLabel = new Label()
+            {
+                Text = Application.ProductName,
+                Font = new Font("Calibri", 14F, FontStyle.Bold),
+                Location = new Point(12, 12),
+                Size = new Size(260, 28)
+            };
+            Label versionLabel = new Label()
+            {
+                Text = "Version " + Assembly.GetExecutingAssembly().GetName().Version.ToString(),
+                Location = new Point(12, 44),
+                Size = new Size(260, 20)
+            };
+            Button okButton = new Button() { Text = "OK", Location = new Point(197, 74), Size = new Size(75, 27), DialogResult = DialogResult.OK };
+
+            this.SuspendLayout();
+            this.ClientSize = new Size(284, 113);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.AcceptButton = okButton;
+            this.CancelButton = okButton;
+            this.Name = "ISAProAboutBox";
+            this.Text = "About " + Application.ProductName;
+            this.Controls.Add(nameLabel);
+            this.Controls.Add(versionLabel);
+            this.Controls.Add(okButton);
+            this.ResumeLayout(false);
+        }
+    }
+}
