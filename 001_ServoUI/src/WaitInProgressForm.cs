@@ -18,6 +18,9 @@ namespace ServoUI
         private readonly object _threadLock = new object();
         private Thread _uiThread = null;
         private readonly ManualResetEvent _handleReady = new ManualResetEvent(false);
+        private const string WaitText = "Please wait";
+        private Label waitLabel;
+        private System.Windows.Forms.Timer dotTimer;
 
         public static WaitInProgressForm GetInstance()
         {
@@ -33,19 +36,21 @@ namespace ServoUI
         {
             // Only managed objects are made here; the window handles are created on the form's
             // own thread (see runMessageLoop).
-            Label label = new Label()
+            this.waitLabel = new Label()
             {
-                Text = "Please wait...",
-                Dock = DockStyle.Top,
-                Height = 28,
+                Text = WaitText,
+                Dock = DockStyle.Fill,
                 TextAlign = ContentAlignment.MiddleCenter,
                 ForeColor = Color.White
             };
-            ProgressBar bar = new ProgressBar()
+            // The dots move while the indicator is shown; the timer runs on the form's thread.
+            this.dotTimer = new System.Windows.Forms.Timer() { Interval = 500 };
+            this.dotTimer.Tick += (sender, e) =>
+                waitLabel.Text = waitLabel.Text.Length >= WaitText.Length + 3 ? WaitText : waitLabel.Text + ".";
+            this.VisibleChanged += (sender, e) =>
             {
-                Style = ProgressBarStyle.Marquee,
-                MarqueeAnimationSpeed = 30,
-                Dock = DockStyle.Fill
+                waitLabel.Text = WaitText;
+                dotTimer.Enabled = Visible;
             };
 
             this.SuspendLayout();
@@ -55,12 +60,10 @@ namespace ServoUI
             this.StartPosition = FormStartPosition.CenterScreen;
             this.ShowInTaskbar = false;
             this.TopMost = true;
-            this.ClientSize = new Size(200, 52);
-            this.Padding = new Padding(8, 4, 8, 8);
+            this.ClientSize = new Size(160, 40);
             this.Name = "WaitInProgressForm";
             this.Text = "WaitInProgressForm";
-            this.Controls.Add(bar);
-            this.Controls.Add(label);
+            this.Controls.Add(this.waitLabel);
             this.ResumeLayout(false);
         }
 

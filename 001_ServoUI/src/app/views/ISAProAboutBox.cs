@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -11,9 +12,11 @@ namespace ServoUI.app.views
     {
         public ISAProAboutBox()
         {
+            // The name this assembly gives itself (the entry assembly may be another program's).
+            string programName = ((AssemblyProductAttribute)Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyProductAttribute))).Product;
             Label nameLabel = new Label()
             {
-                Text = Application.ProductName,
+                Text = programName,
                 Font = new Font("Calibri", 14F, FontStyle.Bold),
                 Location = new Point(12, 12),
                 Size = new Size(260, 28)
@@ -36,7 +39,7 @@ namespace ServoUI.app.views
             this.AcceptButton = okButton;
             this.CancelButton = okButton;
             this.Name = "ISAProAboutBox";
-            this.Text = "About " + Application.ProductName;
+            this.Text = "About " + programName;
             this.Controls.Add(nameLabel);
             this.Controls.Add(versionLabel);
             this.Controls.Add(okButton);

@@ -89,12 +89,14 @@ namespace ServoUI.app.views
                 (item as ToolStripMenuItem).ForeColor = Color.White;
             }
             configUserControl1.ProductSelected += new EventHandler<ProductSelectEventArgs>(ProductSelected);
-            // Ends the splash thread once the main window is fully set up.
-            t.Abort();
+            // Ends the splash thread once the main window is fully set up: closing the splash ends
+            // its message loop (an aborted thread leaves the window on screen under Mono).
+            _splash.BeginInvoke(new MethodInvoker(_splash.Close));
         }
+        private volatile Splash _splash;
         public void SplashStart()
         {
-            Application.Run(new Splash
+            Application.Run(_splash = new Splash
             {
                 StartPosition = FormStartPosition.CenterScreen
             });

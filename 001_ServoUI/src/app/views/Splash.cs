@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -12,9 +13,11 @@ namespace ServoUI.app.views
     {
         public Splash()
         {
+            // The name this assembly gives itself (the entry assembly may be another program's).
+            string programName = ((AssemblyProductAttribute)Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyProductAttribute))).Product;
             Label nameLabel = new Label()
             {
-                Text = Application.ProductName,
+                Text = programName,
                 Font = new Font("Calibri", 24F, FontStyle.Bold),
                 ForeColor = Color.White,
                 TextAlign = ContentAlignment.MiddleCenter,
@@ -37,7 +40,7 @@ namespace ServoUI.app.views
             this.TopMost = true;
             this.ClientSize = new Size(400, 200);
             this.Name = "Splash";
-            this.Text = Application.ProductName;
+            this.Text = programName;
             this.Controls.Add(nameLabel);
             this.Controls.Add(statusLabel);
             this.ResumeLayout(false);
