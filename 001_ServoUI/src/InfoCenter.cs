@@ -276,7 +276,7 @@ namespace ServoUI
                     _dictSettingsValue.Add(type, settings_value);
                 }
                 // The product name also sets the derived model, e.g. "ISA-7X" gives ISA_7X; any
-                // unknown name gives ISA_NONE. A null value throws at ToString after the name is
+                // unknown name gives NONE. A null value throws at ToString after the name is
                 // already stored.
                 if (type == SystemSettingsType.TYPE_PRODUCT_NAME)
                 {

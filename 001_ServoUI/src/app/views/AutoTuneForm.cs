@@ -138,7 +138,7 @@ namespace ServoUI.app.views
                 setAutoTuningStatus(false);
 
             }
-            // isMSPro is true for every model except MSParkNew, including any model added later.
+            // isMSPro is true for every model except ISA_8E, including any model added later.
             bool isMSPro = (TargetDriveModel == DriveProductModel.ISA_8E ? false : true);
             int maxEncoderPulse = 0;
 
@@ -336,7 +336,7 @@ namespace ServoUI.app.views
                 parameterList.Add("PB-13", parameters.ResonanceDepth);
                 parameterList.Add("PB-14", parameters.ResonanceFrequency2);
                 parameterList.Add("PB-15", parameters.ResonanceDepth2);
-                // The same formulas as the MSParkNew branch, under this model's parameter names.
+                // The same formulas as the ISA_8E branch, under this model's parameter names.
                 // Here width is written to PB-45/PB-46 after the other entries, not beside its
                 // frequency.
                 parameterList.Add("PB-18", Math.Truncate((50000.0/(2 * Math.PI* speedBandWidth * 10))));
