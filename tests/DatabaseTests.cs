@@ -21,7 +21,8 @@ namespace ServoTests
     public class DatabaseTests : IDisposable
     {
         const string Version = "1.2.3.4";
-        static readonly string AppData = Path.Combine(Path.GetTempPath(), "servo-appdata-" + Guid.NewGuid().ToString("N"));
+        // SqliteCore reads APPDATA once, at its first use, which may come before these tests.
+        static readonly string AppData = Environment.GetEnvironmentVariable("APPDATA") ?? Path.Combine(Path.GetTempPath(), "servo-appdata");
         static readonly string DataFolder = Path.Combine(AppData, "ISA-Pro");
 
         // SqliteCore takes the data folder from APPDATA once, before its first use. The native
@@ -53,7 +54,7 @@ namespace ServoTests
         {
             Directory.SetCurrentDirectory(_startDir);
             Directory.Delete(_workDir, true);
-            Directory.Delete(AppData, true);
+            Directory.Delete(DataFolder, true);
             GlobalValues.ProductModel = DriveProductModel.NONE;
         }
 

@@ -1,7 +1,6 @@
 using ServoUI.app.views;
 using ServoUI.app.views.Tool;
 using ServoUI.Custom;
-using ServoUI.Forms;
 using ServoUI.Properties;
 using System;
 using System.Collections.Generic;
@@ -90,12 +89,14 @@ namespace ServoUI.app.views
                 (item as ToolStripMenuItem).ForeColor = Color.White;
             }
             configUserControl1.ProductSelected += new EventHandler<ProductSelectEventArgs>(ProductSelected);
-            // Ends the splash thread once the main window is fully set up.
-            t.Abort();
+            // Ends the splash thread once the main window is fully set up: closing the splash ends
+            // its message loop (an aborted thread leaves the window on screen under Mono).
+            _splash.BeginInvoke(new MethodInvoker(_splash.Close));
         }
+        private volatile Splash _splash;
         public void SplashStart()
         {
-            Application.Run(new Splash
+            Application.Run(_splash = new Splash
             {
                 StartPosition = FormStartPosition.CenterScreen
             });
@@ -1006,7 +1007,7 @@ namespace ServoUI.app.views
             this.toolStripStatusLabel1 = new System.Windows.Forms.ToolStripStatusLabel();
             this.lanStripStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.configPanel = new System.Windows.Forms.Panel();
-            this.configUserControl1 = new ServoUI.Forms.ConfigUserControl();
+            this.configUserControl1 = new ServoUI.app.views.ConfigUserControl();
             this.btnHide = new System.Windows.Forms.Button();
             this.paramEditMenuStrip.SuspendLayout();
             this.paramEditStatusStrip.SuspendLayout();
