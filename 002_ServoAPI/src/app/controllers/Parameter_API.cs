@@ -1817,15 +1817,14 @@ namespace ServoAPI.app.controllers
                 {
                     Array.Clear(bufferData, 0, 240);
                     Array.Copy(data, position, bufferData, 0, 240);
-                    if (WriteCam_EEY(Convert.ToUInt16(Length.ToString()), eeAddress,bufferData) == null)
+                    if (WriteCam_EEY(240, eeAddress,bufferData) == null)
                     {
                         return false;
                     }
                     position += 240;
                     Length -= 240;
-                    // For Y the address moves on by 60 per 240-byte chunk, while for X it moves on
-                    // by 120.
-                    eeAddress += 60;
+                    // 240 bytes are 120 registers, as for X and for the reads.
+                    eeAddress += 120;
                 }
             }
             return true;
@@ -1853,7 +1852,7 @@ namespace ServoAPI.app.controllers
                 {
                     Array.Clear(bufferData, 0, 240);
                     Array.Copy(data, position, bufferData, 0, 240);
-                    if (WriteCam_EEX(Convert.ToUInt16(Length.ToString()), eeAddress, bufferData) == null)
+                    if (WriteCam_EEX(240, eeAddress, bufferData) == null)
                     {
                         return false;
                     }
