@@ -224,18 +224,18 @@ namespace ServoTests
         [Fact]
         public void ECamCurvesAreWrittenReadAndTaken()
         {
-            // 70 points: the Y curve (4 bytes a point) goes in more than one 240-byte chunk.
-            byte[] y = Enumerable.Range(0, 280).Select(i => (byte)(i * 7)).ToArray();
-            byte[] x = Enumerable.Range(0, 70).SelectMany(i => new[] { (byte)(i * 100 >> 8), (byte)(i * 100) }).ToArray();
+            // 130 points: both curves go in more than one 240-byte chunk.
+            byte[] y = Enumerable.Range(0, 520).Select(i => (byte)(i * 7)).ToArray();
+            byte[] x = Enumerable.Range(0, 130).SelectMany(i => new[] { (byte)(i * 100 >> 8), (byte)(i * 100) }).ToArray();
             Assert.True(service.SeteCurve_Y(y));
             Assert.True(service.SeteCurve_X(x));
-            Assert.Equal(y, service.GeteCurve_Y(70, 0xA000));
-            Assert.Equal(x, service.GeteCurve_X(70));
-            Assert.True(service.SeteCam_Flag(70, 1));
+            Assert.Equal(y, service.GeteCurve_Y(130, 0xA000));
+            Assert.Equal(x, service.GeteCurve_X(130));
+            Assert.True(service.SeteCam_Flag(130, 1));
             ushort result = 0, points = 0;
             WaitFor(() => { service.CheckeCam_Process(out result, out points); return result != 0; });
             Assert.Equal(1, result);
-            Assert.Equal(70, points);
+            Assert.Equal(130, points);
         }
 
         [Fact]
