@@ -57,6 +57,7 @@ namespace ServoTests
         {
             ServoCommunication.Disconnect();
             if (pids.Length != 0) Process.Start("kill", pids).WaitForExit();
+            if (control.Length != 0) try { Thread.Sleep(100); Directory.Delete(Path.GetDirectoryName(control), true); } catch (IOException) { }
         }
     }
 
