@@ -5,8 +5,7 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 export APPDATA="${APPDATA:-$HOME/.servo-appdata}"
 mkdir -p "$APPDATA"
-dotnet build tests/ServoTests.csproj -nologo -v q
-dotnet build stubs/drive/Drive.csproj -nologo -v q
+dotnet build ServoUI.slnx -nologo -v q
 # The tests start the stand-in drive on a pseudo-terminal; SerialPort.Open on it needs the shim.
 eval "$(bash stubs/drive/start-drive.sh --build)"
 xvfb-run -a dotnet test tests/ServoTests.csproj --no-build -nologo
