@@ -8,4 +8,6 @@ mkdir -p "$APPDATA"
 dotnet build ServoUI.slnx -nologo -v q
 # The tests start the stand-in drive on a pseudo-terminal; SerialPort.Open on it needs the shim.
 eval "$(bash stubs/drive/start-drive.sh --build)"
-xvfb-run -a dotnet test tests/ServoTests.csproj --no-build -nologo
+xvfb-run -a dotnet test tests/ServoTests.csproj --no-build -nologo --filter "Category!=Program"
+# The program's own run (ProgramFixture) in a second test process.
+xvfb-run -a dotnet test tests/ServoTests.csproj --no-build -nologo --filter "Category=Program"
