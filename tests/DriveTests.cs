@@ -15,12 +15,12 @@ namespace ServoTests
 {
     /// <summary>
     /// Starts socat and the stand-in drive (stubs/drive/start-drive.sh) on the test-only link
-    /// /dev/ttyUSB9 and stops them afterwards. The test process needs the pty shim in LD_PRELOAD
+    /// /dev/ttyUSB9 (or $SERVO_TEST_PORT) and stops them afterwards. The test process needs the pty shim in LD_PRELOAD
     /// (build-and-test.sh sets it).
     /// </summary>
     public sealed class DriveFixture : IDisposable
     {
-        public const string Link = "/dev/ttyUSB9";
+        public static readonly string Link = Environment.GetEnvironmentVariable("SERVO_TEST_PORT") ?? "/dev/ttyUSB9";
         readonly string pids, control;
         int commands;
         /// <summary>
