@@ -52,7 +52,10 @@ namespace ServoTests
         }
 
         /// <summary>Clicks a menu item of the main window by its captions, e.g. Menu("Monitor", "Scope").</summary>
-        public void Menu(params string[] captions) => Ui(() =>
+        public void Menu(params string[] captions) => Ui(() => Item(captions).PerformClick());
+
+        /// <summary>A menu item of the main window by its captions.</summary>
+        public ToolStripMenuItem Item(params string[] captions) => Ui(() =>
         {
             var items = Main.MainMenuStrip.Items;
             ToolStripMenuItem item = null;
@@ -61,8 +64,50 @@ namespace ServoTests
                 item = items.OfType<ToolStripMenuItem>().First(i => i.Text == caption);
                 items = item.DropDownItems;
             }
-            item.PerformClick();
+            return item;
         });
+
+        /// <summary>A control of the main window (the Setup panel's too) by its name.</summary>
+        public T Control<T>(string name) where T : Control => (T)Main.Controls.Find(name, true).Single();
+
+        /// <summary>
+        /// Runs a click that opens a modal dialog (a T; a message box is a Form) without waiting
+        /// for it, and returns the dialog once shown. Close it with Answer.
+        /// </summary>
+        public T Dialog<T>(Action click) where T : Form
+        {
+            Main.BeginInvoke(click);
+            T dialog = null;
+            Assert.True(WaitUntil(() => (dialog = Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f != Main && f.Modal && f.Visible))) != null), "no " + typeof(T).Name + " was shown");
+            return dialog;
+        }
+
+        /// <summary>Closes a modal dialog as its button does, e.g. Answer(box, DialogResult.Cancel).</summary>
+        public void Answer(Form dialog, DialogResult result)
+        {
+            Ui(() => dialog.DialogResult = result);
+            Assert.True(WaitUntil(() => Ui(() => !dialog.Visible)), "the dialog stayed open");
+        }
+
+        public bool Connected => Ui(() => PageManager.GetInst().IsConnected());
+
+        /// <summary>
+        /// Connects to the stand-in drive as a user does on the Setup panel: Online, Manual
+        /// connection, the drive's port, Connect. Does nothing when already connected.
+        /// </summary>
+        public void Connect()
+        {
+            if (Connected) return;
+            Ui(() =>
+            {
+                Control<RadioButton>("onlineRadioButton").Checked = true;
+                Control<CheckBox>("manualCheckBox").Checked = true;
+                Control<Button>("refreshPortButton").PerformClick();
+                Control<ComboBox>("portComboBox").SelectedItem = DriveFixture.Link;
+                Control<Button>("autoDetectButton").PerformClick();
+            });
+            Assert.True(WaitUntil(() => Connected), "the program did not connect to the stand-in drive");
+        }
 
         /// <summary>The open page of the given type, if any.</summary>
         public T Page<T>() where T : Form => Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault());

@@ -1,11 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Serialization;
 using System.Windows.Forms;
-using ServoUI;
-using ServoUI.app.views;
 using ServoUI.Custom;
 using Xunit;
 
@@ -47,45 +43,6 @@ namespace ServoTests
                 lv.RemoveAllEmbeddedControls();
                 Assert.Null(lv.GetEmbeddedControl(2, 20));
                 Assert.True(low.IsDisposed);
-            }
-        }
-
-        [Fact]
-        public void EngineeringModeTurnsOnOnlyForThePassCode()
-        {
-            // The menu handler of MainWindow as the menu calls it; only PageManager's pass code is
-            // needed from the program, so neither window is built in full.
-            var main = (MainWindow)FormatterServices.GetUninitializedObject(typeof(MainWindow));
-            GC.SuppressFinalize(main);
-            typeof(PageManager).GetField("_inst", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, FormatterServices.GetUninitializedObject(typeof(PageManager)));
-            var click = typeof(MainWindow).GetMethod("engineeringCodeToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance);
-            var item = new ToolStripMenuItem();
-            try
-            {
-                foreach (var (code, accepted) in new[] { ("12345678", false), (PageManager.GetInst().EngineeringCode, true) })
-                {
-                    var timer = new Timer { Interval = 50 };
-                    timer.Tick += (s, e) =>
-                    {
-                        var dialog = Application.OpenForms.OfType<EngineeringCodeForm>().FirstOrDefault();
-                        if (dialog == null) return;
-                        timer.Stop();
-                        dialog.Controls.OfType<TextBox>().Single().Text = code;
-                        ((Button)dialog.AcceptButton).PerformClick();
-                    };
-                    timer.Start();
-                    click.Invoke(main, new object[] { item, EventArgs.Empty });
-                    timer.Dispose();
-
-                    Assert.Equal(accepted ? CheckState.Checked : CheckState.Unchecked, item.CheckState);
-                    Assert.Equal(accepted, (bool)InfoCenter.GetInst().GetSettingsValue(SystemSettingsType.TYPE_ENGINEERING_MODE));
-                }
-            }
-            finally
-            {
-                typeof(PageManager).GetField("_inst", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-                InfoCenter.GetInst().Stop();
             }
         }
     }

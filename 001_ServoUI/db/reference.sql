@@ -166,3 +166,9 @@ INSERT INTO hsc_parameters (description, unit, address) VALUES ('Feedback speed'
     ('Test sine 50 Hz', '-', '06'), ('Test sine 5 Hz', '-', '07');
 
 INSERT INTO osc_edit_parameter (param_name) SELECT code FROM osc;
+
+-- The program's other two languages (ConfigUserControl picks the culture by these names; the cids
+-- are the ones the import writes). No translations are to be had here: their strings are the English.
+INSERT INTO language_cids (cid, language, font) VALUES (1028, '繁體中文', 'Arial,9pt'), (2052, '简体中文', 'Arial,9pt');
+INSERT INTO multilanguage_strings (cid, object_type, object_id, string_value)
+SELECT c.cid, m.object_type, m.object_id, m.string_value FROM multilanguage_strings m JOIN language_cids c ON c.cid <> 1033 WHERE m.cid = '1033';

@@ -186,7 +186,8 @@ namespace ServoUI
             switch (type)
             {
                 case PageType.SETUP:
-                    break;
+                    // The Setup panel belongs to the main window (configPanel); it is no page.
+                    return null;
                 case PageType.PARAMETER:
                     frm = new OverviewForm(_mainPage);
                     break;

@@ -12,6 +12,7 @@
 //   alarm <id 1..63> on|off    raise / clear an alarm bit
 //   di <value>                 set the input pins (DI status, PD-32)
 //   crc | silent | except <n>  the next request gets a reply with a bad CRC / no reply / exception n
+//   power off|on               switched off (no replies at all) / on again
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -41,6 +42,7 @@ namespace StandInDrive
         readonly ushort[][] unique = { new ushort[1], new ushort[9], new ushort[8], new ushort[7], new ushort[11], new ushort[5], new ushort[3], new ushort[4] };
         ulong alarms;
         string fault;
+        bool off;
         public Action<byte[]> Send;
 
         // Motion model (pulses, rpm, ms).
@@ -114,6 +116,7 @@ namespace StandInDrive
                 }
                 else if (w[0] == "di" && w.Length == 2) Set32(0x0440, int.Parse(w[1]));
                 else if (w[0] == "crc" || w[0] == "silent" || w[0] == "except") fault = line.Trim();
+                else if (w[0] == "power" && w.Length == 2) off = w[1] == "off";
                 else Console.WriteLine("control: unknown command '" + line + "'");
             }
         }
@@ -157,9 +160,12 @@ namespace StandInDrive
         /// <summary>Answers one request (CRC already checked); null = no answer.</summary>
         public byte[] Handle(byte[] f)
         {
-            if (f[0] != station) return null;
+            // Like the real drive, it also answers 0x7F, the address every drive answers on the PC
+            // link whatever its station (the program's default, and the only one of the "8" model).
+            if (f[0] != station && f[0] != 0x7F) return null;
             lock (sync)
             {
+                if (off) return null;
                 string injected = fault; fault = null;
                 if (injected == "silent") return null;
                 byte[] reply;
@@ -169,6 +175,7 @@ namespace StandInDrive
                     reply = Dispatch(f);
                 }
                 catch (DriveException e) { reply = Reply((byte)(f[1] | 0x80), e.Code); }
+                reply[0] = f[0]; Crc(reply);
                 if (injected == "crc") reply[reply.Length - 1] ^= 0x5A;
                 return reply;
             }

@@ -74,9 +74,11 @@ namespace ServoUI.app.views
             // Forces the initial layout of the config panel and the background image before the
             // first Resize event arrives.
             MainWindow_Resize(null, null);
-            // Setting Unchecked here raises CheckStateChanged, which hides the FRA, import and
-            // machine-analysis items unless engineering mode is already set in InfoCenter.
+            // The item is already Unchecked, so setting it raises no CheckStateChanged: the handler
+            // is called here to hide the FRA, import and machine-analysis items unless engineering
+            // mode is already set in InfoCenter.
             engineeringCodeToolStripMenuItem.CheckState = CheckState.Unchecked;
+            engineeringCodeToolStripMenuItem_CheckStateChanged(engineeringCodeToolStripMenuItem, EventArgs.Empty);
             advancedToolStripMenuItem.Visible = true;
             this.Text = this.Text + " " + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
             engineeringToolToolStripMenuItem.Visible = false;
@@ -164,15 +166,12 @@ namespace ServoUI.app.views
 
             // The menu item's caption is matched against resource strings to pick the page type,
             // so a page only opens if its caption equals the resource text. "Setup" and "MSC" are
-            // matched as literal captions instead.
+            // matched as literal captions instead. Setup is no page (addNewPage gives null for it):
+            // it is the panel docked left in this window, shown as Setup > Show shows it.
             String buttonName = Convert.ToString(sender);
             if (buttonName.Equals("Setup"))
             {
-                form = PageManager.GetInst().addNewPage(PageType.SETUP, new EventHandler(mainWinToolStripMenuItem_Click), false);
-
-                form.WindowState = FormWindowState.Normal;
-                form.Dock = DockStyle.Left;
-
+                showToolStripMenuItem.Checked = true;
             }
             else if (buttonName.Equals(m_comResMgr.GetString("displayAllToolStripMenuItem.Text")))
             {
