@@ -9,6 +9,8 @@ root="$(cd "$(dirname "$0")" && pwd)"
 out="$root/001_ServoUI/bin/Debug/net48"
 [ -f "$out/ServoUI.exe" ] || dotnet build "$root/ServoUI.slnx" -nologo -v q
 export MONO_IOMAP=all
+# Help > View help hands the manual to the viewer Mono names here.
+export MONO_HELP_VIEWER="${MONO_HELP_VIEWER:-xdg-open}"
 export APPDATA="${APPDATA:-$HOME/.servo-appdata}"
 mkdir -p "$APPDATA" "/etc/mono/registry/LocalMachine/software/microsoft/net framework setup/ndp/v4.0"
 eval "$(bash "$root/stubs/drive/start-drive.sh" "${SERVO_PORT:-/dev/ttyUSB0}")"
