@@ -16,13 +16,13 @@ namespace ServoUI.app.views
 
 
         /// <summary>
-        /// FFT_N starts at 2 and doubles log2N times, so FFT_N = 2^(log2N + 1). For example,
-        /// init(3) gives FFT_N 16 and IP 8.
+        /// FFT_N starts at 1 and doubles log2N times, so FFT_N = 2^log2N. For example,
+        /// init(3) gives FFT_N 8 and IP 4.
         /// </summary>
         public bool init(uint log2N)
         {
             IP_old = IP;
-            FFT_N = 2;
+            FFT_N = 1;
 
             for (int i = 0; i < log2N; i++)
                 FFT_N *= 2;
@@ -41,55 +41,9 @@ namespace ServoUI.app.views
         {
             unsafe
             {
-                double[] FFT_Store;
-                double dSinTheta, dCosTheta, dSin2Theta, dImageValue, dRealValue;
+                double dSinTheta, dCosTheta, dImageValue, dRealValue;
                 int i, j, a, n, er;
                 int IP_Value, L, B2;
-                int SinFlag = 0;
-                // Holds IP + 1 entries. The butterflies read FFT_Store[B2] and FFT_Store[IP - B2],
-                // so both ends, 0 and IP, must be set.
-                FFT_Store = new double[IP + 1];
-
-                FFT_Store[0] = 0;
-                FFT_Store[IP] = 0;
-
-                dCosTheta = Math.Cos(2 * PI / FFT_N);
-                dSinTheta = -Math.Sin(2 * PI / FFT_N);
-
-                dSin2Theta = -Math.Sin(2 * PI * 2 / FFT_N);
-
-                int nSinValue;
-                nSinValue = 3;
-
-                for (i = 1; i < IP; i++)
-                {
-                    // Entry IP/2 is one. At IP/4, SinFlag switches, and later writes go to the
-                    // mirrored index IP - i while nSinValue steps back down.
-                    if (i == IP / 2)
-                    {
-                        FFT_Store[i] = 1;
-                    }
-                    else if (i == IP / 4)
-                    {
-                        FFT_Store[i] = 0;
-                        SinFlag = 1;
-                    }
-                    else
-                    {
-                        if (SinFlag == 0)
-                        {
-                            FFT_Store[i] = Math.Sin(nSinValue * PI / FFT_N);
-                            nSinValue += 2;
-                        }
-                        else
-                        {
-                            nSinValue -= 2;
-                            FFT_Store[IP - i] = Math.Sin(nSinValue * PI / FFT_N);
-                        }
-                    }
-                }
-
-                FFT_Store[IP] = 0;    /* FFT_N/2 = IP => index : 0 ~ IP */
 
                 /*Flip*/
                 for (i = j = 0; i < FFT_N - 1; ++i)
@@ -106,9 +60,9 @@ namespace ServoUI.app.views
                         FFT_image[j] = dImageValue;
                     }
 
-                    for (j = IP; ((j & 1) == 0); j >>= 1) ;
-                    j >>= 1;
-                    j += (j << 1);
+                    // j steps to the bit-reversed successor of i: the carry runs from the top bit down.
+                    for (a = IP; a <= j; a >>= 1) j -= a;
+                    j += a;
                 }
                 /*Flip*/
 
@@ -124,25 +78,19 @@ namespace ServoUI.app.views
                 }
                 else
                 {
-                    // L is the span of one butterfly group and doubles each stage. Indices i and i
-                    // + L/2 form a pair.
+                    // L is the span of one butterfly group and doubles each stage, up to FFT_N; n is
+                    // the stage number (L = 2^n). Indices i and i + L/2 form a pair.
                     L = 2;
-                    for (n = 1; (n << 1) != FFT_N; L <<= 1, n <<= 1)
+                    for (n = 1; L <= FFT_N; L <<= 1, n++)
                     {
-                        IP_Value = IP >> n;
+                        IP_Value = (int)FFT_N >> n;
 
                         for (j = 0; j < L / 2; j++)
                         {
-                            if (j == 0)
-                            { B2 = 0; }
-                            else if (j == L / 2 / 2)
-                            { B2 = L / 2; }
-                            else if (j == L / 2 / 4)
-                            { B2 = L / 4; }
-                            else if (j == L / 2 / 4 + L / 2 / 2)
-                            { B2 = L / 2 + L / 4; }
-                            else
-                            { B2 = (j << 1) * IP_Value % IP; }
+                            // B2 = j * FFT_N / L: the factor's angle is 2*pi*B2/FFT_N.
+                            B2 = j * IP_Value;
+                            dCosTheta = Math.Cos(2 * PI * B2 / FFT_N);
+                            dSinTheta = -Math.Sin(2 * PI * B2 / FFT_N);
 
                             // er is 0 or 1 and shifts every index by FFT_DATA_END.
                             if (IFFT_flag == true)
@@ -157,10 +105,10 @@ namespace ServoUI.app.views
                             for (a = 0; a < FFT_N; a += L)
                             {
                                 i = a + j;
-                                // Multiplies the lower element by the complex factor (FFT_Store[IP
-                                // - B2], FFT_Store[B2]).
-                                dRealValue = FFT_real[er * FFT_DATA_END + i + L / 2] * FFT_Store[IP - B2] - FFT_image[er * FFT_DATA_END + i + L / 2] * FFT_Store[B2];
-                                dImageValue = FFT_real[er * FFT_DATA_END + i + L / 2] * FFT_Store[B2] + FFT_image[er * FFT_DATA_END + i + L / 2] * FFT_Store[IP - B2];
+                                // Multiplies the lower element by the complex factor (dCosTheta,
+                                // dSinTheta).
+                                dRealValue = FFT_real[er * FFT_DATA_END + i + L / 2] * dCosTheta - FFT_image[er * FFT_DATA_END + i + L / 2] * dSinTheta;
+                                dImageValue = FFT_real[er * FFT_DATA_END + i + L / 2] * dSinTheta + FFT_image[er * FFT_DATA_END + i + L / 2] * dCosTheta;
                                 // The lower element must be written before the upper one, because
                                 // both results use the old upper value.
                                 FFT_real[er * FFT_DATA_END + i + L / 2] = FFT_real[er * FFT_DATA_END + i] - dRealValue;

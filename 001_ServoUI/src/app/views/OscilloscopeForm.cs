@@ -769,9 +769,9 @@ namespace ServoUI.app.views
                     if (m_channelYAxisPair.ContainsKey(trend.channelId))
                     {
                         // After the trigger filter has ended, the rest of this batch is skipped
-                        // from the first channel whose axis index is at or below the trigger's
-                        // axis index.
-                        if (bStop && m_triggerInfo.SignalIndex >= m_channelYAxisPair[trend.channelId])
+                        // from the first channel whose slot is at or below the trigger's slot
+                        // (SignalIndex is the 0-based channel slot, channelId - 1).
+                        if (bStop && m_triggerInfo.SignalIndex >= trend.channelId - 1)
                         {//捲動視窗完畢 filter觸發Y軸
                             break;
                         }
@@ -803,7 +803,7 @@ namespace ServoUI.app.views
                         // dropped.
                         double nextX = m_HighSpeedMode ? trend.fTime / 10000d : (trend.lTime - m_dtNow.Ticks) / 10000;//nextX
                         // 由Scale Filter決定是否繼續畫東西
-                        if (m_signalFilter != null && yAxisNo == m_triggerInfo.SignalIndex)
+                        if (m_signalFilter != null && trend.channelId - 1 == m_triggerInfo.SignalIndex)
                         {
                             dataFilterStatus = m_signalFilter.ProcessData(val, nextX);
                         }
@@ -1011,6 +1011,7 @@ namespace ServoUI.app.views
                 if (InfoCenter.GetInst().GetInfoStatus(NotificationInfoType.TYPE_OSC_TEST_MODE))
                 {
                     CommandManager.CmdInst.DisableTestMode(this);
+                    uC_TestMode1.ResetSettings();
                 }
             }
             #endregion
@@ -1765,6 +1766,15 @@ namespace ServoUI.app.views
         private void setParameterEditingPageStatus(bool enabled)
         {
             splitContainer2.Panel2Collapsed = !enabled;
+            // Leaving the editor leaves its test mode tab: JOG and position are turned off and the
+            // jog settings read on entry are written back.
+            if (!enabled && InfoCenter.GetInst().GetInfoStatus(NotificationInfoType.TYPE_OSC_TEST_MODE))
+            {
+                uC_TestMode1.TerminatePositionThread();
+                CommandManager.CmdInst.DisableTestMode(this);
+                uC_TestMode1.SetDisplayOffline();
+                uC_TestMode1.ResetSettings();
+            }
             // This is deferred until the collapse change has been processed, so Refresh, test mode
             // set-up and resize see the new layout.
             this.BeginInvoke((MethodInvoker)(() =>
@@ -1773,6 +1783,7 @@ namespace ServoUI.app.views
                 {
                     btnRefresh_Click(null, null);
                     uC_TestMode1.Initialize();
+                    InfoCenter.GetInst().SetInfo(this, NotificationInfoType.TYPE_OSC_TEST_MODE, true);
                 }
                 OscilloscopeForm_Resize(null, null);
             }));

@@ -369,7 +369,8 @@ namespace ServoUI.app.views
 
         /// <summary>
         /// Resends the jog settings when the edited value differs from the stored one, or when it
-        /// cannot be compared at all.
+        /// cannot be compared at all; nothing is sent before Initialize has read the settings (the
+        /// boxes are still empty, and Mono validates every box when the scope closes).
         /// </summary>
         private void tbParameters_Validated(object sender, EventArgs e)
         {
@@ -387,7 +388,7 @@ namespace ServoUI.app.views
                 _isSettingsChanged = true;
             }
 
-            if(_isSettingsChanged)
+            if(_isSettingsChanged && _orgSettings.IsSet)
             {
                 CmdInst.SetJogInfo(Convert.ToInt32(tbMotorSpeed.Text), Convert.ToInt32(tbAccDecTime.Text));
             }

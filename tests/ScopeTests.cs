@@ -1,0 +1,338 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using LitGraph;
+using ServoUI;
+using ServoUI.app.views;
+using ServoUI.app.views.LitGraph;
+using ServoUI.app.views.Scope;
+using Xunit;
+
+namespace ServoTests
+{
+    /// <summary>
+    /// Monitor > Scope against the stand-in drive, as a user runs it: connected through the setup
+    /// panel's manual connection (station 01, the drive's station), signals picked per channel, Run
+    /// and Stop, then the page's tools on the capture. Each test closes the scope and goes offline.
+    /// </summary>
+    [Collection("program"), Trait("Category", "Program")]
+    public class ScopeTests : IDisposable
+    {
+        const string Sine50 = "[06] Test sine 50 Hz", DcBus = "DcBus: DC bus voltage [V]";
+        readonly ProgramFixture program;
+        readonly OscilloscopeForm scope;
+
+        public ScopeTests(ProgramFixture fixture)
+        {
+            program = fixture;
+            object config = F(program.Main, "configUserControl1");
+            program.Ui(() =>
+            {
+                F<RadioButton>(config, "onlineRadioButton").Checked = true;
+                F<CheckBox>(config, "manualCheckBox").Checked = true;
+                F<ComboBox>(config, "portComboBox").SelectedItem = DriveFixture.Link;
+                F<ComboBox>(config, "stationComboBox").SelectedIndex = 0;
+                F<Button>(config, "autoDetectButton").PerformClick();
+            });
+            Assert.True(ProgramFixture.WaitUntil(() => PageManager.GetInst().IsConnected()), "not connected");
+            program.Menu("Monitor", "Scope");
+            scope = program.Page<OscilloscopeForm>();
+        }
+
+        public void Dispose()
+        {
+            program.Ui(() => scope.Close());
+            program.Ui(() => F<RadioButton>(F(program.Main, "configUserControl1"), "offlineRadioButton").Checked = true);
+            ProgramFixture.WaitUntil(() => !PageManager.GetInst().IsConnected());
+        }
+
+        /// <summary>A private field of a control, as the user sees it on screen.</summary>
+        static object F(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return f.GetValue(o);
+            }
+            throw new MissingFieldException(o.GetType().Name, name);
+        }
+        static T F<T>(object o, string name) => (T)F(o, name);
+
+        ScopeSetupControl Setup => F<ScopeSetupControl>(scope, "scopeSetupControl1");
+        LitGraphControl Graph => F<LitGraphControl>(scope, "NormalGraphControl");
+        ToolStripButton Button(string name) => F<ToolStripButton>(scope, name);
+        List<PointPair> Points(int curve, LitGraphControl graph = null) =>
+            program.Ui(() => { IPointList p = (graph ?? Graph).GraphPane.CurveList[curve].Points; return Enumerable.Range(0, p.Count).Select(i => p[i]).ToList(); });
+
+        /// <summary>Picks the capture mode and one signal on the given channel (1-based).</summary>
+        void Pick(bool highSpeed, int channel, string signal) => program.Ui(() =>
+        {
+            SignalSelectionPageControl page = Setup.SignalSelectionObj;
+            F<RadioButton>(page, highSpeed ? "rbHighSpeed" : "rbNormal").Checked = true;
+            F<List<CheckBox>>(page, "m_chkChannel")[channel - 1].Checked = true;
+            F<List<ComboBox>>(page, "m_cbSignal")[channel - 1].SelectedItem = signal;
+        });
+
+        /// <summary>Run, wait, Stop; returns the points of the first curve.</summary>
+        List<PointPair> Capture(int ms)
+        {
+            program.Ui(() => Button("RunToolStripButton").PerformClick());
+            Thread.Sleep(ms);
+            program.Ui(() => Button("RunToolStripButton").PerformClick());
+            return Points(0);
+        }
+
+        /// <summary>Starts a click that opens a modal dialog, then works the dialog (the first open form it matches) on the UI thread.</summary>
+        void WithDialog(Action click, Func<Form, bool> which, Action<Form> work)
+        {
+            program.Main.BeginInvoke(click);
+            Form dialog = null;
+            Assert.True(ProgramFixture.WaitUntil(() => (dialog = program.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(which))) != null), "no dialog");
+            program.Ui(() => work(dialog));
+            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => !Application.OpenForms.Cast<Form>().Any(which))), "dialog still open");
+            program.Ui(() => { });  // the click handler has finished
+        }
+
+        /// <summary>Saves through the program's SaveFileDialog (Mono's dialog form) under the given path.</summary>
+        void SaveAs(ToolStripItem item, string path) => WithDialog(item.PerformClick, f => f.GetType().Name == "DialogForm", f =>
+        {
+            object dialog = F(f, "owner");
+            F<ComboBox>(dialog, "fileNameComboBox").Text = path;
+            F<Button>(dialog, "openSaveButton").PerformClick();
+        });
+
+        /// <summary>Presses and releases the mouse on a control (its protected handlers), optionally dragging.</summary>
+        void Mouse(Control c, PointF from, PointF? to = null, bool release = true) => program.Ui(() =>
+        {
+            Action<string, PointF> raise = (what, p) => c.GetType().GetMethod(what, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MouseEventArgs) }, null)
+                .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)p.X, (int)p.Y, 0) });
+            raise("OnMouseDown", from);
+            if (to != null) raise("OnMouseMove", to.Value);
+            if (release) raise("OnMouseUp", to ?? from);
+        });
+
+        /// <summary>The drive's feedback position (monitor 0x2008), read over the program's own link.</summary>
+        static int FeedbackPosition() => (int)ServoAPI.app.models.ServoCommunication.GetInst().issueIOCommand(ServoAPI.app.models.ServoCommunication.CommandType.GET_WORKING_VALUE, 0x2008);
+
+        /// <summary>The pixel of a fraction of a chart's plot area.</summary>
+        static PointF At(LitGraphControl chart, double fx, double fy) =>
+            new PointF(chart.GraphPane.Chart.Rect.Left + (float)fx * chart.GraphPane.Chart.Rect.Width, chart.GraphPane.Chart.Rect.Top + (float)fy * chart.GraphPane.Chart.Rect.Height);
+
+        /// <summary>Closes the program's message box (raised by the page itself) once it shows.</summary>
+        void CloseMessageBox()
+        {
+            Form box = null;
+            Assert.True(ProgramFixture.WaitUntil(() => (box = program.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm"))) != null), "no message box");
+            program.Ui(() => box.Close());
+        }
+
+        [Fact]
+        public void NormalSpeedTrendDrawsTheDrivesDcBusVoltage()
+        {
+            Pick(false, 1, DcBus);
+            List<PointPair> points = Capture(2500);
+            Assert.True(points.Count > 20, "points: " + points.Count);
+            Assert.All(points, p => Assert.InRange(p.Y, 300, 320));
+            Assert.True(points.Zip(points.Skip(1), (a, b) => b.X > a.X).All(up => up));
+        }
+
+        [Fact]
+        public void HighSpeedCaptureDisablesTheMenusAndItsFftPeaksAt50Hz()
+        {
+            Pick(true, 1, Sine50);
+            ToolStripMenuItem displayAll = F<ToolStripMenuItem>(program.Main, "displayAllToolStripMenuItem");
+            program.Ui(() => Button("RunToolStripButton").PerformClick());
+            Assert.True(ProgramFixture.WaitUntil(() => !program.Ui(() => displayAll.Enabled)), "menus stay enabled");
+            Thread.Sleep(1500);
+            program.Ui(() => Button("RunToolStripButton").PerformClick());
+            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => displayAll.Enabled)), "menus stay disabled");
+            List<PointPair> points = Points(0);
+            Assert.True(points.Count > 4000, "points: " + points.Count);
+            Assert.InRange(points.Max(p => p.Y), 990, 1000);
+            Assert.Equal(0.125, points[2].X - points[1].X, 6);  // 8 kHz
+
+            program.Ui(() => Button("btnFFT").PerformClick());
+            LitGraphControl fft = F<LitGraphControl>(scope, "FftGraphControl");
+            Assert.True(program.Ui(() => fft.Visible));
+            List<PointPair> spectrum = Points(0, fft).Where(p => p.X < 4000).ToList();
+            double peak = spectrum.OrderByDescending(p => p.Y).First().X;
+            Assert.InRange(peak, 50 - 8000.0 / spectrum.Count, 50 + 8000.0 / spectrum.Count);
+        }
+
+        [Fact]
+        public void TriggerOnTheSecondChannelStartsAtItsLevelAndEndsAfterItsDuration()
+        {
+            Pick(true, 2, Sine50);
+            TriggerUserControl trigger = Setup.TriggerObj;
+            program.Ui(() =>
+            {
+                F<CheckBox>(trigger, "TriggerCheckBox").Checked = true;
+                F<List<RadioButton>>(trigger, "m_signalRadioButtonList")[1].Checked = true;
+                F<List<CheckBox>>(trigger, "m_chkConditionList")[2].Checked = true;  // Duration
+                ListViewItem row = F<ListView>(trigger, "m_listViewEx1").Items[1];
+                row.SubItems[1].Text = ">= 900";
+                row.SubItems[3].Text = "1 sec";
+                Button("RunToolStripButton").PerformClick();
+            });
+            CloseMessageBox();
+            List<PointPair> points = Points(0);
+            Assert.InRange(points.First().Y, 900, 1000);
+            Assert.InRange(points.Last().X - points.First().X, 999, 1001);
+            Assert.True(program.Ui(() => Button("RunToolStripButton").Enabled && !F<ToolStripComboBox>(scope, "xAxisDuration").Enabled == false));
+            program.Ui(() => F<CheckBox>(trigger, "TriggerCheckBox").Checked = false);
+        }
+
+        [Fact]
+        public void CursorRangePositionZoomAndDataListWorkOnACapture()
+        {
+            Pick(true, 1, Sine50);
+            Capture(1500);
+            GraphPane pane = Graph.GraphPane;
+
+            // Y range and position of channel 1.
+            Button range = F<List<Button>>(Setup.SignalSelectionObj, "m_btnRange")[0];
+            WithDialog(range.PerformClick, f => f is AxisRangeForm, f =>
+            {
+                F<TextBox>(f, "tbMinValue").Text = "-2000";
+                F<TextBox>(f, "tbMaxValue").Text = "2000";
+                F<Button>(f, "btnOK").PerformClick();
+                F<Button>(f, "btnOK").PerformClick();
+            });
+            Assert.Equal(new[] { -2000.0, 2000.0 }, program.Ui(() => new[] { pane.YAxisList[0].Scale.Min, pane.YAxisList[0].Scale.Max }));
+            program.Ui(() => ((DirectionMoveArrows)range.Parent.Controls.OfType<DirectionMoveArrows>().First(a => a.Top > range.Top - 10 && a.Top < range.Top + 10)).Button1.PerformClick());
+            Assert.Equal(-2000 - 4000 / 24.0, program.Ui(() => pane.YAxisList[0].Scale.Min), 6);
+
+            // Cursor 1 dragged to the middle: the cursor list shows the sample under it.
+            program.Ui(() => Button("SelectToolStripButton").PerformClick());
+            Mouse(Graph, At(Graph, 1 / 3.0, 0.1), At(Graph, 0.5, 0.1));
+            double x = program.Ui(() => pane.CursorSetting.X[0]);
+            PointPair sample = Points(0).FirstOrDefault(p => p.X == x);
+            Assert.True(sample != null, "cursor at " + x + " of " + Points(0).First().X + ".." + Points(0).Last().X);
+            ListView cursors = F<ListView>(Setup.CursorObj, "m_datalist");
+            Assert.Contains(sample.Y.ToString(), program.Ui(() => cursors.Items[0].SubItems[0].Text));
+
+            // Sliding zoom over the middle half of the overview: the graph shows that span.
+            program.Ui(() => Button("ZoomToolStripButton").PerformClick());
+            LitGraphControl overview = F<LitGraphControl>(Setup.ZoomObj, "ZoomGraphControl");
+            program.Ui(() => F<ListView>(Setup.ZoomObj, "m_signallist").Items[0].Checked = true);
+            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => overview.GraphPane.Chart.Rect.Width) > 50), "overview not drawn");
+            double min = program.Ui(() => overview.GraphPane.XAxis.Scale.Min), max = program.Ui(() => overview.GraphPane.XAxis.Scale.Max);
+            Mouse(overview, At(overview, 0.25, 0.5), At(overview, 0.75, 0.6));
+            Assert.InRange(program.Ui(() => pane.XAxis.Scale.Min), min + (max - min) / 4 - (max - min) / 50, min + (max - min) / 4 + (max - min) / 50);
+            Assert.InRange(program.Ui(() => pane.XAxis.Scale.Max), min + (max - min) * 3 / 4 - (max - min) / 50, min + (max - min) * 3 / 4 + (max - min) / 50);
+
+            // Data list of the zoomed span: max, min, peak to peak, RMS of the sine.
+            program.Ui(() => Button("DatatoolStripButton").PerformClick());
+            ListView data = F<ListView>(Setup.DataObj, "DataListView");
+            double[] stats = program.Ui(() => Enumerable.Range(0, 4).Select(i => double.Parse(data.Items[i].SubItems[1].Text)).ToArray());
+            Assert.InRange(stats[0], 990, 1000);
+            Assert.InRange(stats[1], -1000, -990);
+            Assert.Equal(stats[0] - stats[1], stats[2], 3);
+            Assert.InRange(stats[3], 690, 725);
+        }
+
+        [Fact]
+        public void CaptureIsSavedAsImageAndAsCsvWithATimeColumnAndOneColumnPerChannel()
+        {
+            Pick(true, 1, Sine50);
+            Pick(true, 2, "[07] Test sine 5 Hz");
+            Capture(1200);
+            string png = Path.GetTempFileName() + ".png", csv = Path.GetTempFileName() + ".csv";
+            SaveAs(F<ToolStripMenuItem>(scope, "imageToolStripMenuItem"), png);
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(png).Take(4));
+            SaveAs(F<ToolStripMenuItem>(scope, "textToolStripMenuItem"), csv);
+            string[] lines = File.ReadAllLines(csv);
+            Assert.Equal("Time,[06] Test sine 50 Hz,[07] Test sine 5 Hz,", lines[0]);
+            List<PointPair> ch1 = Points(0), ch2 = Points(1);
+            Assert.True(ch1.Count + 1 == lines.Length && ch2.Count == ch1.Count, $"{ch1.Count} {ch2.Count} {lines.Length}");
+            Assert.Equal($"{ch1[9].X},{ch1[9].Y},{ch2[9].Y},", lines[10]);
+            File.Delete(png);
+            File.Delete(csv);
+        }
+
+        [Fact]
+        public void ParameterEditorReadsAndWritesTheDriveDuringAHighSpeedRun()
+        {
+            Pick(true, 1, Sine50);
+            DataGridView grid = F<DataGridView>(scope, "dgvEditParameters");
+            program.Ui(() => Button("btnParameterEditor").PerformClick());
+            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => grid.Rows.Count) == 5));
+            Assert.Equal("PB-18", program.Ui(() => grid.Rows[0].Cells[0].Value));
+            string before = program.Ui(() => (string)grid.Rows[0].Cells[1].Value);
+
+            program.Ui(() => Button("RunToolStripButton").PerformClick());
+            Thread.Sleep(300);
+            Action<string> edit = value =>
+            {
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = value;
+                grid.EndEdit();
+                Button("WriteToolStripButton").PerformClick();
+            };
+            program.Ui(() => edit("321"));
+            program.Ui(() => { grid.Rows[0].Cells[1].Value = "?"; Button("RefreshToolStripButton").PerformClick(); });
+            Assert.Equal("321", program.Ui(() => (string)grid.Rows[0].Cells[1].Value));
+            program.Ui(() => Button("RunToolStripButton").PerformClick());
+
+            Assert.Equal("321", ServiceAPI.GetInst().GetHscEditableParameters(false)["PB-18"]);
+            program.Ui(() => edit(before));
+            Assert.Equal(before, ServiceAPI.GetInst().GetHscEditableParameters(false)["PB-18"]);
+        }
+
+        [Fact]
+        public void TestModeTabJogsAndMovesTheDriveAndRestoresTheJogSettingsOnLeaving()
+        {
+            Pick(true, 1, "[01] Feedback speed [rpm]");
+            program.Ui(() => Button("btnParameterEditor").PerformClick());
+            UC_TestMode test = F<UC_TestMode>(scope, "uC_TestMode1");
+            program.Ui(() => F<TabControl>(scope, "tabControl").SelectedTab = F<TabPage>(scope, "TestModeTabPage"));
+            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => F<TextBox>(test, "tbMotorSpeed").Text) != ""));
+            int speed = 0, acc = 0, dec = 0, scurve = 0;
+            ServiceAPI.GetInst().GetJogPositionInfo(ref speed, ref acc, ref dec, ref scurve);
+
+            // JOG at 200 rpm while the capture runs: the feedback speed curve reaches it.
+            program.Ui(() => Button("RunToolStripButton").PerformClick());
+            Thread.Sleep(300);
+            program.Ui(() =>
+            {
+                F<Button>(test, "btnServoOn").PerformClick();
+                F<TextBox>(test, "tbMotorSpeed").Text = "200";
+                test.GetType().GetMethod("tbParameters_Validated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(test, new object[] { F(test, "tbMotorSpeed"), EventArgs.Empty });
+            });
+            Button up = F<Button>(test, "btnJogRotateUp");
+            Mouse(up, new PointF(5, 5), release: false);
+            Thread.Sleep(1500);
+            Mouse(up, new PointF(5, 5));
+            Thread.Sleep(1200);
+            program.Ui(() => Button("RunToolStripButton").PerformClick());
+            Assert.InRange(Points(0).Max(p => p.Y), 195, 205);
+            program.Ui(() => F<Button>(test, "btnServoOn").PerformClick());
+
+            // A position move of 10000 pulses.
+            int start = FeedbackPosition();
+            program.Ui(() =>
+            {
+                F<RadioButton>(test, "PositionRadioButton").Checked = true;
+                F<Button>(test, "btnServoOn").PerformClick();
+                F<TextBox>(test, "tbDistance").Text = "10000";
+                F<TextBox>(test, "tbRepeat").Text = "1";
+                F<TextBox>(test, "tbDwellTime").Text = "0";
+                F<Button>(test, "btnPositionRotateUp").PerformClick();
+            });
+            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => F<Button>(test, "btnPositionRotateDown").Enabled), 20000), "move not done " + (FeedbackPosition() - start));
+            Assert.InRange(FeedbackPosition() - start, 9999, 10001);
+
+            // Leaving the editor turns the test mode off and writes the jog settings back.
+            program.Ui(() => Button("btnParameterEditor").PerformClick());
+            int speed2 = -1, acc2 = 0, dec2 = 0, scurve2 = 0;
+            Assert.True(ProgramFixture.WaitUntil(() => ServiceAPI.GetInst().GetJogPositionInfo(ref speed2, ref acc2, ref dec2, ref scurve2) && speed2 == speed));
+            Assert.Equal(new[] { acc, dec, scurve }, new[] { acc2, dec2, scurve2 });
+        }
+    }
+}
