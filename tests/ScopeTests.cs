@@ -222,7 +222,7 @@ namespace ServoTests
             program.Ui(() => F<ListView>(Setup.ZoomObj, "m_signallist").Items[0].Checked = true);
             Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => overview.GraphPane.Chart.Rect.Width) > 50), "overview not drawn");
             double min = program.Ui(() => overview.GraphPane.XAxis.Scale.Min), max = program.Ui(() => overview.GraphPane.XAxis.Scale.Max);
-            Mouse(overview, At(overview, 0.25, 0.5), At(overview, 0.75, 0.6));
+            Mouse(overview, At(overview, 0.25, 0.1), At(overview, 0.75, 0.9));
             Assert.InRange(program.Ui(() => pane.XAxis.Scale.Min), min + (max - min) / 4 - (max - min) / 50, min + (max - min) / 4 + (max - min) / 50);
             Assert.InRange(program.Ui(() => pane.XAxis.Scale.Max), min + (max - min) * 3 / 4 - (max - min) / 50, min + (max - min) * 3 / 4 + (max - min) / 50);
 
