@@ -183,7 +183,7 @@ namespace ServoTests
             List<PointPair> points = Points(0);
             Assert.InRange(points.First().Y, 900, 1000);
             Assert.InRange(points.Last().X - points.First().X, 999, 1001);
-            Assert.True(program.Ui(() => Button("RunToolStripButton").Enabled && !F<ToolStripComboBox>(scope, "xAxisDuration").Enabled == false));
+            Assert.True(program.Ui(() => Button("RunToolStripButton").Enabled && F<ToolStripComboBox>(scope, "xAxisDuration").Enabled), "the run did not stop");
             program.Ui(() => F<CheckBox>(trigger, "TriggerCheckBox").Checked = false);
         }
 
