@@ -30,7 +30,7 @@ namespace StandInDrive
     class Drive
     {
         const int MonitorBase = 0x2000, PulsesPerRev = 10000, SamplingRate = 8000;
-        const int PP77 = 0x0A9A, PP78 = 0x0A9C, PD30 = 0x043C, PB03 = 0x0206, PB04 = 0x0208, PD31 = 0x043E;
+        const int PP77 = 0x0A9A, PP78 = 0x0A9C, PD30 = 0x043C, PB03 = 0x0206, PB04 = 0x0208, PD31 = 0x043E, PA00 = 0x0100;
         const int Y_CURVE = 0xA000, X_CURVE = 0xA800;
 
         readonly byte station;
@@ -192,6 +192,8 @@ namespace StandInDrive
                     }
                 case 0x10:
                     if (n < 1 || f[6] != 2 * n) throw new DriveException(3);
+                    // PA-00 (control mode) has three modes, 0 position, 1 speed, 2 torque: others are refused.
+                    if (a == PA00 && n == 2 && (uint)(f[7] << 8 | f[8] | f[9] << 24 | f[10] << 16) > 2) throw new DriveException(3);
                     for (int i = 0; i < n; i++) registers[a + i] = (ushort)(f[7 + 2 * i] << 8 | f[8 + 2 * i]);
                     return Reply(0x10, f[2], f[3], f[4], f[5]);
                 case 0x12:
