@@ -65,35 +65,19 @@ namespace ServoTests
             var form = new ImportForm(host, null);
             Field<CheckBox>(form, "ProductCheckBox").Checked = isISA8;
             Field<ImportFilePathSelection>(form, "m_selectionPage").m_dictImportPath[type] = path;
-            form.GetType().GetMethod("parseFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { type });
-            File.Delete(path);
+            try { form.GetType().GetMethod("parseFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { type }); }
+            finally { File.Delete(path); }
             var page = Field<TabControl>(form, "importTabCtrl").TabPages.Cast<TabPage>().FirstOrDefault(t => t.Text == tab);
             return page == null ? null : (ListView)page.Controls[0];
         }
 
+        // Import through the program, sample files and the database: ParameterJobsTests.
         [Fact]
-        public void ImportedParameterRowsKeepTheColumnsTheDatabaseWriteReads()
+        public void ImportStopsAtAnAlarmRowWhoseReservedFieldIsNoNumber()
         {
-            string file = "Header\nNo\tMode\tAbbr\tUnit\tConv\tMin\tMax\tFmt\tDef\tRes\tCat\t1028\t1033\t2052\n" +
-                          "PB-03\tP/S\tGAIN 1\trad/s\t1\t0\t100\tDEC\t10\t0\t1.2\tzh\ten\tcn\n" +
-                          "PB-04\t\t\t\t\t\t\t\t\t1\t\t\t\t\n// DataEnd\n";
-            ListView rows = ParseIntoTab(ImportType.Parameters, file, "PB");
-            // No, reserved, mode, abbr, 1033, 1028, 2052, address, convert, unit, range, default, category.
-            var first = rows.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray();
-            Assert.Equal(new[] { "03", "0", "P,S", "GAIN1", "en", "zh", "cn", "0x0106", "1", "rad/s", "\"0\"...\"100\":DEC", "10", "1,2" }, first);
-            Assert.Equal("1", rows.Items[1].SubItems[1].Text);
-            Assert.Equal("0x0108", rows.Items[1].SubItems[7].Text);
-        }
-
-        [Fact]
-        public void ImportedMaskBecomesParentValueAndOptionRows()
-        {
-            string file = "Header\nPA-01\t\t\tctl\tctl_tw\tctl_cn\n\t0x000F\t\tmode\tmode_tw\tmode_cn\n\t\t0\tpos\tpos_tw\tpos_cn\n";
-            ListView rows = ParseIntoTab(ImportType.ParametersMask, file, "ParametersMask");
-            Assert.Equal(3, rows.Items.Count);
-            Assert.Equal("PA-01", rows.Items[0].Text);
-            Assert.Equal(new[] { "", "0x000F", "" }, rows.Items[1].SubItems.Cast<ListViewItem.ListViewSubItem>().Take(3).Select(s => s.Text));
-            Assert.Equal(new[] { "", "", "0", "pos" }, rows.Items[2].SubItems.Cast<ListViewItem.ListViewSubItem>().Take(4).Select(s => s.Text));
+            string file = "Code\tReserved\tAbbr\t1033\t1028\t2052\nAL-001\t0\tOC\ta\tb\tc\nAL-002\tno\tOV\ta\tb\tc\n";
+            var e = Assert.Throws<TargetInvocationException>(() => ParseIntoTab(ImportType.Alarm, file, "Alarm"));
+            Assert.IsType<FormatException>(e.InnerException);
         }
 
         [Fact]
@@ -153,6 +137,18 @@ namespace ServoTests
             Assert.Equal(MscResponse.WRITE_FAIL, status);
             Assert.Equal(": PG-05", option);
             Assert.Equal(new[] { "PG-12" }, pg.ParameterChanged.Keys);
+        }
+
+        [Fact]
+        public void MscRangeTextGivesHexOrDecimalLimitsOrNone()
+        {
+            int min, max;
+            Assert.True(MSCPage2UserControl.ParseRange("\"0x0000\"...\"0x011E\":HEX", out min, out max));
+            Assert.Equal(new[] { 0, 0x11E }, new[] { min, max });
+            Assert.True(MSCPage2UserControl.ParseRange("\"-6000\"...\"6000\":DEC", out min, out max));
+            Assert.Equal(new[] { -6000, 6000 }, new[] { min, max });
+            Assert.False(MSCPage2UserControl.ParseRange("N/A:DEC", out min, out max));
+            Assert.Equal(new[] { int.MinValue, int.MaxValue }, new[] { min, max });
         }
 
         [Fact]
