@@ -59,7 +59,7 @@ namespace ServoTests
             Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => Field<ToolStripStatusLabel>(program.Main, "connToolStripStatusLabel").Text == "Disconnected")));
         }
 
-        static readonly Dictionary<string, string> seeded = new Dictionary<string, string> { { "PB-03", "200" }, { "PB-04", "200" }, { "PC-01", "257" }, { "PB-24", "0" }, { "PG-05", "0" } };
+        static readonly Dictionary<string, string> seeded = new Dictionary<string, string> { { "PB-03", "200" }, { "PB-04", "200" }, { "PC-01", "257" }, { "PG-05", "0" } };
         static DataStructure.ParameterCell Cell(string code) => new DataStructure.ParameterCell(code, seeded[code]);
 
         /// <summary>Runs the click without waiting, then returns the modal dialog it (or an earlier dialog) opened.</summary>
