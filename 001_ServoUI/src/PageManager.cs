@@ -1064,17 +1064,20 @@ namespace ServoUI
 
         public void StartWaitingBlock(Point location)
         {
-            Application.Run(new WaitingForm() { StartPosition = FormStartPosition.CenterScreen, Location = location });
+            // Disposed when StopWaitInProgress aborts the loop, so its window goes too (Mono keeps
+            // the windows of an ended thread).
+            using (WaitingForm form = new WaitingForm() { StartPosition = FormStartPosition.CenterScreen, Location = location })
+                Application.Run(form);
         }
 
         /// <summary>
-        /// Requires StartWaitInProgress to have run. It blocks until the waiting thread reports
-        /// Aborted.
+        /// Requires StartWaitInProgress to have run. It blocks until the waiting thread has ended
+        /// (an aborted thread ends as Aborted on .NET, as Stopped on Mono).
         /// </summary>
         public void StopWaitInProgress()
         {
             _waitingThread.Abort();
-            while (_waitingThread.ThreadState != System.Threading.ThreadState.Aborted)
+            while (_waitingThread.IsAlive)
             {
                 Thread.Sleep(10);
             }

@@ -1,7 +1,8 @@
 // Stand-in for the servo drive (an ISA-7X class drive, station 1 by default), which is not to be had
 // here. It answers the program's serial protocol on the drive end of a socat pseudo-terminal pair
 // (start-drive.sh), computing every reply from the request and its own state: a sparse 16-bit
-// register map, the alarm dwords and live monitor values, the unique-command areas (JOG, POSITION,
+// register map, the alarm dwords, live monitor values and digital outputs (PD-31 from the DO functions, or
+// forced while PD-44 = 6), the unique-command areas (JOG, POSITION,
 // TIMEOUT, FRA, AUTO_TUNING, MACHINE_ANALYSIS, ECAM, MODEL_CODE), the eCAM curves in "EEPROM" at
 // 0xA000 (Y) and 0xA800 (X), a motion model, and the V1 stream / V2 and V3 high-speed data from
 // simple signal generators. Wire format: ServoCommunication.cs and ../shared/notes/protocol.md.
@@ -31,6 +32,7 @@ namespace StandInDrive
     {
         const int MonitorBase = 0x2000, PulsesPerRev = 10000, SamplingRate = 8000;
         const int PP77 = 0x0A9A, PP78 = 0x0A9C, PD30 = 0x043C, PB03 = 0x0206, PB04 = 0x0208, PD31 = 0x043E;
+        const int PD32 = 0x0440, PD44 = 0x0458, PC01 = 0x0302, PC10 = 0x0314;
         const int Y_CURVE = 0xA000, X_CURVE = 0xA800;
 
         readonly byte station;
@@ -75,10 +77,40 @@ namespace StandInDrive
         {
             int off = a - MonitorBase;
             if (off >= 0 && off < 0x18) { int v = Monitor(off & ~1); return (ushort)((off & 1) == 0 ? v : v >> 16); }
+            // DO status: the outputs' own state, or the forced value written while PD-44 = 6 (software DO).
+            if ((a == PD31 || a == PD31 + 1) && (Get32(PD44) != 6 || !registers.ContainsKey(a))) return (ushort)(a == PD31 ? Outputs() : 0);
             if (registers.TryGetValue(a, out ushort r)) return r;
             if (off >= 0 && off < 0x44) { int v = (int)(100 * Math.Sin(Now / 1000 * 2 * Math.PI / (1 + off / 8.0)) + off); return (ushort)((off & 1) == 0 ? v : v >> 16); }
-            if (a == PD31 || a == PD31 + 1) return (ushort)(a == PD31 ? (alarms == 0 ? 1 : 2) | (Math.Abs(fbSpeed) < 10 ? 4 : 0) : 0);
             return 0;
+        }
+
+        /// <summary>DO status bits from the DO functions PC-10..PC-15 (low byte function, bit 8 logic):
+        /// bit i = the function of DO i+1 is on, inverted when its logic bit is set, as GetDigitalIOInfo
+        /// reads it. Functions: 1 servo ready, 2 servo on, 3 zero speed, 5 position reached, 7 alarm.</summary>
+        int Outputs()
+        {
+            int bits = 0;
+            for (int i = 0; i < 6; i++)
+            {
+                int w = Get32(PC10 + 2 * i), f = w & 0xFF;
+                bool on = f == 1 ? alarms == 0 : f == 2 ? InputOn(1) : f == 3 ? Math.Abs(fbSpeed) < 10
+                    : f == 5 ? legDir == 0 && Math.Abs(cmdPos - fbPos) <= 1 : f == 7 && alarms != 0;
+                if (on != ((w & 0x100) != 0)) bits |= 1 << i;
+            }
+            return bits;
+        }
+
+        /// <summary>Whether a DI pin (PC-01..PC-09) with this function is on in PD-32: logic (bits 8-11)
+        /// 0 or 1 = on when the status bit equals it, higher = on when the bit is set.</summary>
+        bool InputOn(int function)
+        {
+            int status = Get32(PD32);
+            for (int i = 0; i < 9; i++)
+            {
+                int w = Get32(PC01 + 2 * i), logic = w >> 8 & 0xF, bit = status >> i & 1;
+                if ((w & 0xFF) == function && (logic <= 1 ? bit == logic : bit == 1)) return true;
+            }
+            return false;
         }
 
         int Monitor(int off)
@@ -112,7 +144,7 @@ namespace StandInDrive
                     ulong bit = 1UL << int.Parse(w[1]);
                     alarms = w[2] == "on" ? alarms | bit : alarms & ~bit;
                 }
-                else if (w[0] == "di" && w.Length == 2) Set32(0x0440, int.Parse(w[1]));
+                else if (w[0] == "di" && w.Length == 2) Set32(PD32, int.Parse(w[1]));
                 else if (w[0] == "crc" || w[0] == "silent" || w[0] == "except") fault = line.Trim();
                 else Console.WriteLine("control: unknown command '" + line + "'");
             }
@@ -193,6 +225,7 @@ namespace StandInDrive
                 case 0x10:
                     if (n < 1 || f[6] != 2 * n) throw new DriveException(3);
                     for (int i = 0; i < n; i++) registers[a + i] = (ushort)(f[7 + 2 * i] << 8 | f[8 + 2 * i]);
+                    if (a <= PD44 && PD44 < a + n) { registers.Remove(PD31); registers.Remove(PD31 + 1); }  // forcing starts afresh
                     return Reply(0x10, f[2], f[3], f[4], f[5]);
                 case 0x12:
                     if (f[2] == 0x56)

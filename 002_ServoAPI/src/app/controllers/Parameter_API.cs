@@ -293,8 +293,9 @@ namespace ServoAPI.app.controllers
                 dataLen++;
 
                 // The first two words make up the 64-bit alarm mask, high word first. For example,
-                // words 0x0001 and 0x0004 give 0x0000000100000004.
-                alarmValue = ((ulong)inData[0] << 32) + (ulong)inData[1];
+                // words 0x0001 and 0x0004 give 0x0000000100000004. The low word is taken unsigned,
+                // so alarm 31 does not spill into the high half.
+                alarmValue = ((ulong)inData[0] << 32) + (ulong)(uint)inData[1];
 
                 ParameterAlarm = parseAlarmInformation(alarmValue, ref forceRefresh);
 
