@@ -29,7 +29,7 @@ CREATE TABLE do_parameters (id INTEGER PRIMARY KEY, abbr TEXT, code TEXT);
 CREATE TABLE hsc_parameters (id INTEGER PRIMARY KEY, description TEXT, unit TEXT, address TEXT);
 CREATE TABLE osc_edit_parameter (id INTEGER PRIMARY KEY, param_name TEXT);
 
-INSERT INTO language_cids (cid, language, font) VALUES (1033, 'ENGLISH', 'Arial,9pt');
+INSERT INTO language_cids (cid, language, font) VALUES (1033, 'ENGLISH', 'Calibri,9pt');
 INSERT INTO products (product, product_series) VALUES ('ISA-7', 'ISA'), ('ISA-7X', 'ISA'), ('ISA-8E', 'ISA');
 
 -- Function categories ("List by function"); ids stay below 10 because parameters.category_id is
