@@ -1069,12 +1069,12 @@ namespace ServoUI
 
         /// <summary>
         /// Requires StartWaitInProgress to have run. It blocks until the waiting thread reports
-        /// Aborted.
+        /// Aborted or Stopped (under Mono an aborted thread ends as Stopped, never Aborted alone).
         /// </summary>
         public void StopWaitInProgress()
         {
             _waitingThread.Abort();
-            while (_waitingThread.ThreadState != System.Threading.ThreadState.Aborted)
+            while ((_waitingThread.ThreadState & (System.Threading.ThreadState.Aborted | System.Threading.ThreadState.Stopped)) == 0)
             {
                 Thread.Sleep(10);
             }

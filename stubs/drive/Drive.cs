@@ -362,6 +362,8 @@ namespace StandInDrive
             w[0] &= 0x41;
             if (tuneStart < 0) return;
             if (Now - tuneStart < 1500) { w[0] |= 0x02; return; }
+            // With the estimates taken the tuning move ends where it is (its leg completes).
+            if ((w[0] & 0x04) == 0 && legDir != 0) { legsLeft = 1; legTarget = cmdPos; }
             w[0] |= 0x04;
             w[1] = 320;                                    // load inertia ratio (%)
             w[2] = (ushort)Math.Max(1, Math.Min(40, Math.Round(ResonanceHz / (low ? 40.0 : 20.0))));

@@ -16,13 +16,13 @@ namespace ServoUI.app.views
 
 
         /// <summary>
-        /// FFT_N starts at 2 and doubles log2N times, so FFT_N = 2^(log2N + 1). For example,
-        /// init(3) gives FFT_N 16 and IP 8.
+        /// FFT_N starts at 1 and doubles log2N times, so FFT_N = 2^log2N, the length of the arrays
+        /// the callers pass. For example, init(3) gives FFT_N 8 and IP 4.
         /// </summary>
         public bool init(uint log2N)
         {
             IP_old = IP;
-            FFT_N = 2;
+            FFT_N = 1;
 
             for (int i = 0; i < log2N; i++)
                 FFT_N *= 2;
@@ -46,8 +46,9 @@ namespace ServoUI.app.views
                 int i, j, a, n, er;
                 int IP_Value, L, B2;
                 int SinFlag = 0;
-                // Holds IP + 1 entries. The butterflies read FFT_Store[B2] and FFT_Store[IP - B2],
-                // so both ends, 0 and IP, must be set.
+                // Holds IP + 1 entries, both ends, 0 and IP, set. The butterflies no longer read
+                // this table or B2: their factors did not match the pair (the transform came out
+                // wrong), so each factor is computed from j and L below.
                 FFT_Store = new double[IP + 1];
 
                 FFT_Store[0] = 0;
@@ -106,9 +107,9 @@ namespace ServoUI.app.views
                         FFT_image[j] = dImageValue;
                     }
 
-                    for (j = IP; ((j & 1) == 0); j >>= 1) ;
-                    j >>= 1;
-                    j += (j << 1);
+                    // j steps through the bit-reversed order of i.
+                    for (a = IP; (j & a) != 0; a >>= 1) j ^= a;
+                    j |= a;
                 }
                 /*Flip*/
 
@@ -124,10 +125,10 @@ namespace ServoUI.app.views
                 }
                 else
                 {
-                    // L is the span of one butterfly group and doubles each stage. Indices i and i
-                    // + L/2 form a pair.
+                    // L is the span of one butterfly group and doubles each stage, up to FFT_N.
+                    // Indices i and i + L/2 form a pair.
                     L = 2;
-                    for (n = 1; (n << 1) != FFT_N; L <<= 1, n <<= 1)
+                    for (n = 1; n != FFT_N; L <<= 1, n <<= 1)
                     {
                         IP_Value = IP >> n;
 
@@ -143,6 +144,9 @@ namespace ServoUI.app.views
                             { B2 = L / 2 + L / 4; }
                             else
                             { B2 = (j << 1) * IP_Value % IP; }
+                            // The factor of pair j in a group of span L is e^(-2πi·j/L).
+                            dCosTheta = Math.Cos(2 * PI * j / L);
+                            dSinTheta = -Math.Sin(2 * PI * j / L);
 
                             // er is 0 or 1 and shifts every index by FFT_DATA_END.
                             if (IFFT_flag == true)
@@ -157,10 +161,10 @@ namespace ServoUI.app.views
                             for (a = 0; a < FFT_N; a += L)
                             {
                                 i = a + j;
-                                // Multiplies the lower element by the complex factor (FFT_Store[IP
-                                // - B2], FFT_Store[B2]).
-                                dRealValue = FFT_real[er * FFT_DATA_END + i + L / 2] * FFT_Store[IP - B2] - FFT_image[er * FFT_DATA_END + i + L / 2] * FFT_Store[B2];
-                                dImageValue = FFT_real[er * FFT_DATA_END + i + L / 2] * FFT_Store[B2] + FFT_image[er * FFT_DATA_END + i + L / 2] * FFT_Store[IP - B2];
+                                // Multiplies the lower element by the complex factor (dCosTheta,
+                                // dSinTheta).
+                                dRealValue = FFT_real[er * FFT_DATA_END + i + L / 2] * dCosTheta - FFT_image[er * FFT_DATA_END + i + L / 2] * dSinTheta;
+                                dImageValue = FFT_real[er * FFT_DATA_END + i + L / 2] * dSinTheta + FFT_image[er * FFT_DATA_END + i + L / 2] * dCosTheta;
                                 // The lower element must be written before the upper one, because
                                 // both results use the old upper value.
                                 FFT_real[er * FFT_DATA_END + i + L / 2] = FFT_real[er * FFT_DATA_END + i] - dRealValue;

@@ -219,7 +219,11 @@ namespace ServoUI.app.views.Scope
 
         public void SaveImage(string imagePath)
         {
-            m_MasterPane.GetImage().Save(imagePath, System.Drawing.Imaging.ImageFormat.Png);
+            // Written through a file stream: the path is then mapped like the page's other files
+            // (MONO_IOMAP turns the backslashes the callers join with into folders), which a path
+            // handed to GDI+ is not.
+            using (var file = System.IO.File.Create(imagePath))
+                m_MasterPane.GetImage().Save(file, System.Drawing.Imaging.ImageFormat.Png);
         }
 
         public void Restore()
