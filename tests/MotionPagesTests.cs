@@ -160,7 +160,7 @@ namespace ServoTests
 
             // One-touch: the move runs until the drive has its estimates (inertia ratio 320 %, level 31).
             program.Ui(() => F<Button>(position, "btnStart").PerformClick());
-            Assert.True(ProgramFixture.WaitUntil(() => Estimate("PB-35") == "320", 20000), "no estimates shown");
+            Assert.True(ProgramFixture.WaitUntil(() => Estimate("PB-35") == "320" && program.Ui(() => F<Button>(form, "btnFineTune").Enabled), 20000), "no estimates shown");
             Assert.Equal(32.0, program.Ui(() => ratio.RatioOfLoadInertia), 3);
             Assert.Equal("31", Estimate("PA-21"));
             Assert.Equal("620", Estimate("PB-12"));
@@ -172,8 +172,8 @@ namespace ServoTests
             program.Ui(() =>
             {
                 F<Button>(form, "btnFineTune").PerformClick();
-                ratio.RatioOfLoadInertia = 5;
-                ratio.ResponseLevel = 20;
+                F<TextBox>(ratio, "tbRatio").Text = "5";
+                F<TextBox>(ratio, "tbResponseLevel").Text = "20";
                 F<Button>(ratio, "btnCalculate").PerformClick();
             });
             Assert.Equal("50", Estimate("PB-35"));

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Threading;
+using ServoAPI;
+using ServoAPI.app.models;
 using ServoUI;
 using ServoUI.app.models;
 using Xunit;
@@ -32,6 +34,59 @@ namespace ServoTests
             Assert.Equal(64, result.command.frequency, 3);
             Assert.Equal(-6.02, result.db, 2);
             Assert.Equal(-45, result.phase, 1);
+        }
+
+        [Fact]
+        public void PositionPacketCarriesTheMoveHighWordFirstWithTheKeptFlags()
+        {
+            var move = CommandManager.CmdInst.InitCmdHandler(UniqueCommandType.POSITION, true);
+            move.UpdateControlFlag(MotionState.SERVO_ON);
+            move.UpdateControlFlag(MotionState.E_GEAR_ON);
+            move.Distance = 0x00012345;
+            move.RotationSpeed = 1000;
+            move.AccTime = 50;
+            move.RepeatTimes = 3;
+            move.DwellTime = 2500;
+            move.IsOneWayRepeat = true;
+            move.UpdateControlFlag(MotionState.ROTATE_DOWN);
+            // Enable 1, e-gear 2, down 8, servo on 0x100, servo-on supported 0x200.
+            Assert.Equal(new ushort[] { 0x030B, 0x0001, 0x2345, 1000, 50, 3, 2500, 0, 1 }, move.GetCmdDataPacket());
+            move.UpdateControlFlag(MotionState.INACTIVE);
+            Assert.Equal(new ushort[] { 0x0200 }, move.GetCmdDataPacket(true));
+        }
+    }
+
+    /// <summary>
+    /// The one-touch tuning words of the stand-in drive as DeviceService decodes them.
+    /// </summary>
+    [Collection("drive")]
+    public class AutoTuningResultTests
+    {
+        readonly DeviceService service;
+
+        public AutoTuningResultTests(DriveFixture drive)
+        {
+            service = drive.Service;
+            GlobalValues.ProductModel = DriveProductModel.ISA_7X;
+            GlobalValues.ServoStationID = 1;
+            if (!ServoCommunicationCore.SPort.IsOpen)
+                Assert.Equal(ConnectStatus.ConnectSuccess, ServoCommunication.GetInst().ManualConnect(ConnectMethod.Manual, drive.Port));
+        }
+
+        [Fact]
+        public void AutoTuningFlagsAndEstimatesAreDecoded()
+        {
+            service.SetAutoTuningInfo(true, true);
+            var running = service.GetAutoTuningInfo();
+            Assert.True(running.isStart && running.isEstimating && running.isLowRigidity);
+            Assert.False(running.isCompleted);
+            OneTouchTuningParameters done = null;
+            for (int i = 0; i < 50 && !(done = service.GetAutoTuningInfo()).isCompleted; i++) Thread.Sleep(100);
+            service.SetAutoTuningInfo(false, false);
+            // Low rigidity: level 620 Hz / 40, notch 620 Hz, 20 dB, 62 Hz wide, vibration 12 Hz, gain 50.
+            Assert.Equal(new[] { 320, 16, 620, 20, 62, 0, 12, 50 },
+                new[] { done.RatioOfLoadInertia, done.ResponseLevel, done.ResonanceFrequency, done.ResonanceDepth, done.ResonanceWidth,
+                        done.ResonanceFrequency2, done.VibrationFrequency, done.VibrationSuppressionGain }.Select(v => (int)v));
         }
     }
 }

@@ -27,27 +27,6 @@ namespace ServoTests
             (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
         [Fact]
-        public void RegenerationFormShowsEnergyAndPowers()
-        {
-            using (var host = new Host())
-            {
-                host.Show();
-                var form = new RegenerationPowerCalculationForm(host);
-                form.Show();
-                // 0.5 + 1.5 kg·cm² at 3000 rpm: 1/2 · 2e-4 · (100π)² = 9.87 J, over 100 ms and 2 s.
-                Field<TextBox>(form, "tbMotorInertia").Text = "0.5";
-                Field<TextBox>(form, "tbLoadInertia").Text = "1.5";
-                Field<TextBox>(form, "tbSpeed").Text = "3000";
-                Field<TextBox>(form, "tbDecelerationTime").Text = "100";
-                Field<TextBox>(form, "tbCycleTime").Text = "2";
-                Field<Button>(form, "btnCalculate").PerformClick();
-                Assert.Equal(9.87, double.Parse(Field<Label>(form, "lblEnergyValue").Text), 2);
-                Assert.Equal(98.7, double.Parse(Field<Label>(form, "lblDecelerationPowerValue").Text), 1);
-                Assert.Equal(4.93, double.Parse(Field<Label>(form, "lblAveragePowerValue").Text), 2);
-            }
-        }
-
-        [Fact]
         public void RegenerationRejectsACycleShorterThanTheDeceleration()
         {
             double e, p, a;

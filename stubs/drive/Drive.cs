@@ -397,7 +397,7 @@ namespace StandInDrive
             Complex s = new Complex(0, 2 * Math.PI * Math.Max(hz, 0.01));
             if (!mechanics) { double wn = 2 * Math.PI * 150; return wn * wn / (s * s + 2 * 0.6 * wn * s + wn * wn); }
             double wa = 2 * Math.PI * AntiResonanceHz, wr = 2 * Math.PI * ResonanceHz;
-            return 300 / s * (s * s + 2 * ResonanceDamping * wa * s + wa * wa) / (wa * wa) * (wr * wr) / (s * s + 2 * ResonanceDamping * wr * s + wr * wr);
+            return 30000 / s * (s * s + 2 * ResonanceDamping * wa * s + wa * wa) / (wa * wa) * (wr * wr) / (s * s + 2 * ResonanceDamping * wr * s + wr * wr);
         }
 
         static int Scale(int id) => id == 3 ? 10 : 1;
@@ -423,7 +423,8 @@ namespace StandInDrive
                     }
                 case 4: case 5: case 27: case 28:
                     {
-                        if (!maOn) return id == 4 ? cmdPos - fbPos : id == 5 ? Monitor(0x10) : 0;
+                        // After the sweep (until the stop) the torque command and so the response are 0.
+                        if (!maOn) return maStart < 0 && id == 4 ? cmdPos - fbPos : maStart < 0 && id == 5 ? Monitor(0x10) : 0;
                         // Linear sweep from the start to the end frequency over the duration (ms).
                         double T = Math.Max(1, (int)ma[1]) / 1000.0, x = (t - maStart) / 1000, f0 = ma[3], f1 = ma[4];
                         double phase = 2 * Math.PI * (f0 * x + (f1 - f0) * x * x / (2 * T)), amp = ma[2];
