@@ -68,6 +68,7 @@ namespace ServoUI
         public DigitalIOInfo m_digitalIOMonitorInfo { get; private set; }
         //for waitOnBtn is clicked
         Thread _waitingThread = null;
+        volatile WaitingForm _waitingForm = null;
 
         List<object> m_lockList;
         #endregion
@@ -1064,7 +1065,7 @@ namespace ServoUI
 
         public void StartWaitingBlock(Point location)
         {
-            Application.Run(new WaitingForm() { StartPosition = FormStartPosition.CenterScreen, Location = location });
+            Application.Run(_waitingForm = new WaitingForm() { StartPosition = FormStartPosition.CenterScreen, Location = location });
         }
 
         /// <summary>
@@ -1073,6 +1074,9 @@ namespace ServoUI
         /// </summary>
         public void StopWaitInProgress()
         {
+            // Closed first: an aborted thread leaves its window on screen under Mono.
+            if (_waitingForm != null && _waitingForm.IsHandleCreated)
+                _waitingForm.Invoke(new MethodInvoker(_waitingForm.Close));
             _waitingThread.Abort();
             while ((_waitingThread.ThreadState & (System.Threading.ThreadState.Aborted | System.Threading.ThreadState.Stopped)) == 0)
             {

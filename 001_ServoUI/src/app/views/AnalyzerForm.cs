@@ -60,6 +60,9 @@ namespace ServoUI.app.views
         synchronizedPanesControl1.Location = new Point(2, toolStrip1.Height+1);
         synchronizedPanesControl1.Size = new Size(splitContainer1.Panel2.Width - 4, splitContainer1.Panel2.Height - toolStrip1.Height - 2);
 
+        // The panel has its size only once it is laid out (after the constructor, under Mono), so the
+        // chart is sized again when the page is first shown.
+        Shown += AnalyzerForm_Resize;
         synchronizedPanesControl1.Restore();
       }
       #endregion Constructor & Destructor
