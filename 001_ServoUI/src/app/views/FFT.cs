@@ -16,8 +16,8 @@ namespace ServoUI.app.views
 
 
         /// <summary>
-        /// FFT_N starts at 1 and doubles log2N times, so FFT_N = 2^log2N. For example,
-        /// init(3) gives FFT_N 8 and IP 4.
+        /// FFT_N starts at 1 and doubles log2N times, so FFT_N = 2^log2N, the length of the arrays
+        /// the callers pass. For example, init(3) gives FFT_N 8 and IP 4.
         /// </summary>
         public bool init(uint log2N)
         {
@@ -41,9 +41,56 @@ namespace ServoUI.app.views
         {
             unsafe
             {
-                double dSinTheta, dCosTheta, dImageValue, dRealValue;
+                double[] FFT_Store;
+                double dSinTheta, dCosTheta, dSin2Theta, dImageValue, dRealValue;
                 int i, j, a, n, er;
                 int IP_Value, L, B2;
+                int SinFlag = 0;
+                // Holds IP + 1 entries, both ends, 0 and IP, set. The butterflies no longer read
+                // this table or B2: their factors did not match the pair (the transform came out
+                // wrong), so each factor is computed from j and L below.
+                FFT_Store = new double[IP + 1];
+
+                FFT_Store[0] = 0;
+                FFT_Store[IP] = 0;
+
+                dCosTheta = Math.Cos(2 * PI / FFT_N);
+                dSinTheta = -Math.Sin(2 * PI / FFT_N);
+
+                dSin2Theta = -Math.Sin(2 * PI * 2 / FFT_N);
+
+                int nSinValue;
+                nSinValue = 3;
+
+                for (i = 1; i < IP; i++)
+                {
+                    // Entry IP/2 is one. At IP/4, SinFlag switches, and later writes go to the
+                    // mirrored index IP - i while nSinValue steps back down.
+                    if (i == IP / 2)
+                    {
+                        FFT_Store[i] = 1;
+                    }
+                    else if (i == IP / 4)
+                    {
+                        FFT_Store[i] = 0;
+                        SinFlag = 1;
+                    }
+                    else
+                    {
+                        if (SinFlag == 0)
+                        {
+                            FFT_Store[i] = Math.Sin(nSinValue * PI / FFT_N);
+                            nSinValue += 2;
+                        }
+                        else
+                        {
+                            nSinValue -= 2;
+                            FFT_Store[IP - i] = Math.Sin(nSinValue * PI / FFT_N);
+                        }
+                    }
+                }
+
+                FFT_Store[IP] = 0;    /* FFT_N/2 = IP => index : 0 ~ IP */
 
                 /*Flip*/
                 for (i = j = 0; i < FFT_N - 1; ++i)
@@ -60,9 +107,9 @@ namespace ServoUI.app.views
                         FFT_image[j] = dImageValue;
                     }
 
-                    // j steps to the bit-reversed successor of i: the carry runs from the top bit down.
-                    for (a = IP; a <= j; a >>= 1) j -= a;
-                    j += a;
+                    // j steps through the bit-reversed order of i.
+                    for (a = IP; (j & a) != 0; a >>= 1) j ^= a;
+                    j |= a;
                 }
                 /*Flip*/
 
@@ -78,19 +125,28 @@ namespace ServoUI.app.views
                 }
                 else
                 {
-                    // L is the span of one butterfly group and doubles each stage, up to FFT_N; n is
-                    // the stage number (L = 2^n). Indices i and i + L/2 form a pair.
+                    // L is the span of one butterfly group and doubles each stage, up to FFT_N.
+                    // Indices i and i + L/2 form a pair.
                     L = 2;
-                    for (n = 1; L <= FFT_N; L <<= 1, n++)
+                    for (n = 1; n != FFT_N; L <<= 1, n <<= 1)
                     {
-                        IP_Value = (int)FFT_N >> n;
+                        IP_Value = IP >> n;
 
                         for (j = 0; j < L / 2; j++)
                         {
-                            // B2 = j * FFT_N / L: the factor's angle is 2*pi*B2/FFT_N.
-                            B2 = j * IP_Value;
-                            dCosTheta = Math.Cos(2 * PI * B2 / FFT_N);
-                            dSinTheta = -Math.Sin(2 * PI * B2 / FFT_N);
+                            if (j == 0)
+                            { B2 = 0; }
+                            else if (j == L / 2 / 2)
+                            { B2 = L / 2; }
+                            else if (j == L / 2 / 4)
+                            { B2 = L / 4; }
+                            else if (j == L / 2 / 4 + L / 2 / 2)
+                            { B2 = L / 2 + L / 4; }
+                            else
+                            { B2 = (j << 1) * IP_Value % IP; }
+                            // The factor of pair j in a group of span L is e^(-2πi·j/L).
+                            dCosTheta = Math.Cos(2 * PI * j / L);
+                            dSinTheta = -Math.Sin(2 * PI * j / L);
 
                             // er is 0 or 1 and shifts every index by FFT_DATA_END.
                             if (IFFT_flag == true)
