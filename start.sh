@@ -15,6 +15,7 @@ export APPDATA="${APPDATA:-$HOME/.servo-appdata}"
 mkdir -p "$APPDATA" "/etc/mono/registry/LocalMachine/software/microsoft/net framework setup/ndp/v4.0"
 eval "$(bash "$root/stubs/drive/start-drive.sh" "${SERVO_PORT:-/dev/ttyUSB0}")"
 trap 'kill $DRIVE_PIDS 2>/dev/null || true' EXIT
+echo "stand-in drive control file: $DRIVE_CONTROL" >&2
 cd "$out"
 [ -f "$APPDATA/ISA-Pro/INFO.db" ] || mono ServoUI.exe install
 if [ -n "${DISPLAY:-}" ]; then mono ServoUI.exe; else xvfb-run -a mono ServoUI.exe; fi
