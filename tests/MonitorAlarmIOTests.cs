@@ -8,6 +8,7 @@ using ServoUI;
 using ServoUI.app.views;
 using ServoUI.Custom;
 using Xunit;
+using static ServoTests.ProgramFixture;
 using static ServoAPI.app.models.DataStructure;
 using Cmd = ServoAPI.app.models.ServoCommunication.CommandType;
 
@@ -16,7 +17,7 @@ namespace ServoTests
     /// <summary>
     /// Monitor > Display all, Alarm information and I/O monitor, Test mode > DO force on, from the
     /// program's menus against the stand-in drive. Each test connects through the setup panel's
-    /// manual connection (port, station 01) and goes offline again at its end.
+    /// manual connection (ProgramFixture.Connect) and goes offline again at its end.
     /// </summary>
     [Collection("program"), Trait("Category", "Program")]
     public class MonitorAlarmIOTests : IDisposable
@@ -27,26 +28,12 @@ namespace ServoTests
         public MonitorAlarmIOTests(ProgramFixture fixture)
         {
             program = fixture;
-            if (program.Ui(() => PageManager.GetInst().IsConnected())) return;
-            program.Ui(() =>
-            {
-                ((RadioButton)Find(program.Main, "onlineRadioButton")).Checked = true;
-                ((CheckBox)Find(program.Main, "manualCheckBox")).Checked = true;
-                ((ComboBox)Find(program.Main, "portComboBox")).SelectedItem = DriveFixture.Link;
-                ((ComboBox)Find(program.Main, "stationComboBox")).SelectedItem = "01";
-                ((Button)Find(program.Main, "autoDetectButton")).PerformClick();
-            });
-            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => PageManager.GetInst().IsConnected()), 15000), "not connected");
+            program.Connect();
         }
 
-        public void Dispose()
-        {
-            program.Ui(() => ((RadioButton)Find(program.Main, "offlineRadioButton")).Checked = true);
-            Assert.True(ProgramFixture.WaitUntil(() => !program.Ui(() => PageManager.GetInst().IsConnected())), "still connected");
-        }
+        public void Dispose() => program.Disconnect();
 
         static Control Find(Control root, string name) => root.Controls.Find(name, true).Single();
-        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         static void Handler(object o, string name, params object[] args) => o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
         static object Io(Cmd command, params object[] args) => ServoCommunication.GetInst().issueIOCommand(command, args);
         static int Reg(int address) => (int)Io(Cmd.GET_WORKING_VALUE, address);
@@ -54,15 +41,15 @@ namespace ServoTests
 
         T Open<T>(params string[] menu) where T : Form
         {
-            // The menu items follow the connection a moment after it is made.
-            Assert.True(ProgramFixture.WaitUntil(() => { program.Menu(menu); return program.Page<T>() != null; }), typeof(T).Name + " did not open");
+            program.Menu(menu);
+            Assert.True(WaitUntil(() => program.Page<T>() != null), typeof(T).Name + " did not open");
             return program.Page<T>();
         }
 
         void Close(Form page, PageType type)
         {
             program.Ui(() => page.Close());
-            Assert.True(ProgramFixture.WaitUntil(() => !program.Ui(() => PageManager.GetInst().IsPageExist(type))));
+            Assert.True(WaitUntil(() => !program.Ui(() => PageManager.GetInst().IsPageExist(type))));
         }
 
         [Fact]
@@ -71,9 +58,9 @@ namespace ServoTests
             var page = Open<MonitorDisplayAllForm>("Monitor", "Display all");
             var list = (ListView)Find(page, "monitorListView");
             Func<string> dcBus = () => program.Ui(() => list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == "DcBus")?.SubItems[2].Text);
-            Assert.True(ProgramFixture.WaitUntil(() => int.TryParse(dcBus(), out int v) && v >= 308 && v <= 312));
+            Assert.True(WaitUntil(() => int.TryParse(dcBus(), out int v) && v >= 308 && v <= 312));
             string first = dcBus();
-            Assert.True(ProgramFixture.WaitUntil(() => dcBus() != first), "the DC bus value does not follow the drive");
+            Assert.True(WaitUntil(() => dcBus() != first), "the DC bus value does not follow the drive");
             Assert.Equal(10, program.Ui(() => list.Items.Count));  // the two alarm words are not listed
 
             // With this page open the alarm words come from the monitor block read.
@@ -81,11 +68,11 @@ namespace ServoTests
             program.Drive.Command("alarm 33 on");
             ulong value = 0;
             bool lang = false;
-            Assert.True(ProgramFixture.WaitUntil(() => { PageManager.GetInst().GetAlarmDataInfo(ref value, ref lang); return value == (1UL << 31 | 1UL << 33); }), value.ToString("X"));
+            Assert.True(WaitUntil(() => { PageManager.GetInst().GetAlarmDataInfo(ref value, ref lang); return value == (1UL << 31 | 1UL << 33); }), value.ToString("X"));
             Assert.Equal("AL-033", PageManager.GetInst().GetAlarmDataInfo(ref value, ref lang).Single().Alarm_Code);
             program.Drive.Command("alarm 31 off");
             program.Drive.Command("alarm 33 off");
-            Assert.True(ProgramFixture.WaitUntil(() => { PageManager.GetInst().GetAlarmDataInfo(ref value, ref lang); return value == 0; }));
+            Assert.True(WaitUntil(() => { PageManager.GetInst().GetAlarmDataInfo(ref value, ref lang); return value == 0; }));
             Close(page, PageType.MONITOR);
         }
 
@@ -96,13 +83,13 @@ namespace ServoTests
             var banner = program.Ui(() => strip.Items.Find("firstAlarmInfoToolStripStatusLabe", true).Single());
             program.Drive.Command("alarm 3 on");
             program.Drive.Command("alarm 33 on");
-            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => banner.Text) == "[AL-003] DC bus under voltage (2)"));
+            Assert.True(WaitUntil(() => program.Ui(() => banner.Text) == "[AL-003] DC bus under voltage (2)"));
             program.Ui(() => banner.PerformClick());
-            Assert.True(ProgramFixture.WaitUntil(() => program.Page<AlarmForm>() != null));
+            Assert.True(WaitUntil(() => program.Page<AlarmForm>() != null));
             var page = program.Page<AlarmForm>();
-            var live = Field<ListView>(page, "alarmListView");
-            var history = Field<ListView>(page, "alarmHistoryListView");
-            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => live.Items.Count == 2)));
+            var live = F<ListView>(page, "alarmListView");
+            var history = F<ListView>(page, "alarmHistoryListView");
+            Assert.True(WaitUntil(() => program.Ui(() => live.Items.Count == 2)));
             Assert.Equal(new[] { "AL-003 UV DC bus under voltage", "AL-033 WDT Control watchdog timeout" },
                 program.Ui(() => live.Items.Cast<ListViewItem>().Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray()));
 
@@ -110,7 +97,7 @@ namespace ServoTests
             AlarmHistoryInfo newest = PageManager.GetInst().GetAlarmHistoryList().Last();
             Assert.Equal(1UL << 33 | 1UL << 3, newest.alarmValue);
             Assert.InRange(DateTime.Now - new DateTime(newest.alarmTime), TimeSpan.Zero, TimeSpan.FromMinutes(1));
-            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => history.Items.Count > 0 && (long)history.Items[0].SubItems[0].Tag == newest.alarmTime)));
+            Assert.True(WaitUntil(() => program.Ui(() => history.Items.Count > 0 && (long)history.Items[0].SubItems[0].Tag == newest.alarmTime)));
 
             // Clicking "+" lists the alarms of the entry; Delete removes it from the list and the database.
             program.Ui(() =>
@@ -125,8 +112,8 @@ namespace ServoTests
             {
                 var time = history.Items[0].SubItems[0].Bounds;
                 Handler(page, "alarmHistoryListView_MouseClick", history, new MouseEventArgs(MouseButtons.Right, 1, time.X + 2, time.Y + 2, 0));
-                Field<ToolStripMenuItem>(page, "deleteToolStripMenuItem").PerformClick();
-                Field<ContextMenuStrip>(page, "historyContextMenu").Close();
+                F<ToolStripMenuItem>(page, "deleteToolStripMenuItem").PerformClick();
+                F<ContextMenuStrip>(page, "historyContextMenu").Close();
             });
             Assert.DoesNotContain(PageManager.GetInst().GetAlarmHistoryList(), h => h.alarmTime == newest.alarmTime);
             Assert.DoesNotContain(program.Ui(() => history.Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Tag).ToArray()), t => t is long l && l == newest.alarmTime);
@@ -134,9 +121,9 @@ namespace ServoTests
             // Clearing the alarms in the drive clears the live list and the banner.
             program.Drive.Command("alarm 3 off");
             program.Drive.Command("alarm 33 off");
-            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => live.Items.Count == 0 && !banner.Visible)));
+            Assert.True(WaitUntil(() => program.Ui(() => live.Items.Count == 0 && !banner.Visible)));
 
-            program.Ui(() => Field<ToolStripMenuItem>(page, "deleteAllToolStripMenuItem").PerformClick());
+            program.Ui(() => F<ToolStripMenuItem>(page, "deleteAllToolStripMenuItem").PerformClick());
             Assert.Empty(PageManager.GetInst().GetAlarmHistoryList());
             Assert.Equal(0, program.Ui(() => history.Items.Count));
             Close(page, PageType.ALARM);
@@ -167,8 +154,8 @@ namespace ServoTests
             Func<ListView, int, string> status = (l, i) => program.Ui(() => l.Items[i].SubItems.Count > 3 ? l.Items[i].SubItems[3].Text : null);
 
             program.Drive.Command("di 5");
-            Assert.True(ProgramFixture.WaitUntil(() => pd32() == "0x00000005"));
-            Assert.True(ProgramFixture.WaitUntil(() => status(doList, 1) == "ON"));  // DO2 = servo on, which DI1 (SON) turns on
+            Assert.True(WaitUntil(() => pd32() == "0x00000005"));
+            Assert.True(WaitUntil(() => status(doList, 1) == "ON"));  // DO2 = servo on, which DI1 (SON) turns on
             Assert.Equal(new[] { "ON", "OFF", "ON" }, new[] { status(di, 0), status(di, 1), status(di, 2) });
             Assert.Equal("0x0101", program.Ui(() => di.Items[0].SubItems[1].Text));
 
@@ -183,7 +170,7 @@ namespace ServoTests
             Assert.Equal("OFF", status(di, 0));
             program.Ui(() => button("btnStart").PerformClick());
             program.Drive.Command("di 4");
-            Assert.True(ProgramFixture.WaitUntil(() => pd32() == "0x00000004"));
+            Assert.True(WaitUntil(() => pd32() == "0x00000004"));
             program.Drive.Command("di 0");
             Close(page, PageType.IO_MONITOR);
         }
@@ -196,8 +183,8 @@ namespace ServoTests
             Set(PD44, 0x106);
             var page = Open<DigitalIOForm>("Test mode", "DO force on");
             Assert.Equal(new[] { 1, 6 }, new[] { Reg(PD06), Reg(PD44) });  // write mode on for inputs and outputs
-            var dgvDI = Field<DataGridView>(page, "dgvDI");
-            var dgvDo = Field<DataGridView>(page, "dgvDo");
+            var dgvDI = F<DataGridView>(page, "dgvDI");
+            var dgvDo = F<DataGridView>(page, "dgvDo");
             Action<DataGridView, int> click = (grid, row) => program.Ui(() =>
             {
                 grid.CurrentCell = grid.Rows[row].Cells[2];
@@ -211,25 +198,25 @@ namespace ServoTests
             Assert.Equal(0x0A, Reg(PD31));  // logic 1 on every pin: an output that is on reads 0
 
             // With Apply: nothing reaches the drive before Apply; DI1 (SON) turns the servo on.
-            program.Ui(() => Field<ToolStripComboBox>(page, "cmbExecMode").SelectedIndex = 1);
+            program.Ui(() => F<ToolStripComboBox>(page, "cmbExecMode").SelectedIndex = 1);
             click(dgvDo, 5);
             click(dgvDI, 0);
             Assert.True(outputs()[5]);
             Assert.Equal(0, Reg(PD32) & 1);
-            program.Ui(() => { Field<Button>(page, "doApplyButton").PerformClick(); Field<Button>(page, "diApplyButton").PerformClick(); });
+            program.Ui(() => { F<Button>(page, "doApplyButton").PerformClick(); F<Button>(page, "diApplyButton").PerformClick(); });
             Assert.False(outputs()[5]);
             Assert.Equal(1, Reg(PD32) & 1);
 
             // Settings: DI2 contact B and DO1 as the alarm output, written from PC-01 on; Reset takes back an unwritten change.
-            var lvDI = Field<ListViewEx>(page, "lvDI");
-            var lvDO = Field<ListViewEx>(page, "lvDO");
+            var lvDI = F<ListViewEx>(page, "lvDI");
+            var lvDO = F<ListViewEx>(page, "lvDO");
             program.Ui(() =>
             {
-                Field<TabControl>(page, "tabControl1").SelectedIndex = 1;
+                F<TabControl>(page, "tabControl1").SelectedIndex = 1;
                 ((ComboBox)lvDI.GetEmbeddedControl(1, 1)).SelectedIndex = 1;
                 var function = (ComboBox)lvDO.GetEmbeddedControl(2, 0);
                 function.SelectedItem = function.Items.Cast<string>().First(s => s.StartsWith("0x07"));
-                Field<Button>(page, "btnUpdate").PerformClick();
+                F<Button>(page, "btnUpdate").PerformClick();
             });
             var expected = functions.ToArray();
             expected[1] = 0x002;
@@ -238,7 +225,7 @@ namespace ServoTests
             program.Ui(() =>
             {
                 ((ComboBox)lvDI.GetEmbeddedControl(1, 2)).SelectedIndex = 1;
-                Field<Button>(page, "btnReset").PerformClick();
+                F<Button>(page, "btnReset").PerformClick();
             });
             Assert.Equal(new[] { 1, 0 }, program.Ui(() => new[] { ((ComboBox)lvDI.GetEmbeddedControl(1, 1)).SelectedIndex, ((ComboBox)lvDI.GetEmbeddedControl(1, 2)).SelectedIndex }));
             Assert.Equal(expected, (List<int>)Io(Cmd.READ_PARAMETERS, PC01, 15));

@@ -8,6 +8,7 @@ using ServoAPI.app.models;
 using ServoUI;
 using ServoUI.app.views;
 using Xunit;
+using static ServoTests.ProgramFixture;
 using static ServoAPI.app.models.DataStructure;
 using Cmd = ServoAPI.app.models.ServoCommunication.CommandType;
 
@@ -16,52 +17,24 @@ namespace ServoTests
     /// <summary>
     /// The motion and tuning jobs (JOG, position, auto-tuning, FRA, machine analysis, eCAM,
     /// regeneration) run from the program's menus against the stand-in drive. Each test connects
-    /// through the Setup panel's manual connection (station 1, the drive's link) and goes offline,
-    /// with its pages closed, when it ends.
+    /// through the Setup panel's manual connection (ProgramFixture.Connect) and goes offline, with
+    /// its pages closed, when it ends.
     /// </summary>
     [Collection("program"), Trait("Category", "Program")]
     public class MotionPagesTests : IDisposable
     {
         readonly ProgramFixture program;
-        readonly ConfigUserControl config;
 
         public MotionPagesTests(ProgramFixture fixture)
         {
             program = fixture;
-            config = program.Ui(() => F<ConfigUserControl>(program.Main, "configUserControl1"));
-            program.Ui(() =>
-            {
-                F<RadioButton>(config, "onlineRadioButton").Checked = true;
-                F<CheckBox>(config, "manualCheckBox").Checked = true;
-                var port = F<ComboBox>(config, "portComboBox");
-                port.SelectedIndex = port.Items.IndexOf(DriveFixture.Link);
-                F<ComboBox>(config, "stationComboBox").SelectedIndex = 0;
-                F<Button>(config, "autoDetectButton").PerformClick();
-            });
-            // Connected once the connection notice has gone round and started the monitor thread.
-            Assert.True(ProgramFixture.WaitUntil(() => PageManager.GetInst().IsConnected() &&
-                F<System.Threading.Thread>(PageManager.GetInst(), "_monitorThread")?.IsAlive == true, 20000), "no connection to the stand-in drive");
+            program.Connect();
         }
 
         public void Dispose()
         {
-            program.Ui(() =>
-            {
-                foreach (var page in Application.OpenForms.OfType<BaseForm>().ToList()) page.Close();
-                F<RadioButton>(config, "offlineRadioButton").Checked = true;
-            });
-            // The link is closed when the disconnection notice has gone round.
-            ProgramFixture.WaitUntil(() => !PageManager.GetInst().IsConnected());
-        }
-
-        static T F<T>(object o, string name)
-        {
-            for (var t = o.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (f != null) return (T)f.GetValue(o);
-            }
-            throw new MissingFieldException(o.GetType().Name, name);
+            program.Ui(() => { foreach (var page in Application.OpenForms.OfType<BaseForm>().ToList()) page.Close(); });
+            program.Disconnect();
         }
 
         /// <summary>Raises a control event as the framework does (OnMouseDown, OnValidated...).</summary>
@@ -73,26 +46,12 @@ namespace ServoTests
         T Open<T>(params string[] menu) where T : Form
         {
             program.Menu(menu);
-            Assert.True(ProgramFixture.WaitUntil(() => program.Page<T>() != null), typeof(T).Name + " did not open");
+            Assert.True(WaitUntil(() => program.Page<T>() != null), typeof(T).Name + " did not open");
             return program.Page<T>();
         }
 
         /// <summary>Runs a UI action that ends in a modal dialog and presses the dialog's button.</summary>
-        void Answer(Action action, string button, Action<Form> fill = null)
-        {
-            program.Main.BeginInvoke(action);
-            Form dialog = null;
-            Assert.True(ProgramFixture.WaitUntil(() => (dialog = program.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible))) != null), "no dialog");
-            program.Ui(() =>
-            {
-                fill?.Invoke(dialog);
-                dialog.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
-            });
-            ProgramFixture.WaitUntil(() => program.Ui(() => !dialog.Visible));
-        }
-
-        void EngineeringMode(bool on) => Answer(() => program.Menu("Setup", "Engineering mode"), on ? "OK" : "Yes",
-            d => { if (on) d.Controls.OfType<TextBox>().Single().Text = PageManager.GetInst().EngineeringCode; });
+        void Answer(Action action, string button) => program.Answer(program.Dialog<Form>(action), button);
 
         static int Read(int address) => (int)ServoCommunication.GetInst().issueIOCommand(Cmd.GET_WORKING_VALUE, address);
 
@@ -114,16 +73,16 @@ namespace ServoTests
                 Raise(F<TextBox>(jog, "motorSpeedTextBox"), "OnValidated", EventArgs.Empty);
                 Raise(F<Button>(jog, "upButton"), "OnMouseDown", LeftButton);
             });
-            Assert.True(ProgramFixture.WaitUntil(() => Math.Abs(Read(0x2004) - 500) <= 5), "the drive does not jog at 500 rpm");
+            Assert.True(WaitUntil(() => Math.Abs(Read(0x2004) - 500) <= 5), "the drive does not jog at 500 rpm");
             Assert.Equal(500, JogSettings()[0]);
             program.Ui(() => Raise(F<Button>(jog, "upButton"), "OnMouseUp", LeftButton));
-            Assert.True(ProgramFixture.WaitUntil(() => Read(0x2004) == 0), "the jog did not stop");
+            Assert.True(WaitUntil(() => Read(0x2004) == 0), "the jog did not stop");
 
             // Only one of JOG / position / auto-tuning: the position page asks to close the JOG page.
             Answer(() => program.Menu("Test mode", "Position"), "Cancel");
             Assert.Null(program.Page<PositionForm>());
             Answer(() => program.Menu("Test mode", "Position"), "OK");
-            Assert.True(ProgramFixture.WaitUntil(() => program.Page<PositionForm>() != null && program.Page<JOGForm>() == null));
+            Assert.True(WaitUntil(() => program.Page<PositionForm>() != null && program.Page<JOGForm>() == null));
             Assert.Equal(before, JogSettings());
         }
 
@@ -145,7 +104,7 @@ namespace ServoTests
                 F<Button>(form, "upButton").PerformClick();
             });
             Assert.False(program.Ui(() => F<Button>(form, "upButton").Enabled));
-            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => F<Button>(form, "upButton").Enabled && !F<Button>(form, "stopButton").Enabled), 15000), "the move did not complete");
+            Assert.True(WaitUntil(() => program.Ui(() => F<Button>(form, "upButton").Enabled && !F<Button>(form, "stopButton").Enabled), 15000), "the move did not complete");
             Assert.InRange(Read(0x2008) - start, 39998, 40002);
         }
 
@@ -160,7 +119,7 @@ namespace ServoTests
 
             // One-touch: the move runs until the drive has its estimates (inertia ratio 320 %, level 31).
             program.Ui(() => F<Button>(position, "btnStart").PerformClick());
-            Assert.True(ProgramFixture.WaitUntil(() => Estimate("PB-35") == "320" && program.Ui(() => F<Button>(form, "btnFineTune").Enabled), 20000), "no estimates shown");
+            Assert.True(WaitUntil(() => Estimate("PB-35") == "320" && program.Ui(() => F<Button>(form, "btnFineTune").Enabled), 20000), "no estimates shown");
             Assert.Equal(32.0, program.Ui(() => ratio.RatioOfLoadInertia), 3);
             Assert.Equal("31", Estimate("PA-21"));
             Assert.Equal("620", Estimate("PB-12"));
@@ -185,7 +144,7 @@ namespace ServoTests
         {
             string folder = Path.Combine(Path.GetTempPath(), "fra-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            EngineeringMode(true);
+            program.Engineering(true);
             try
             {
                 var form = Open<AnalyzerForm>("Test mode", "Frequency analysis");
@@ -201,7 +160,7 @@ namespace ServoTests
                     F<TextBox>(form, "tbFolderPath").Text = folder;
                     F<Button>(form, "btnStart").PerformClick();
                 });
-                Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => F<Label>(form, "lblProgress").Text).EndsWith("Completed!"), 30000), "the sweep did not complete");
+                Assert.True(WaitUntil(() => program.Ui(() => F<Label>(form, "lblProgress").Text).EndsWith("Completed!"), 30000), "the sweep did not complete");
                 var panes = F<object>(form, "synchronizedPanesControl1");
                 Assert.Equal(3, program.Ui(() => F<LitGraph.CurveItem>(panes, "GainCurve").Points.Count));
 
@@ -218,7 +177,7 @@ namespace ServoTests
             finally
             {
                 program.Ui(() => program.Page<AnalyzerForm>()?.Close());
-                EngineeringMode(false);
+                program.Engineering(false);
                 Directory.Delete(folder, true);
             }
         }
@@ -226,7 +185,7 @@ namespace ServoTests
         [Fact]
         public void MachineAnalysisPlotsTheMechanicsResponse()
         {
-            EngineeringMode(true);
+            program.Engineering(true);
             try
             {
                 var form = Open<MachineAnalysisForm>("Test mode", "Machine analysis");
@@ -237,7 +196,7 @@ namespace ServoTests
                     F<NumericUpDown>(form, "nudDuration").Value = 1000;
                     F<Button>(form, "btnStart").PerformClick();
                 });
-                Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => F<ProgressBar>(form, "progressBar1").Value == 100 && F<Button>(form, "btnStart").Enabled), 30000), "no response plotted");
+                Assert.True(WaitUntil(() => program.Ui(() => F<ProgressBar>(form, "progressBar1").Value == 100 && F<Button>(form, "btnStart").Enabled), 30000), "no response plotted");
                 var panes = F<object>(form, "synchronizedPanesControl1");
                 var gain = program.Ui(() => F<LitGraph.CurveItem>(panes, "GainCurve").Points);
                 // The stand-in's mechanics: anti-resonance at 400 Hz, resonance at 620 Hz.
@@ -247,7 +206,7 @@ namespace ServoTests
             finally
             {
                 program.Ui(() => program.Page<MachineAnalysisForm>()?.Close());
-                EngineeringMode(false);
+                program.Engineering(false);
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -72,41 +73,105 @@ namespace ServoTests
 
         /// <summary>
         /// Runs a click that opens a modal dialog (a T; a message box is a Form) without waiting
-        /// for it, and returns the dialog once shown. Close it with Answer.
+        /// for it, and returns the dialog once shown; with no click, the next dialog of an earlier
+        /// click. Dialogs still open underneath are given as open. Close it with Answer.
         /// </summary>
-        public T Dialog<T>(Action click) where T : Form
+        public T Dialog<T>(Action click, params Form[] open) where T : Form
         {
-            Main.BeginInvoke(click);
+            if (click != null) clicks.Add(Main.BeginInvoke(click));
             T dialog = null;
-            Assert.True(WaitUntil(() => (dialog = Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f != Main && f.Modal && f.Visible))) != null), "no " + typeof(T).Name + " was shown");
+            Assert.True(WaitUntil(() => (dialog = Shown<T>(open)) != null), "no " + typeof(T).Name + " was shown");
             return dialog;
         }
 
+        readonly List<IAsyncResult> clicks = new List<IAsyncResult>();
+        T Shown<T>(params Form[] open) where T : Form =>
+            Ui(() => Application.OpenForms.OfType<T>().LastOrDefault(f => f != Main && f.Modal && f.Visible && !open.Contains(f)));
+
         /// <summary>Closes a modal dialog as its button does, e.g. Answer(box, DialogResult.Cancel).</summary>
-        public void Answer(Form dialog, DialogResult result)
+        public void Answer(Form dialog, DialogResult result) => Answer(dialog, () => dialog.DialogResult = result);
+
+        /// <summary>Presses the dialog's button of that caption, e.g. Answer(fileDialog, "Save").</summary>
+        public void Answer(Form dialog, string button) => Answer(dialog, () => All(dialog).OfType<Button>().First(b => b.Text == button).PerformClick());
+
+        /// <summary>
+        /// Closes the dialog as press does (on the UI thread), then waits until the clicks that
+        /// opened dialogs have returned (the code after their ShowDialog has run) or the next
+        /// dialog shows.
+        /// </summary>
+        public void Answer(Form dialog, Action press)
         {
-            Ui(() => dialog.DialogResult = result);
+            Ui(press);
             Assert.True(WaitUntil(() => Ui(() => !dialog.Visible)), "the dialog stayed open");
+            Assert.True(WaitUntil(() => clicks.TrueForAll(c => c.IsCompleted) || Shown<Form>() != null), "the click did not return");
+            clicks.RemoveAll(c => c.IsCompleted);
+            Ui(() => { });  // a dialog a timer opened: the rest of its tick has run
         }
 
+        /// <summary>Types the path into the file name box of the file dialog the click opens and presses Open or Save.</summary>
+        public void PickFile(Action click, string path, string button)
+        {
+            var dialog = Dialog<Form>(click);
+            Ui(() => dialog.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path);
+            Answer(dialog, button);
+        }
+
+        /// <summary>Setup > Engineering mode: on with the pass code, off with a confirmed question.</summary>
+        public void Engineering(bool on)
+        {
+            var dialog = Dialog<Form>(() => Item("Setup", "Engineering mode").PerformClick());
+            if (on) Ui(() => dialog.Controls.OfType<TextBox>().Single().Text = PageManager.GetInst().EngineeringCode);
+            Answer(dialog, on ? DialogResult.OK : DialogResult.Yes);
+            Assert.Equal(on, Ui(() => Item("Setup", "Engineering mode").Checked));
+        }
+
+        public static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(All(k)));
+
+        /// <summary>A private field of a page or control (its class's or a base class's).</summary>
+        public static object F(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return f.GetValue(o);
+            }
+            throw new MissingFieldException(o.GetType().Name, name);
+        }
+        public static T F<T>(object o, string name) => (T)F(o, name);
+
         public bool Connected => Ui(() => PageManager.GetInst().IsConnected());
+        public string Status(string label) => Ui(() => Control<StatusStrip>("paramEditStatusStrip").Items[label].Text);
+
+        /// <summary>The station the tests connect on: the stand-in drive's own (it answers 0x7F too).</summary>
+        public const int Station = 1;
 
         /// <summary>
         /// Connects to the stand-in drive as a user does on the Setup panel: Online, Manual
-        /// connection, the drive's port, Connect. Does nothing when already connected.
+        /// connection, the drive's port, the station and framing, Connect; returns once the
+        /// connection notice has gone round (the status bar shows it).
         /// </summary>
-        public void Connect()
+        public void Connect(string baud = "38400", string stop = "2 bits")
         {
-            if (Connected) return;
+            Disconnect();
             Ui(() =>
             {
                 Control<RadioButton>("onlineRadioButton").Checked = true;
                 Control<CheckBox>("manualCheckBox").Checked = true;
                 Control<Button>("refreshPortButton").PerformClick();
                 Control<ComboBox>("portComboBox").SelectedItem = DriveFixture.Link;
+                Control<ComboBox>("stationComboBox").SelectedItem = Station.ToString("X2");
+                Control<ComboBox>("baudComboBox").SelectedItem = baud;
+                Control<ComboBox>("stopComboBox").SelectedItem = stop;
                 Control<Button>("autoDetectButton").PerformClick();
             });
-            Assert.True(WaitUntil(() => Connected), "the program did not connect to the stand-in drive");
+            Assert.True(WaitUntil(() => Connected && Status("connToolStripStatusLabel") == "Connected"), "the program did not connect to the stand-in drive");
+        }
+
+        /// <summary>Goes offline on the Setup panel; returns once the program shows it is disconnected.</summary>
+        public void Disconnect()
+        {
+            Ui(() => Control<RadioButton>("offlineRadioButton").Checked = true);
+            Assert.True(WaitUntil(() => !Connected && Status("connToolStripStatusLabel") == "Disconnected"), "the program did not disconnect");
         }
 
         /// <summary>The open page of the given type, if any.</summary>

@@ -12,13 +12,14 @@ using ServoUI.app.views;
 using ServoUI.app.views.LitGraph;
 using ServoUI.app.views.Scope;
 using Xunit;
+using static ServoTests.ProgramFixture;
 
 namespace ServoTests
 {
     /// <summary>
     /// Monitor > Scope against the stand-in drive, as a user runs it: connected through the setup
-    /// panel's manual connection (station 01, the drive's station), signals picked per channel, Run
-    /// and Stop, then the page's tools on the capture. Each test closes the scope and goes offline.
+    /// panel's manual connection (ProgramFixture.Connect), signals picked per channel, Run and
+    /// Stop, then the page's tools on the capture. Each test closes the scope and goes offline.
     /// </summary>
     [Collection("program"), Trait("Category", "Program")]
     public class ScopeTests : IDisposable
@@ -30,16 +31,7 @@ namespace ServoTests
         public ScopeTests(ProgramFixture fixture)
         {
             program = fixture;
-            object config = F(program.Main, "configUserControl1");
-            program.Ui(() =>
-            {
-                F<RadioButton>(config, "onlineRadioButton").Checked = true;
-                F<CheckBox>(config, "manualCheckBox").Checked = true;
-                F<ComboBox>(config, "portComboBox").SelectedItem = DriveFixture.Link;
-                F<ComboBox>(config, "stationComboBox").SelectedIndex = 0;
-                F<Button>(config, "autoDetectButton").PerformClick();
-            });
-            Assert.True(ProgramFixture.WaitUntil(() => PageManager.GetInst().IsConnected()), "not connected");
+            program.Connect();
             program.Menu("Monitor", "Scope");
             scope = program.Page<OscilloscopeForm>();
         }
@@ -47,21 +39,8 @@ namespace ServoTests
         public void Dispose()
         {
             program.Ui(() => scope.Close());
-            program.Ui(() => F<RadioButton>(F(program.Main, "configUserControl1"), "offlineRadioButton").Checked = true);
-            ProgramFixture.WaitUntil(() => !PageManager.GetInst().IsConnected());
+            program.Disconnect();
         }
-
-        /// <summary>A private field of a control, as the user sees it on screen.</summary>
-        static object F(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return f.GetValue(o);
-            }
-            throw new MissingFieldException(o.GetType().Name, name);
-        }
-        static T F<T>(object o, string name) => (T)F(o, name);
 
         ScopeSetupControl Setup => F<ScopeSetupControl>(scope, "scopeSetupControl1");
         LitGraphControl Graph => F<LitGraphControl>(scope, "NormalGraphControl");
@@ -78,33 +57,23 @@ namespace ServoTests
             F<List<ComboBox>>(page, "m_cbSignal")[channel - 1].SelectedItem = signal;
         });
 
-        /// <summary>Run, wait, Stop; returns the points of the first curve.</summary>
-        List<PointPair> Capture(int ms)
+        /// <summary>Presses Run (or Stop) and waits until the page has announced the run (or its end).</summary>
+        void Run(bool on)
         {
             program.Ui(() => Button("RunToolStripButton").PerformClick());
-            Thread.Sleep(ms);
-            program.Ui(() => Button("RunToolStripButton").PerformClick());
+            Assert.True(WaitUntil(() => Running == on), on ? "the run did not start" : "the run did not stop");
+        }
+        static bool Running => InfoCenter.GetInst().GetInfoStatus(NotificationInfoType.TYPE_HSC_MODE) || InfoCenter.GetInst().GetInfoStatus(NotificationInfoType.TYPE_NSC_MODE);
+
+        /// <summary>Runs until the first curve spans the time (ms) and stops; returns its points.</summary>
+        List<PointPair> Capture(double ms, Action running = null)
+        {
+            Run(true);
+            running?.Invoke();
+            Assert.True(WaitUntil(() => program.Ui(() => { IPointList p = Graph.GraphPane.CurveList[0].Points; return p.Count > 1 && p[p.Count - 1].X - p[0].X >= ms; }), 30000), "no capture of " + ms + " ms");
+            Run(false);
             return Points(0);
         }
-
-        /// <summary>Starts a click that opens a modal dialog, then works the dialog (the first open form it matches) on the UI thread.</summary>
-        void WithDialog(Action click, Func<Form, bool> which, Action<Form> work)
-        {
-            program.Main.BeginInvoke(click);
-            Form dialog = null;
-            Assert.True(ProgramFixture.WaitUntil(() => (dialog = program.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(which))) != null), "no dialog");
-            program.Ui(() => work(dialog));
-            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => !Application.OpenForms.Cast<Form>().Any(which))), "dialog still open");
-            program.Ui(() => { });  // the click handler has finished
-        }
-
-        /// <summary>Saves through the program's SaveFileDialog (Mono's dialog form) under the given path.</summary>
-        void SaveAs(ToolStripItem item, string path) => WithDialog(item.PerformClick, f => f.GetType().Name == "DialogForm", f =>
-        {
-            object dialog = F(f, "owner");
-            F<ComboBox>(dialog, "fileNameComboBox").Text = path;
-            F<Button>(dialog, "openSaveButton").PerformClick();
-        });
 
         /// <summary>Presses and releases the mouse on a control (its protected handlers), optionally dragging.</summary>
         void Mouse(Control c, PointF from, PointF? to = null, bool release = true) => program.Ui(() =>
@@ -116,26 +85,18 @@ namespace ServoTests
             if (release) raise("OnMouseUp", to ?? from);
         });
 
-        /// <summary>The drive's feedback position (monitor 0x2008), read over the program's own link.</summary>
-        static int FeedbackPosition() => (int)ServoAPI.app.models.ServoCommunication.GetInst().issueIOCommand(ServoAPI.app.models.ServoCommunication.CommandType.GET_WORKING_VALUE, 0x2008);
+        /// <summary>A monitor value of the drive (0x2004 speed, 0x2008 feedback position), read over the program's own link.</summary>
+        static int Monitor(int address) => (int)ServoAPI.app.models.ServoCommunication.GetInst().issueIOCommand(ServoAPI.app.models.ServoCommunication.CommandType.GET_WORKING_VALUE, address);
 
         /// <summary>The pixel of a fraction of a chart's plot area.</summary>
         static PointF At(LitGraphControl chart, double fx, double fy) =>
             new PointF(chart.GraphPane.Chart.Rect.Left + (float)fx * chart.GraphPane.Chart.Rect.Width, chart.GraphPane.Chart.Rect.Top + (float)fy * chart.GraphPane.Chart.Rect.Height);
 
-        /// <summary>Closes the program's message box (raised by the page itself) once it shows.</summary>
-        void CloseMessageBox()
-        {
-            Form box = null;
-            Assert.True(ProgramFixture.WaitUntil(() => (box = program.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm"))) != null), "no message box");
-            program.Ui(() => box.Close());
-        }
-
         [Fact]
         public void NormalSpeedTrendDrawsTheDrivesDcBusVoltage()
         {
             Pick(false, 1, DcBus);
-            List<PointPair> points = Capture(2500);
+            List<PointPair> points = Capture(2000);
             Assert.True(points.Count > 20, "points: " + points.Count);
             Assert.All(points, p => Assert.InRange(p.Y, 300, 320));
             Assert.True(points.Zip(points.Skip(1), (a, b) => b.X > a.X).All(up => up));
@@ -146,12 +107,8 @@ namespace ServoTests
         {
             Pick(true, 1, Sine50);
             ToolStripMenuItem displayAll = F<ToolStripMenuItem>(program.Main, "displayAllToolStripMenuItem");
-            program.Ui(() => Button("RunToolStripButton").PerformClick());
-            Assert.True(ProgramFixture.WaitUntil(() => !program.Ui(() => displayAll.Enabled)), "menus stay enabled");
-            Thread.Sleep(1500);
-            program.Ui(() => Button("RunToolStripButton").PerformClick());
-            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => displayAll.Enabled)), "menus stay disabled");
-            List<PointPair> points = Points(0);
+            List<PointPair> points = Capture(1000, () => Assert.True(WaitUntil(() => !program.Ui(() => displayAll.Enabled)), "menus stay enabled"));
+            Assert.True(WaitUntil(() => program.Ui(() => displayAll.Enabled)), "menus stay disabled");
             Assert.True(points.Count > 4000, "points: " + points.Count);
             Assert.InRange(points.Max(p => p.Y), 990, 1000);
             Assert.Equal(0.125, points[2].X - points[1].X, 6);  // 8 kHz
@@ -179,7 +136,7 @@ namespace ServoTests
                 row.SubItems[3].Text = "1 sec";
                 Button("RunToolStripButton").PerformClick();
             });
-            CloseMessageBox();
+            program.Answer(program.Dialog<Form>(null), DialogResult.OK);  // the run has reached the trigger's end
             List<PointPair> points = Points(0);
             Assert.InRange(points.First().Y, 900, 1000);
             Assert.InRange(points.Last().X - points.First().X, 999, 1001);
@@ -191,12 +148,13 @@ namespace ServoTests
         public void CursorRangePositionZoomAndDataListWorkOnACapture()
         {
             Pick(true, 1, Sine50);
-            Capture(1500);
+            Capture(1000);
             GraphPane pane = Graph.GraphPane;
 
             // Y range and position of channel 1.
             Button range = F<List<Button>>(Setup.SignalSelectionObj, "m_btnRange")[0];
-            WithDialog(range.PerformClick, f => f is AxisRangeForm, f =>
+            var f = program.Dialog<AxisRangeForm>(range.PerformClick);
+            program.Answer(f, () =>
             {
                 F<TextBox>(f, "tbMinValue").Text = "-2000";
                 F<TextBox>(f, "tbMaxValue").Text = "2000";
@@ -220,7 +178,7 @@ namespace ServoTests
             program.Ui(() => Button("ZoomToolStripButton").PerformClick());
             LitGraphControl overview = F<LitGraphControl>(Setup.ZoomObj, "ZoomGraphControl");
             program.Ui(() => F<ListView>(Setup.ZoomObj, "m_signallist").Items[0].Checked = true);
-            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => overview.GraphPane.Chart.Rect.Width) > 50), "overview not drawn");
+            Assert.True(WaitUntil(() => program.Ui(() => overview.GraphPane.Chart.Rect.Width) > 50), "overview not drawn");
             double min = program.Ui(() => overview.GraphPane.XAxis.Scale.Min), max = program.Ui(() => overview.GraphPane.XAxis.Scale.Max);
             Mouse(overview, At(overview, 0.25, 0.1), At(overview, 0.75, 0.9));
             Assert.InRange(program.Ui(() => pane.XAxis.Scale.Min), min + (max - min) / 4 - (max - min) / 50, min + (max - min) / 4 + (max - min) / 50);
@@ -241,11 +199,11 @@ namespace ServoTests
         {
             Pick(true, 1, Sine50);
             Pick(true, 2, "[07] Test sine 5 Hz");
-            Capture(1200);
+            Capture(1000);
             string png = Path.GetTempFileName() + ".png", csv = Path.GetTempFileName() + ".csv";
-            SaveAs(F<ToolStripMenuItem>(scope, "imageToolStripMenuItem"), png);
+            program.PickFile(F<ToolStripMenuItem>(scope, "imageToolStripMenuItem").PerformClick, png, "Save");
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(png).Take(4));
-            SaveAs(F<ToolStripMenuItem>(scope, "textToolStripMenuItem"), csv);
+            program.PickFile(F<ToolStripMenuItem>(scope, "textToolStripMenuItem").PerformClick, csv, "Save");
             string[] lines = File.ReadAllLines(csv);
             Assert.Equal("Time,[06] Test sine 50 Hz,[07] Test sine 5 Hz,", lines[0]);
             List<PointPair> ch1 = Points(0), ch2 = Points(1);
@@ -261,12 +219,11 @@ namespace ServoTests
             Pick(true, 1, Sine50);
             DataGridView grid = F<DataGridView>(scope, "dgvEditParameters");
             program.Ui(() => Button("btnParameterEditor").PerformClick());
-            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => grid.Rows.Count) == 5));
+            Assert.True(WaitUntil(() => program.Ui(() => grid.Rows.Count) == 5));
             Assert.Equal("PB-18", program.Ui(() => grid.Rows[0].Cells[0].Value));
             string before = program.Ui(() => (string)grid.Rows[0].Cells[1].Value);
 
-            program.Ui(() => Button("RunToolStripButton").PerformClick());
-            Thread.Sleep(300);
+            Run(true);
             Action<string> edit = value =>
             {
                 grid.CurrentCell = grid.Rows[0].Cells[1];
@@ -278,7 +235,7 @@ namespace ServoTests
             program.Ui(() => edit("321"));
             program.Ui(() => { grid.Rows[0].Cells[1].Value = "?"; Button("RefreshToolStripButton").PerformClick(); });
             Assert.Equal("321", program.Ui(() => (string)grid.Rows[0].Cells[1].Value));
-            program.Ui(() => Button("RunToolStripButton").PerformClick());
+            Run(false);
 
             Assert.Equal("321", ServiceAPI.GetInst().GetHscEditableParameters(false)["PB-18"]);
             program.Ui(() => edit(before));
@@ -292,13 +249,12 @@ namespace ServoTests
             program.Ui(() => Button("btnParameterEditor").PerformClick());
             UC_TestMode test = F<UC_TestMode>(scope, "uC_TestMode1");
             program.Ui(() => F<TabControl>(scope, "tabControl").SelectedTab = F<TabPage>(scope, "TestModeTabPage"));
-            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => F<TextBox>(test, "tbMotorSpeed").Text) != ""));
+            Assert.True(WaitUntil(() => program.Ui(() => F<TextBox>(test, "tbMotorSpeed").Text) != ""));
             int speed = 0, acc = 0, dec = 0, scurve = 0;
             ServiceAPI.GetInst().GetJogPositionInfo(ref speed, ref acc, ref dec, ref scurve);
 
             // JOG at 200 rpm while the capture runs: the feedback speed curve reaches it.
-            program.Ui(() => Button("RunToolStripButton").PerformClick());
-            Thread.Sleep(300);
+            Run(true);
             program.Ui(() =>
             {
                 F<Button>(test, "btnServoOn").PerformClick();
@@ -307,15 +263,15 @@ namespace ServoTests
             });
             Button up = F<Button>(test, "btnJogRotateUp");
             Mouse(up, new PointF(5, 5), release: false);
-            Thread.Sleep(1500);
+            Assert.True(WaitUntil(() => Points(0).Any(p => p.Y >= 195)), "the speed did not reach 200 rpm");
             Mouse(up, new PointF(5, 5));
-            Thread.Sleep(1200);
-            program.Ui(() => Button("RunToolStripButton").PerformClick());
+            Run(false);
             Assert.InRange(Points(0).Max(p => p.Y), 195, 205);
             program.Ui(() => F<Button>(test, "btnServoOn").PerformClick());
+            Assert.True(WaitUntil(() => Monitor(0x2004) == 0), "the jog did not stop");
 
             // A position move of 10000 pulses.
-            int start = FeedbackPosition();
+            int start = Monitor(0x2008);
             program.Ui(() =>
             {
                 F<RadioButton>(test, "PositionRadioButton").Checked = true;
@@ -325,13 +281,13 @@ namespace ServoTests
                 F<TextBox>(test, "tbDwellTime").Text = "0";
                 F<Button>(test, "btnPositionRotateUp").PerformClick();
             });
-            Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => F<Button>(test, "btnPositionRotateDown").Enabled), 20000), "move not done " + (FeedbackPosition() - start));
-            Assert.InRange(FeedbackPosition() - start, 9999, 10001);
+            Assert.True(WaitUntil(() => program.Ui(() => F<Button>(test, "btnPositionRotateDown").Enabled), 20000), "move not done " + (Monitor(0x2008) - start));
+            Assert.InRange(Monitor(0x2008) - start, 9999, 10001);
 
             // Leaving the editor turns the test mode off and writes the jog settings back.
             program.Ui(() => Button("btnParameterEditor").PerformClick());
             int speed2 = -1, acc2 = 0, dec2 = 0, scurve2 = 0;
-            Assert.True(ProgramFixture.WaitUntil(() => ServiceAPI.GetInst().GetJogPositionInfo(ref speed2, ref acc2, ref dec2, ref scurve2) && speed2 == speed));
+            Assert.True(WaitUntil(() => ServiceAPI.GetInst().GetJogPositionInfo(ref speed2, ref acc2, ref dec2, ref scurve2) && speed2 == speed));
             Assert.Equal(new[] { acc, dec, scurve }, new[] { acc2, dec2, scurve2 });
         }
     }

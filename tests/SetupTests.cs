@@ -19,26 +19,21 @@ namespace ServoTests
     /// The main window's own jobs (Setup panel, Setup/Window/Help menus, exit) in the program's run.
     /// </summary>
     [Collection("program"), Trait("Category", "Program")]
-    public class SetupTests
+    public class SetupTests : IDisposable
     {
         readonly ProgramFixture program;
         public SetupTests(ProgramFixture fixture) { program = fixture; }
+        public void Dispose() => program.Disconnect();  // each test starts offline, as every program test leaves it
 
-        string Status(string label) => program.Ui(() => program.Control<StatusStrip>("paramEditStatusStrip").Items[label].Text);
-
-        void Offline()
-        {
-            program.Ui(() => program.Control<RadioButton>("offlineRadioButton").Checked = true);
-            Assert.True(ProgramFixture.WaitUntil(() => !program.Connected));
-        }
+        string Status(string label) => program.Status(label);
 
         [Fact]
         public void AutoDetectConnectsAndTheStatusBarShowsIt()
         {
-            Offline();
             program.Ui(() =>
             {
                 program.Control<RadioButton>("onlineRadioButton").Checked = true;
+                program.Control<ComboBox>("stationComboBox").SelectedItem = ProgramFixture.Station.ToString("X2");
                 program.Control<CheckBox>("manualCheckBox").Checked = false;
                 program.Control<Button>("autoDetectButton").PerformClick();
             });
@@ -51,27 +46,16 @@ namespace ServoTests
         [Fact]
         public void ManualConnectionWithItsFramingIsSaved()
         {
-            Offline();
-            program.Ui(() =>
-            {
-                program.Control<RadioButton>("onlineRadioButton").Checked = true;
-                program.Control<CheckBox>("manualCheckBox").Checked = true;
-                program.Control<ComboBox>("portComboBox").SelectedItem = DriveFixture.Link;
-                program.Control<ComboBox>("baudComboBox").SelectedItem = "115200";
-                program.Control<ComboBox>("stopComboBox").SelectedItem = "1 bit";
-                program.Control<Button>("autoDetectButton").PerformClick();
-            });
-            Assert.True(ProgramFixture.WaitUntil(() => program.Connected));
+            program.Connect("115200", "1 bit");
             program.Ui(() => program.Control<Button>("saveConnButton").PerformClick());
 
             var saved = ServiceAPI.GetInst().LoadConnectionSetting("123").myComPort;
-            Assert.Equal(new[] { DriveFixture.Link, "115200", "8N1R", "127" }, new[] { saved.PortNumber, saved.BaudRate, saved.ExtraSetting, saved.StationNo });
+            Assert.Equal(new[] { DriveFixture.Link, "115200", "8N1R", ProgramFixture.Station.ToString() }, new[] { saved.PortNumber, saved.BaudRate, saved.ExtraSetting, saved.StationNo });
         }
 
         [Fact]
         public void NoDriveAnsweringIsReported()
         {
-            Offline();
             program.Ui(() =>
             {
                 program.Control<RadioButton>("onlineRadioButton").Checked = true;
@@ -79,27 +63,22 @@ namespace ServoTests
                 program.Control<CheckBox>("manualCheckBox").Checked = true;
                 program.Control<ComboBox>("portComboBox").SelectedItem = DriveFixture.Link;
             });
-            try
-            {
-                // Manual: the link's error is shown, then "No connection".
-                program.Answer(program.Dialog<Form>(() => program.Control<Button>("autoDetectButton").PerformClick()), DialogResult.OK);
-                Assert.True(ProgramFixture.WaitUntil(() => program.Ui(() => program.Control<Label>("connectStatusLabel").Text) == "No connection"));
+            // Manual: the link's error is shown, then "No connection".
+            program.Answer(program.Dialog<Form>(() => program.Control<Button>("autoDetectButton").PerformClick()), DialogResult.OK);
+            Assert.Equal("No connection", program.Ui(() => program.Control<Label>("connectStatusLabel").Text));
 
-                // Auto detect, cancelled while it scans: no drive found, the user gives up.
-                program.Ui(() =>
-                {
-                    program.Control<CheckBox>("manualCheckBox").Checked = false;
-                    program.Control<Button>("autoDetectButton").PerformClick();
-                });
-                Thread.Sleep(300);
-                program.Answer(program.Dialog<Form>(() => program.Control<Button>("cancelDetectButton").PerformClick()), DialogResult.Cancel);
-                Assert.Equal("No connection", program.Ui(() => program.Control<Label>("connectStatusLabel").Text));
-                Assert.False(program.Connected);
-            }
-            finally
+            // Auto detect, cancelled while it scans (which clears the stop flag as it starts): no
+            // drive found, the user gives up.
+            GlobalValues.StopAutoDetect = true;
+            program.Ui(() =>
             {
-                program.Ui(() => program.Control<ComboBox>("stationComboBox").SelectedItem = "7F");
-            }
+                program.Control<CheckBox>("manualCheckBox").Checked = false;
+                program.Control<Button>("autoDetectButton").PerformClick();
+            });
+            Assert.True(ProgramFixture.WaitUntil(() => !GlobalValues.StopAutoDetect), "the scan did not start");
+            program.Answer(program.Dialog<Form>(() => program.Control<Button>("cancelDetectButton").PerformClick()), DialogResult.Cancel);
+            Assert.Equal("No connection", program.Ui(() => program.Control<Label>("connectStatusLabel").Text));
+            Assert.False(program.Connected);
         }
 
         [Fact]
@@ -122,7 +101,6 @@ namespace ServoTests
         [Fact]
         public void ProductChoiceSetsTheMenusAndTheStatusBar()
         {
-            Offline();
             var combo = program.Control<ComboBox>("SetupProductComboBox");
             try
             {
@@ -205,7 +183,7 @@ namespace ServoTests
             var rows = program.Ui(() => dialog.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().ToDictionary(i => i.Text, i => i.SubItems[1].Text));
             program.Answer(dialog, DialogResult.OK);
             Assert.Equal(program.Ui(() => program.Control<ComboBox>("portComboBox").Text), rows["Port"]);
-            Assert.Equal("127", rows["Station"]);
+            Assert.Equal(ProgramFixture.Station.ToString(), rows["Station"]);
         }
 
         [Fact]

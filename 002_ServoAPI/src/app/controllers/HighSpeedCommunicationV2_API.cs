@@ -550,6 +550,8 @@ namespace ServoAPI.app.controllers
                         long t = DateTime.Now.Ticks;
 
                         int m = i;
+                        // A frame is added whole, so the drawing side never takes half of one.
+                        lock (_lockSignalAccess)
                         foreach (int realCh in _channelSignalPair.Keys)
                         {
                             // A scale of 0 is treated as 1 to avoid dividing by zero.
@@ -603,7 +605,8 @@ namespace ServoAPI.app.controllers
         {
             var wave_cs = new List<TrendChannel>();
 
-            var totalCount = _signalData.Count;
+            int totalCount;
+            lock (_lockSignalAccess) totalCount = _signalData.Count;
             int removeCount = 0;
             for (int i = 0; i < totalCount; ++i)
             {
