@@ -250,7 +250,7 @@ namespace ServoTests
 
         static Process Start(string appData, string args, string display = null)
         {
-            var info = new ProcessStartInfo("mono", $"\"{Exe}\" {args}") { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory };
+            var info = new ProcessStartInfo("mono", $"\"{Exe}\" {args}") { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, RedirectStandardOutput = display != null };
             info.EnvironmentVariables["APPDATA"] = appData;
             if (display != null) info.EnvironmentVariables["DISPLAY"] = display;
             return Process.Start(info);
@@ -304,16 +304,21 @@ namespace ServoTests
             }
         }
 
-        /// <summary>Starts the program, waits for its main window and closes it as its close box does.</summary>
+        /// <summary>
+        /// Starts the program, waits until its main window is shown (the Setup panel, filled when
+        /// it is, logs the product's MSC mode) and closes it as its close box does.
+        /// </summary>
         static void RunAndExit(string appData, string display)
         {
             var run = Start(appData, "", display);
+            var shown = new ManualResetEventSlim();
+            run.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("TYPE_MSC_MODE")) shown.Set(); };
+            run.BeginOutputReadLine();
             IntPtr x = XOpenDisplay(display), window = IntPtr.Zero;
             try
             {
                 string title = "Lorveza Servo Studio " + typeof(MainWindow).Assembly.GetName().Version;
-                Assert.True(ProgramFixture.WaitUntil(() => (window = TopWindow(x, title)) != IntPtr.Zero, 60000), "the second program did not open");
-                Thread.Sleep(1000);  // until it is shown
+                Assert.True(shown.Wait(60000) && (window = TopWindow(x, title)) != IntPtr.Zero, "the second program did not open");
                 var close = new XClientMessageEvent { type = 33, display = x, window = window, message_type = XInternAtom(x, "WM_PROTOCOLS", false), format = 32, l0 = XInternAtom(x, "WM_DELETE_WINDOW", false) };
                 XSendEvent(x, window, false, IntPtr.Zero, ref close);
                 XFlush(x);
