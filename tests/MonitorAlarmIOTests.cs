@@ -31,7 +31,7 @@ namespace ServoTests
             program.Connect();
         }
 
-        public void Dispose() => program.Disconnect();
+        public void Dispose() => program.Reset();
 
         static Control Find(Control root, string name) => root.Controls.Find(name, true).Single();
         static void Handler(object o, string name, params object[] args) => o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);

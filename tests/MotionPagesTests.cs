@@ -31,11 +31,7 @@ namespace ServoTests
             program.Connect();
         }
 
-        public void Dispose()
-        {
-            program.Ui(() => { foreach (var page in Application.OpenForms.OfType<BaseForm>().ToList()) page.Close(); });
-            program.Disconnect();
-        }
+        public void Dispose() => program.Reset();
 
         /// <summary>Raises a control event as the framework does (OnMouseDown, OnValidated...).</summary>
         static void Raise(Control c, string method, EventArgs e) =>

@@ -34,8 +34,7 @@ namespace ServoTests
         public void Dispose()
         {
             foreach (string code in restore) ServiceAPI.GetInst().SaveParameter(new List<DataStructure.ParameterCell> { Cell(code) });
-            program.Ui(() => { foreach (Form f in Application.OpenForms.OfType<BaseForm>().ToList()) f.Close(); });
-            program.Disconnect();
+            program.Reset();
         }
 
         static readonly Dictionary<string, string> seeded = new Dictionary<string, string> { { "PB-03", "200" }, { "PB-04", "200" }, { "PC-01", "257" }, { "PG-05", "0" } };

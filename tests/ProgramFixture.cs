@@ -167,6 +167,13 @@ namespace ServoTests
             Assert.True(WaitUntil(() => Connected && Status("connToolStripStatusLabel") == "Connected"), "the program did not connect to the stand-in drive");
         }
 
+        /// <summary>Closes the pages still open and goes offline: the state each program test starts from and leaves.</summary>
+        public void Reset()
+        {
+            Ui(() => { foreach (var page in Application.OpenForms.OfType<BaseForm>().ToList()) page.Close(); });
+            Disconnect();
+        }
+
         /// <summary>Goes offline on the Setup panel; returns once the program shows it is disconnected.</summary>
         public void Disconnect()
         {

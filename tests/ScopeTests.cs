@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using LitGraph;
 using ServoUI;
@@ -36,11 +35,7 @@ namespace ServoTests
             scope = program.Page<OscilloscopeForm>();
         }
 
-        public void Dispose()
-        {
-            program.Ui(() => scope.Close());
-            program.Disconnect();
-        }
+        public void Dispose() => program.Reset();
 
         ScopeSetupControl Setup => F<ScopeSetupControl>(scope, "scopeSetupControl1");
         LitGraphControl Graph => F<LitGraphControl>(scope, "NormalGraphControl");
@@ -99,7 +94,8 @@ namespace ServoTests
             List<PointPair> points = Capture(2000);
             Assert.True(points.Count > 20, "points: " + points.Count);
             Assert.All(points, p => Assert.InRange(p.Y, 300, 320));
-            Assert.True(points.Zip(points.Skip(1), (a, b) => b.X > a.X).All(up => up));
+            // Time in whole ms of when each sample was taken in: two taken in within one ms share it.
+            Assert.True(points.Zip(points.Skip(1), (a, b) => b.X >= a.X).All(up => up), "the time goes back");
         }
 
         [Fact]

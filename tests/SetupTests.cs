@@ -23,7 +23,7 @@ namespace ServoTests
     {
         readonly ProgramFixture program;
         public SetupTests(ProgramFixture fixture) { program = fixture; }
-        public void Dispose() => program.Disconnect();  // each test starts offline, as every program test leaves it
+        public void Dispose() => program.Reset();
 
         string Status(string label) => program.Status(label);
 
