@@ -94,7 +94,7 @@ namespace ServoTests
             List<PointPair> points = Capture(2000);
             Assert.True(points.Count > 20, "points: " + points.Count);
             Assert.All(points, p => Assert.InRange(p.Y, 300, 320));
-            // Time in whole ms of when each sample was taken in: two taken in within one ms share it.
+            // The time axis is in whole ms of when the page took each sample in: two within one ms share it.
             Assert.True(points.Zip(points.Skip(1), (a, b) => b.X >= a.X).All(up => up), "the time goes back");
         }
 
