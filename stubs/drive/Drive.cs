@@ -1,5 +1,5 @@
-// Stand-in for the servo drive (an ISA-7X class drive, station 1 by default), which is not to be had
-// here. It answers the program's serial protocol on the drive end of a socat pseudo-terminal pair
+// Stand-in for the servo drive (an ISA-7X class drive, station 1 by default; the control command
+// "model" makes it an ISA-7 or ISA-8E instead), which is not to be had here. It answers the program's serial protocol on the drive end of a socat pseudo-terminal pair
 // (start-drive.sh), computing every reply from the request and its own state: a sparse 16-bit
 // register map, the alarm dwords, live monitor values and digital outputs (PD-31 from the DO functions, or
 // forced while PD-44 = 6), the unique-command areas (JOG, POSITION,
@@ -14,6 +14,10 @@
 //   di <value>                 set the input pins (DI status, PD-32)
 //   crc | silent | except <n>  the next request gets a reply with a bad CRC / no reply / exception n
 //   power off|on               switched off (no replies at all) / on again
+//   model 7|7X|8E              acts as that model from the next request: ISA-7 (no product-code
+//                              command, PP-77 model 1, no new high-speed link, 10 kHz), ISA-7X (the
+//                              default, 8 kHz) or ISA-8E (model 3, 16 kHz, monitor block at 0x9000,
+//                              SERVO8E.db addresses, V3 32-bit packages); each keeps its own registers
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -31,15 +35,20 @@ namespace StandInDrive
 
     class Drive
     {
-        const int MonitorBase = 0x2000, PulsesPerRev = 10000, SamplingRate = 8000;
-        const int PP77 = 0x0A9A, PP78 = 0x0A9C, PD30 = 0x043C, PB03 = 0x0206, PB04 = 0x0208, PD31 = 0x043E, PA00 = 0x0100;
-        const int PD32 = 0x0440, PD44 = 0x0458, PC01 = 0x0302, PC10 = 0x0314;
+        const int PulsesPerRev = 10000, PP77 = 0x0A9A, PP78 = 0x0A9C;
         const int Y_CURVE = 0xA000, X_CURVE = 0xA800;
+        // The model's register conventions (SetModel), named by the ISA-7X parameters; on the ISA-8E
+        // PD30 is PA.200, PB03/PB04 the fixed 0x6808/0x680A, PD31/PD32 PD.103/PD.102, PA00 PA.000,
+        // PD44 PA.016, PC01/PC10 PC.000/PC.100.
+        int MonitorBase, SamplingRate, PD30, PB03, PB04, PD31, PA00, PD32, PD44, PC01, PC10, numDI, numDO;
+        string model;
+        int productCode, functionMask;
+        readonly Dictionary<string, Dictionary<int, ushort>> maps = new Dictionary<string, Dictionary<int, ushort>>();
 
         readonly byte station;
         readonly object sync = new object();
         readonly Stopwatch clock = Stopwatch.StartNew();
-        readonly Dictionary<int, ushort> registers = new Dictionary<int, ushort>();
+        Dictionary<int, ushort> registers;
         // Unique-command areas by sub-code: JOG, POSITION, TIMEOUT, FRA, AUTO_TUNING, MACHINE_ANALYSIS, ECAM, MODEL_CODE.
         readonly ushort[][] unique = { new ushort[1], new ushort[9], new ushort[8], new ushort[7], new ushort[11], new ushort[5], new ushort[3], new ushort[4] };
         ulong alarms;
@@ -60,15 +69,38 @@ namespace StandInDrive
         public Drive(byte station)
         {
             this.station = station;
-            Set32(PP77, 0x21221000);  // ISA-7X, motor 1, 20 bit, 400 W, single/three phase
-            Set32(PP78, 0x00000006);  // MSC and ECAM functions
-            Set32(0x0A84, 1);         // PP-66 MSC supported
-            Set32(0x040C, 1);         // PD-06 software DI
-            Set32(0x0458, 6);         // PD-44 software DO
+            SetModel("7X");
+        }
+
+        /// <summary>Acts as the model: its addresses, rates and product words, and its own registers
+        /// (seeded when first chosen, kept while another model is acted).</summary>
+        void SetModel(string name)
+        {
+            bool e8 = name == "8E";
+            model = name;
+            MonitorBase = e8 ? 0x9000 : 0x2000;
+            SamplingRate = name == "7" ? 10000 : e8 ? 16000 : 8000;
+            PD30 = e8 ? 0x1190 : 0x043C; PB03 = e8 ? 0x6808 : 0x0206; PB04 = e8 ? 0x680A : 0x0208; PA00 = e8 ? 0x1000 : 0x0100;
+            PD31 = e8 ? 0x40CE : 0x043E; PD32 = e8 ? 0x40CC : 0x0440; PD44 = e8 ? 0x1020 : 0x0458;
+            PC01 = e8 ? 0x3000 : 0x0302; PC10 = e8 ? 0x30C8 : 0x0314; numDI = e8 ? 6 : 9; numDO = e8 ? 3 : 6;
+            // Model nibble (1 ISA-7, 2 ISA-7X, 3 ISA-8E), motor 1, 20/23 bit, 400 W, single/three phase.
+            productCode = name == "7" ? 0x11221000 : e8 ? 0x31321000 : 0x21221000;
+            functionMask = e8 ? 0x00000004 : 0x00000006;  // ECAM; MSC too on the ISA-7 and 7X
+            hscRate = 0;
+            if (maps.TryGetValue(name, out registers)) return;
+            maps[name] = registers = new Dictionary<int, ushort>();
+            if (!e8)
+            {
+                Set32(PP77, productCode);
+                Set32(PP78, functionMask);
+                Set32(0x0A84, 1);     // PP-66 MSC supported
+            }
+            Set32(e8 ? 0x4192 : 0x040C, 1);  // PD-06 / PD.201 software DI
+            Set32(PD44, 6);           // PD-44 / PA.016 software DO
             Set32(PD30, 300);         // JOG speed (rpm)
             Set32(PB03, 200); Set32(PB04, 200);
-            for (int i = 0; i < 9; i++) Set32(0x0302 + 2 * i, 0x100 + i + 1);  // PC-01..09 DI functions
-            for (int i = 0; i < 6; i++) Set32(0x0314 + 2 * i, 0x100 + i + 1);  // PC-10..15 DO functions
+            for (int i = 0; i < numDI; i++) Set32(PC01 + 2 * i, 0x100 + i + 1);  // PC-01..09 / PC.000..005 DI functions
+            for (int i = 0; i < numDO; i++) Set32(PC10 + 2 * i, 0x100 + i + 1);  // PC-10..15 / PC.100..102 DO functions
         }
 
         double Now => clock.Elapsed.TotalMilliseconds;
@@ -92,7 +124,7 @@ namespace StandInDrive
         int Outputs()
         {
             int bits = 0;
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < numDO; i++)
             {
                 int w = Get32(PC10 + 2 * i), f = w & 0xFF;
                 bool on = f == 1 ? alarms == 0 : f == 2 ? InputOn(1) : f == 3 ? Math.Abs(fbSpeed) < 10
@@ -107,7 +139,7 @@ namespace StandInDrive
         bool InputOn(int function)
         {
             int status = Get32(PD32);
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < numDI; i++)
             {
                 int w = Get32(PC01 + 2 * i), logic = w >> 8 & 0xF, bit = status >> i & 1;
                 if ((w & 0xFF) == function && (logic <= 1 ? bit == logic : bit == 1)) return true;
@@ -149,6 +181,7 @@ namespace StandInDrive
                 else if (w[0] == "di" && w.Length == 2) Set32(PD32, int.Parse(w[1]));
                 else if (w[0] == "crc" || w[0] == "silent" || w[0] == "except") fault = line.Trim();
                 else if (w[0] == "power" && w.Length == 2) off = w[1] == "off";
+                else if (w[0] == "model" && w.Length == 2 && (w[1] == "7" || w[1] == "7X" || w[1] == "8E")) SetModel(w[1]);
                 else Console.WriteLine("control: unknown command '" + line + "'");
             }
         }
@@ -268,9 +301,9 @@ namespace StandInDrive
                         for (int i = 0; i < words.Length; i++) { body[5 + 2 * i] = (byte)(words[i] >> 8); body[6 + 2 * i] = (byte)words[i]; }
                         return Reply(body);
                     }
-                case 0x00:  // query: type 1 = high-speed link version, bit 0 = the new (V2) link
+                case 0x00:  // query: type 1 = high-speed link version, bit 0 = the new (V2/V3) link, not on the ISA-7
                     if ((f[3] << 8 | f[4]) != 1) throw new DriveException(2);
-                    return Reply(0x66, 0x00, f[3], f[4], 0x00, 0x01);
+                    return Reply(0x66, 0x00, f[3], f[4], 0x00, (byte)(model == "7" ? 0 : 1));
                 case 0x12:  // several 32-bit values at once
                     {
                         byte[] body = new byte[3 + 4 * f[3]];
@@ -290,14 +323,16 @@ namespace StandInDrive
                         for (int i = 0; i < f[3]; i++) body[4 + 2 * i] = (byte)Scale(f[4 + i]);
                         return Reply(body);
                     }
-                case 0xC0:  // link setting: address = baud code, data = update rate (0 off, 1 half, 2 full, 3 double)
+                case 0xC0:  // link setting (none on the ISA-7): address = baud code, data = update rate (0 off, 1 half, 2 full, 3 double)
                     {
+                        if (model == "7") throw new DriveException(1);
                         int rate = f[6];
                         hscRate = rate == 0 ? 0 : SamplingRate * (rate == 1 ? 0.5 : rate == 2 ? 1 : 2);
                         hscLast = Now;
                         return (byte[])f.Clone();
                     }
                 case 0xA0: case 0xA2: case 0xA3: case 0xB0: case 0xB3: case 0xB6:
+                    if (model == "7") throw new DriveException(1);
                     return HscData(f);
             }
             throw new DriveException(1);
@@ -312,7 +347,9 @@ namespace StandInDrive
             {
                 if (sub == 4) Tuning();
                 if (sub == 6) ECamStatus();
-                if (sub == 7) { int code = Get32(PP77), mask = Get32(PP78); area = new[] { (ushort)(code >> 16), (ushort)code, (ushort)(mask >> 16), (ushort)mask }; }
+                // The product code command: the ISA-7 has none (the program then reads PP-77).
+                if (sub == 7 && model == "7") throw new DriveException(2);
+                if (sub == 7) area = new[] { (ushort)(productCode >> 16), (ushort)productCode, (ushort)(functionMask >> 16), (ushort)functionMask };
                 ushort[] words = new ushort[qty];
                 Array.Copy(area, start, words, 0, qty);
                 if (sub == 1 && start == 0) words[0] |= 0x200;  // servo-on supported

@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using LitGraph;
+using ServoUI;
+using ServoUI.app.views;
+using ServoUI.app.views.LitGraph;
+using ServoUI.app.views.Scope;
+using Xunit;
+
+namespace ServoTests
+{
+    /// <summary>
+    /// Monitor > Scope with the stand-in drive acting another model ("model" control command):
+    /// the program is connected afresh so that it reads the model, and each test puts the drive
+    /// back to the ISA-7X and the program back online or offline as it found it.
+    /// </summary>
+    [Collection("program"), Trait("Category", "Program")]
+    public class ScopeModelsTests : IDisposable
+    {
+        readonly ProgramFixture program;
+        readonly bool wasConnected;
+
+        public ScopeModelsTests(ProgramFixture fixture)
+        {
+            program = fixture;
+            wasConnected = program.Connected;
+        }
+
+        public void Dispose()
+        {
+            program.Ui(() => program.Page<OscilloscopeForm>()?.Close());
+            Reconnect("7X");
+            if (!wasConnected) Offline();
+        }
+
+        static T F<T>(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return (T)f.GetValue(o);
+            }
+            throw new MissingFieldException(o.GetType().Name, name);
+        }
+
+        void Offline()
+        {
+            program.Ui(() => program.Control<RadioButton>("offlineRadioButton").Checked = true);
+            Assert.True(ProgramFixture.WaitUntil(() => !program.Connected), "still connected");
+        }
+
+        /// <summary>The drive becomes the model; the program connects to it again and shows the product it reports.</summary>
+        string Reconnect(string model)
+        {
+            program.Drive.Command("model " + model);
+            if (program.Connected) Offline();
+            program.Connect();
+            // Connected once the connection notice has gone round and started the monitor thread.
+            Assert.True(ProgramFixture.WaitUntil(() => F<Thread>(PageManager.GetInst(), "_monitorThread")?.IsAlive == true), "no monitor");
+            return program.Ui(() => (string)program.Control<ComboBox>("SetupProductComboBox").SelectedItem);
+        }
+
+        /// <summary>Opens the scope with one high-speed signal on channel 1 (if offered); returns the page.</summary>
+        OscilloscopeForm Scope(out RadioButton highSpeed)
+        {
+            program.Menu("Monitor", "Scope");
+            OscilloscopeForm scope = program.Page<OscilloscopeForm>();
+            SignalSelectionPageControl page = F<ScopeSetupControl>(scope, "scopeSetupControl1").SignalSelectionObj;
+            highSpeed = F<RadioButton>(page, "rbHighSpeed");
+            RadioButton rb = highSpeed;
+            program.Ui(() =>
+            {
+                if (!rb.Enabled) return;
+                rb.Checked = true;
+                F<List<CheckBox>>(page, "m_chkChannel")[0].Checked = true;
+                F<List<ComboBox>>(page, "m_cbSignal")[0].SelectedItem = "[06] Test sine 50 Hz";
+            });
+            return scope;
+        }
+
+        [Fact]
+        public void Isa7WithoutTheNewLinkIsReadFromPP77AndItsScopeOffersNoHighSpeedCapture()
+        {
+            Assert.Equal("ISA-7", Reconnect("7"));
+            Scope(out RadioButton highSpeed);
+            Assert.False(program.Ui(() => highSpeed.Enabled));
+            Assert.False(program.Ui(() => highSpeed.Checked));
+        }
+
+        [Fact]
+        public void Isa8eHighSpeedCaptureComesInV3PackagesAt16kHz()
+        {
+            Assert.Equal("ISA-8E", Reconnect("8E"));
+            OscilloscopeForm scope = Scope(out RadioButton highSpeed);
+            Assert.True(program.Ui(() => highSpeed.Checked));
+            ToolStripButton run = F<ToolStripButton>(scope, "RunToolStripButton");
+            program.Ui(() => run.PerformClick());
+            Thread.Sleep(1500);
+            program.Ui(() => run.PerformClick());
+            List<PointPair> points = program.Ui(() =>
+            {
+                IPointList p = F<LitGraphControl>(scope, "NormalGraphControl").GraphPane.CurveList[0].Points;
+                return Enumerable.Range(0, p.Count).Select(i => p[i]).ToList();
+            });
+            Assert.True(points.Count > 8000, "points: " + points.Count);
+            Assert.InRange(points.Max(p => p.Y), 990, 1000);
+            Assert.Equal(0.0625, points[2].X - points[1].X, 6);  // 16 kHz
+        }
+    }
+}
