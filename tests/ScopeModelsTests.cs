@@ -22,19 +22,16 @@ namespace ServoTests
     public class ScopeModelsTests : IDisposable
     {
         readonly ProgramFixture program;
-        readonly bool wasConnected;
 
         public ScopeModelsTests(ProgramFixture fixture)
         {
             program = fixture;
-            wasConnected = program.Connected;
         }
 
         public void Dispose()
         {
-            program.Ui(() => program.Page<OscilloscopeForm>()?.Close());
-            Reconnect("7X");
-            if (!wasConnected) Offline();
+            program.Reset();
+            program.Drive.Command("model 7X");
         }
 
         static T F<T>(object o, string name)
@@ -47,17 +44,11 @@ namespace ServoTests
             throw new MissingFieldException(o.GetType().Name, name);
         }
 
-        void Offline()
-        {
-            program.Ui(() => program.Control<RadioButton>("offlineRadioButton").Checked = true);
-            Assert.True(ProgramFixture.WaitUntil(() => !program.Connected), "still connected");
-        }
-
         /// <summary>The drive becomes the model; the program connects to it again and shows the product it reports.</summary>
         string Reconnect(string model)
         {
             program.Drive.Command("model " + model);
-            if (program.Connected) Offline();
+            if (program.Connected) program.Disconnect();
             program.Connect();
             // Connected once the connection notice has gone round and started the monitor thread.
             Assert.True(ProgramFixture.WaitUntil(() => F<Thread>(PageManager.GetInst(), "_monitorThread")?.IsAlive == true), "no monitor");
