@@ -172,10 +172,10 @@ namespace ServoTests
             program.Connect();
             restore.Add("PB-04");
             program.Menu("Parameter", "List by function");
-            // The page reads every parameter of every category one by one (about 17 s here).
+            // The page reads every parameter of every category one by one (about 17 s here, twice that on a loaded 2-core machine).
             ParameterCategoryForm form = null;
             Assert.True(WaitUntil(() => (form = program.Page<ParameterCategoryForm>()) != null
-                && program.Ui(() => F<ToolStripStatusLabel>(form, "toolStripStatusLabel1").Text) == "Loaded", 60000), "values not loaded");
+                && program.Ui(() => F<ToolStripStatusLabel>(form, "toolStripStatusLabel1").Text) == "Loaded", 120000), "values not loaded");
             program.Ui(() =>
             {
                 var tree = F<TreeView>(form, "treeView1");

@@ -167,9 +167,12 @@ namespace ServoTests
             Assert.True(WaitUntil(() => Connected && Status("connToolStripStatusLabel") == "Connected"), "the program did not connect to the stand-in drive");
         }
 
-        /// <summary>Closes the pages still open and goes offline: the state each program test starts from and leaves.</summary>
+        /// <summary>Closes the dialogs and pages still open and goes offline: the state each program test starts from and leaves.</summary>
         public void Reset()
         {
+            Ui(() => { foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f != Main && f.Modal).ToList()) dialog.DialogResult = DialogResult.Cancel; });
+            Assert.True(WaitUntil(() => Shown<Form>() == null && clicks.TrueForAll(c => c.IsCompleted)), "a dialog stayed open");
+            clicks.Clear();
             Ui(() => { foreach (var page in Application.OpenForms.OfType<BaseForm>().ToList()) page.Close(); });
             Disconnect();
         }

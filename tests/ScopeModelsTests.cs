@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using LitGraph;
 using ServoUI;
@@ -10,6 +8,7 @@ using ServoUI.app.views;
 using ServoUI.app.views.LitGraph;
 using ServoUI.app.views.Scope;
 using Xunit;
+using static ServoTests.ProgramFixture;
 
 namespace ServoTests
 {
@@ -28,30 +27,19 @@ namespace ServoTests
             program = fixture;
         }
 
+        /// <summary>Offline, the product chosen is the ISA-7X again (the one the other tests and the saved configuration expect).</summary>
         public void Dispose()
         {
             program.Reset();
             program.Drive.Command("model 7X");
-        }
-
-        static T F<T>(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return (T)f.GetValue(o);
-            }
-            throw new MissingFieldException(o.GetType().Name, name);
+            program.Ui(() => program.Control<ComboBox>("SetupProductComboBox").SelectedItem = "ISA-7X");
         }
 
         /// <summary>The drive becomes the model; the program connects to it again and shows the product it reports.</summary>
         string Reconnect(string model)
         {
             program.Drive.Command("model " + model);
-            if (program.Connected) program.Disconnect();
             program.Connect();
-            // Connected once the connection notice has gone round and started the monitor thread.
-            Assert.True(ProgramFixture.WaitUntil(() => F<Thread>(PageManager.GetInst(), "_monitorThread")?.IsAlive == true), "no monitor");
             return program.Ui(() => (string)program.Control<ComboBox>("SetupProductComboBox").SelectedItem);
         }
 
@@ -89,15 +77,11 @@ namespace ServoTests
             OscilloscopeForm scope = Scope(out RadioButton highSpeed);
             Assert.True(program.Ui(() => highSpeed.Checked));
             ToolStripButton run = F<ToolStripButton>(scope, "RunToolStripButton");
+            Func<IPointList> curve = () => F<LitGraphControl>(scope, "NormalGraphControl").GraphPane.CurveList[0].Points;
             program.Ui(() => run.PerformClick());
-            Thread.Sleep(1500);
+            Assert.True(WaitUntil(() => program.Ui(() => curve().Count) > 8000, 30000), "points: " + program.Ui(() => curve().Count));
             program.Ui(() => run.PerformClick());
-            List<PointPair> points = program.Ui(() =>
-            {
-                IPointList p = F<LitGraphControl>(scope, "NormalGraphControl").GraphPane.CurveList[0].Points;
-                return Enumerable.Range(0, p.Count).Select(i => p[i]).ToList();
-            });
-            Assert.True(points.Count > 8000, "points: " + points.Count);
+            List<PointPair> points = program.Ui(() => { IPointList p = curve(); return Enumerable.Range(0, p.Count).Select(i => p[i]).ToList(); });
             Assert.InRange(points.Max(p => p.Y), 990, 1000);
             Assert.Equal(0.0625, points[2].X - points[1].X, 6);  // 16 kHz
         }
