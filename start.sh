@@ -2,8 +2,9 @@
 # Starts the program as its users start it, with its stand-ins: the stand-in drive on a
 # pseudo-terminal linked at /dev/ttyUSB0 (with the LD_PRELOAD shim), the host set-up a Windows
 # machine would have (the .NET 4 registry key Program.Main checks, APPDATA, MONO_IOMAP=all),
-# `ServoUI.exe install` once, then ServoUI.exe from its output folder. Needs root (/dev, the
-# machine-wide Mono registry). Without a display it runs under xvfb-run.
+# `ServoUI.exe install` (the built databases into its data folder), then ServoUI.exe from its
+# output folder. Needs root (/dev, the machine-wide Mono registry). Without a display it runs
+# under xvfb-run.
 set -euo pipefail
 root="$(cd "$(dirname "$0")" && pwd)"
 out="$root/001_ServoUI/bin/Debug/net48"
@@ -17,5 +18,5 @@ eval "$(bash "$root/stubs/drive/start-drive.sh" "${SERVO_PORT:-/dev/ttyUSB0}")"
 trap 'kill $DRIVE_PIDS 2>/dev/null || true' EXIT
 echo "stand-in drive control file: $DRIVE_CONTROL" >&2
 cd "$out"
-[ -f "$APPDATA/ISA-Pro/INFO.db" ] || mono ServoUI.exe install
+mono ServoUI.exe install
 if [ -n "${DISPLAY:-}" ]; then mono ServoUI.exe; else xvfb-run -a mono ServoUI.exe; fi

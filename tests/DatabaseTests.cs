@@ -23,7 +23,7 @@ namespace ServoTests
         const string Version = "1.2.3.4";
         // SqliteCore reads APPDATA once, at its first use, which may come before these tests.
         static readonly string AppData = Environment.GetEnvironmentVariable("APPDATA") ?? Path.Combine(Path.GetTempPath(), "servo-appdata");
-        static readonly string DataFolder = Path.Combine(AppData, "ISA-Pro");
+        static readonly string DataFolder;
 
         // SqliteCore takes the data folder from APPDATA once, before its first use. The native
         // SQLite library is mapped by a path relative to the current directory, so it is loaded here,
@@ -31,6 +31,7 @@ namespace ServoTests
         static DatabaseTests()
         {
             Environment.SetEnvironmentVariable("APPDATA", AppData);
+            DataFolder = ServoUI.app.models.Util.GetOutputPath();
             using (var warmUp = new SQLiteConnection("Data Source=:memory:"))
                 warmUp.Open();
         }

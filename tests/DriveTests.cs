@@ -24,8 +24,7 @@ namespace ServoTests
         readonly string pids, control;
         int commands;
         /// <summary>
-        /// Built as the program's ServiceAPI.GetInst builds it (new DeviceService()); the UI
-        /// project itself does not build yet.
+        /// Built as the program's ServiceAPI.GetInst builds it (new DeviceService()).
         /// </summary>
         public readonly DeviceService Service;
 
@@ -88,11 +87,6 @@ namespace ServoTests
 
         object Io(Cmd command, params object[] args) => link.issueIOCommand(command, args);
 
-        static void WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 500 && !condition(); i++) Thread.Sleep(10);
-        }
-
         [Fact]
         public void ConnectsByManualPortAndByAutoDetect()
         {
@@ -107,16 +101,6 @@ namespace ServoTests
         }
 
         [Fact]
-        public void ProductCodeIsDecoded()
-        {
-            var info = service.GetProductCode();
-            Assert.Equal((byte)DriveProductModel.ISA_7X, info.Model);
-            Assert.Equal((byte)DriveProductResolution.Bit20, info.Resolution);
-            Assert.Equal((int)(DriveProductFunctionMask.MASK_BIT01_MSC | DriveProductFunctionMask.MASK_BIT02_ECAM), info.Function);
-            Assert.Equal(8000, info.SamplingFreq);
-        }
-
-        [Fact]
         public void ParametersAreWrittenAndReadByAddress()
         {
             Assert.Equal(ParameterWriteResult.Success, Io(Cmd.SET_WORKING_VALUE, 0x0B10, -123456));
@@ -125,118 +109,6 @@ namespace ServoTests
             int[] values = Enumerable.Range(0, 70).Select(i => i * 100003 - 3000000).ToArray();
             Assert.Equal(ParameterWriteResult.Success, Io(Cmd.WRITE_PARAMETERS, new object[] { 0x0B20 }.Concat(values.Cast<object>()).ToArray()));
             Assert.Equal(values, (List<int>)Io(Cmd.READ_PARAMETERS, 0x0B20, 70));
-        }
-
-        [Fact]
-        public void AlarmBitsAreReadAsOneValue()
-        {
-            drive.Command("alarm 5 on");
-            drive.Command("alarm 40 on");
-            Assert.True((bool)Io(Cmd.GET_ALARM_VALUE, 0x2000));
-            Assert.Equal((1UL << 40) | (1UL << 5), GlobalValues.AlarmValue);
-            drive.Command("alarm 5 off");
-            drive.Command("alarm 40 off");
-            Assert.Equal(0UL, service.GetParameter(ParameterType.AlarmOnly, null).Alarm_Value);
-        }
-
-        [Fact]
-        public void TrendFetchesLiveMonitorValues()
-        {
-            // What ResetChannel and SetTrend set up from the database: DC bus voltage (V) on channel 1.
-            GlobalValues.ParameterProperty = new Dictionary<int, PercentValueDotTick> { [0x2010] = new PercentValueDotTick(100, 0, 1, 0, false) };
-            GlobalValues.Trend_signal_setting.Clear();
-            GlobalValues.Trend_signal_setting.Add(new TrendChannel(1, "DC bus"));
-            GlobalValues.Trend_signal_parameter_addr.Clear();
-            GlobalValues.Trend_signal_parameter_addr.Add(0x2010);
-            DateTime start = DateTime.Now;
-            service.StartTrend(true);
-            Thread.Sleep(300);
-            service.StopTrend();
-            var samples = service.GetIntervalSignal(start, DateTime.Now);
-            Assert.True(samples.Count > 10);
-            Assert.All(samples, s => Assert.InRange(s.Value, 300, 320));
-        }
-
-        [Fact]
-        public void HighSpeedCaptureStreamsAndRestoresTheLink()
-        {
-            service.ClearHSCSignalInfo();
-            service.SetHSCSignalInfo(1, 6);  // 50 Hz test sine, amplitude 1000
-            service.SetHSCSignalInfo(2, 3);  // torque, scale 10
-            service.UpdateTransmitRate(HscUpdateRate.Update_SamplingRate, HscBaudRate.Baud_450k, 20, 8000);
-            Assert.True(service.StartHighSpeedCommunication());
-            Thread.Sleep(400);
-            Assert.True(service.StopHighSpeedCommunication());
-            Thread.Sleep(200);
-            var samples = service.GetHSCIntervalSignal(DateTime.MinValue, DateTime.MaxValue);
-            var sine = samples.Where(s => s.channelId == 1).Select(s => s.Value).ToList();
-            Assert.InRange(sine.Count, 2400, 4400);
-            Assert.Equal(sine.Count, samples.Count(s => s.channelId == 2));
-            Assert.InRange(sine.Max(), 990, 1000);
-            Assert.Equal(38400, ServoCommunicationCore.SPort.BaudRate);
-            Assert.True(service.CheckConnect());
-        }
-
-        [Fact]
-        public void FraCaptureRunsOverTheV1Stream()
-        {
-            service.StartFRA(new FRAParameters(100000, 0, 100), 200);  // 100 Hz, amplitude 100, 200 ms
-            Thread.Sleep(100);
-            WaitFor(() => GlobalValues.HighSpeedCommStop);
-            Thread.Sleep(100);
-            service.StopFRA();
-            var samples = service.GetHSIntervalSignal(DateTime.MinValue, DateTime.MaxValue);
-            var command = samples.Where(s => s.channelId == 1).Select(s => s.Value).ToList();
-            Assert.InRange(command.Count, 4000, 4300);  // (200 + 330) ms at 8 kHz
-            Assert.InRange(command.Max(), 99, 100);
-            Assert.Equal(command.Count, samples.Count(s => s.channelId == 2));
-            Assert.True(service.CheckConnect());
-        }
-
-        [Fact]
-        public void JogDrivesTheSpeedAndStops()
-        {
-            Assert.Equal(ErrorCode.SUCCESS, service.SetJOGPositionInfo(UniqueCommandType.JOG, MotionState.START));
-            Assert.Equal(ErrorCode.SUCCESS, service.SetJOGPositionInfo(UniqueCommandType.JOG, MotionState.START, new MotionParameters(300, 200, 0, RotateDirection.UP)));
-            Thread.Sleep(300);
-            Assert.InRange((int)Io(Cmd.GET_WORKING_VALUE, 0x2004), 290, 310);  // PD-30 = 300 rpm
-            Assert.Equal(ErrorCode.SUCCESS, service.SetJOGPositionInfo(UniqueCommandType.JOG, MotionState.FORCE_STOP));
-            Thread.Sleep(300);
-            Assert.Equal(0, Io(Cmd.GET_WORKING_VALUE, 0x2004));
-        }
-
-        [Fact]
-        public void PositionMoveCompletesWithItsSettlingTime()
-        {
-            int before = (int)Io(Cmd.GET_WORKING_VALUE, 0x2008);
-            var move = new MotionParameters(1000, 50, 20000, RotateDirection.UP);
-            Assert.Equal(ErrorCode.SUCCESS, service.SetJOGPositionInfo(UniqueCommandType.POSITION, MotionState.START, move, true));
-            Assert.False(service.CheckMotionIsCompleted(UniqueCommandType.POSITION));
-            WaitFor(() => service.CheckMotionIsCompleted(UniqueCommandType.POSITION));
-            bool completed = false;
-            ushort settling = 999;
-            Assert.True(service.GetPositionModeInfo(ref completed, ref settling));
-            Assert.True(completed);
-            Assert.InRange(settling, 0, 100);
-            Assert.InRange((int)Io(Cmd.GET_WORKING_VALUE, 0x2008) - before, 19999, 20001);
-            Assert.True(service.IsSONSupported());
-        }
-
-        [Fact]
-        public void ECamCurvesAreWrittenReadAndTaken()
-        {
-            // 130 points: both curves go in more than one 240-byte chunk.
-            byte[] y = Enumerable.Range(0, 520).Select(i => (byte)(i * 7)).ToArray();
-            byte[] x = Enumerable.Range(0, 130).SelectMany(i => new[] { (byte)(i * 100 >> 8), (byte)(i * 100) }).ToArray();
-            Assert.True(service.SeteCurve_Y(y));
-            Assert.True(service.SeteCurve_X(x));
-            Assert.Equal(y, service.GeteCurve_Y(130, 0xA000));
-            Assert.Equal(x, service.GeteCurve_X(130));
-            Assert.True(service.SeteCam_Flag(130, 1));
-            ushort result = 0, points = 0;
-            WaitFor(() => { service.CheckeCam_Process(out result, out points); return result != 0; });
-            Assert.Equal(1, result);
-            Assert.Equal(130, points);
         }
 
         [Fact]

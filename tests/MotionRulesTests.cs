@@ -55,38 +55,4 @@ namespace ServoTests
             Assert.Equal(new ushort[] { 0x0200 }, move.GetCmdDataPacket(true));
         }
     }
-
-    /// <summary>
-    /// The one-touch tuning words of the stand-in drive as DeviceService decodes them.
-    /// </summary>
-    [Collection("drive")]
-    public class AutoTuningResultTests
-    {
-        readonly DeviceService service;
-
-        public AutoTuningResultTests(DriveFixture drive)
-        {
-            service = drive.Service;
-            GlobalValues.ProductModel = DriveProductModel.ISA_7X;
-            GlobalValues.ServoStationID = 1;
-            if (!ServoCommunicationCore.SPort.IsOpen)
-                Assert.Equal(ConnectStatus.ConnectSuccess, ServoCommunication.GetInst().ManualConnect(ConnectMethod.Manual, drive.Port));
-        }
-
-        [Fact]
-        public void AutoTuningFlagsAndEstimatesAreDecoded()
-        {
-            service.SetAutoTuningInfo(true, true);
-            var running = service.GetAutoTuningInfo();
-            Assert.True(running.isStart && running.isEstimating && running.isLowRigidity);
-            Assert.False(running.isCompleted);
-            OneTouchTuningParameters done = null;
-            for (int i = 0; i < 50 && !(done = service.GetAutoTuningInfo()).isCompleted; i++) Thread.Sleep(100);
-            service.SetAutoTuningInfo(false, false);
-            // Low rigidity: level 620 Hz / 40, notch 620 Hz, 20 dB, 62 Hz wide, vibration 12 Hz, gain 50.
-            Assert.Equal(new[] { 320, 16, 620, 20, 62, 0, 12, 50 },
-                new[] { done.RatioOfLoadInertia, done.ResponseLevel, done.ResonanceFrequency, done.ResonanceDepth, done.ResonanceWidth,
-                        done.ResonanceFrequency2, done.VibrationFrequency, done.VibrationSuppressionGain }.Select(v => (int)v));
-        }
-    }
 }

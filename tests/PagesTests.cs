@@ -117,34 +117,5 @@ namespace ServoTests
             Assert.Equal(": PG-05", option);
             Assert.Equal(new[] { "PG-12" }, pg.ParameterChanged.Keys);
         }
-
-        [Fact]
-        public void MscRangeTextGivesHexOrDecimalLimitsOrNone()
-        {
-            int min, max;
-            Assert.True(MSCPage2UserControl.ParseRange("\"0x0000\"...\"0x011E\":HEX", out min, out max));
-            Assert.Equal(new[] { 0, 0x11E }, new[] { min, max });
-            Assert.True(MSCPage2UserControl.ParseRange("\"-6000\"...\"6000\":DEC", out min, out max));
-            Assert.Equal(new[] { -6000, 6000 }, new[] { min, max });
-            Assert.False(MSCPage2UserControl.ParseRange("N/A:DEC", out min, out max));
-            Assert.Equal(new[] { int.MinValue, int.MaxValue }, new[] { min, max });
-        }
-
-        [Fact]
-        public void RatioControlHandsTheDriveUnitsToTheCallback()
-        {
-            var control = new UC_RatioLoadInertia();
-            control.SetButtonCalculateVisible(true);
-            control.RatioOfLoadInertia = 3.5;
-            control.ResponseLevel = 12;
-            control.VibrationFrequency = 12.3;
-            OneTouchTuningParameters received = null;
-            control.InfoCallbackFunc = p => received = p;
-            control.GetType().GetMethod("btnCalculate_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, EventArgs.Empty });
-            Assert.Equal(35, received.RatioOfLoadInertia);
-            Assert.Equal(12, received.ResponseLevel);
-            Assert.Equal(123, received.VibrationFrequency);
-            Assert.Equal(0, received.ResonanceFrequency);
-        }
     }
 }

@@ -240,7 +240,7 @@ namespace ServoTests
         [Fact]
         public void ImportWritesTheParsedDefinitionFilesIntoTheReferenceDatabase()
         {
-            string db = Path.Combine(Environment.GetEnvironmentVariable("APPDATA"), "ISA-Pro",
+            string db = Path.Combine(ServoUI.app.models.Util.GetOutputPath(),
                 (string)typeof(DeviceInfoDatabase).GetField("_dbFileName", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
             File.Copy(db, db + ".saved", true);
             program.Engineering(true);

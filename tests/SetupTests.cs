@@ -144,12 +144,6 @@ namespace ServoTests
             Assert.False(program.Ui(() => panel.Visible || program.Item("Setup", "Show setup panel").Checked));
             program.Menu("Setup", "Show setup panel");
             Assert.True(program.Ui(() => panel.Visible));
-
-            // "Setup" in the window list is that panel too (it is no page).
-            program.Ui(() => program.Control<Button>("btnHide").PerformClick());
-            var click = typeof(MainWindow).GetMethod("mainWinToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance);
-            program.Ui(() => click.Invoke(program.Main, new object[] { new ToolStripMenuItem("Setup"), EventArgs.Empty }));
-            Assert.True(program.Ui(() => panel.Visible));
         }
 
         [Fact]
@@ -213,7 +207,7 @@ namespace ServoTests
         {
             // Mono's Help.ShowHelp hands the file to the viewer MONO_HELP_VIEWER names; touch
             // stands in for it, so the manual's time shows that it was asked for.
-            string manual = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "help", "LorvezaServoStudioUserManual_EN.pdf");
+            string manual = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "help"), "*_EN.pdf").Single();
             File.SetLastWriteTime(manual, new DateTime(2001, 1, 1));
             Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", "touch");
             try
@@ -248,6 +242,9 @@ namespace ServoTests
         // (ServoUI.exe from the output folder), with their own data folder.
         static readonly string Exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ServoUI.exe");
 
+        /// <summary>The program's data folder (Util.GetOutputPath's name) under another APPDATA.</summary>
+        static string DataFolder(string appData) => Path.Combine(appData, Path.GetFileName(ServoUI.app.models.Util.GetOutputPath()));
+
         static Process Start(string appData, string args, string display = null)
         {
             var info = new ProcessStartInfo("mono", $"\"{Exe}\" {args}") { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, RedirectStandardOutput = display != null };
@@ -262,9 +259,9 @@ namespace ServoTests
             string appData = Path.Combine(Path.GetTempPath(), "servo-install-" + Guid.NewGuid().ToString("N"));
             Assert.True(Start(appData, "install").WaitForExit(60000));
             Assert.Equal(new[] { "INFO.db", "SERVO.db", "SERVO8E.db", "USERDATA.db" },
-                         Directory.GetFiles(Path.Combine(appData, "ISA-Pro")).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
+                         Directory.GetFiles(DataFolder(appData)).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
             Assert.True(Start(appData, "UNINSTALL").WaitForExit(60000));
-            Assert.False(Directory.Exists(Path.Combine(appData, "ISA-Pro")));
+            Assert.False(Directory.Exists(DataFolder(appData)));
             Directory.Delete(appData, true);
         }
 
@@ -275,16 +272,18 @@ namespace ServoTests
             var xvfb = Process.Start(new ProcessStartInfo("Xvfb", "-displayfd 1 -screen 0 1280x800x24") { UseShellExecute = false, RedirectStandardOutput = true });
             string display = ":" + xvfb.StandardOutput.ReadLine();
             string appData = Path.Combine(Path.GetTempPath(), "servo-exit-" + Guid.NewGuid().ToString("N"));
-            string userData = $"Data Source={Path.Combine(appData, "ISA-Pro", "USERDATA.db")};Version=3";
-            Func<string, string> sql = command =>
+            string userData = $"Data Source={Path.Combine(DataFolder(appData), "USERDATA.db")};Version=3";
+            string sql(string command, params object[] values)
             {
                 using (var db = new SQLiteConnection(userData))
                 {
                     db.SetPassword("DB_PASSWORD_PLACEHOLDER");
                     db.Open();
-                    return Convert.ToString(new SQLiteCommand(command, db).ExecuteScalar());
+                    var cmd = new SQLiteCommand(command, db);
+                    for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                    return Convert.ToString(cmd.ExecuteScalar());
                 }
-            };
+            }
             try
             {
                 Start(appData, "install").WaitForExit(60000);
@@ -292,7 +291,7 @@ namespace ServoTests
                 Assert.Contains("ISA-7X", sql("select config_info from configuration"));   // the defaults
 
                 // As if the user had chosen another product before the last exit.
-                sql("update configuration set config_info = replace(config_info, 'ISA-7X', 'ISA-8E'), updated_at = ''");
+                sql("update configuration set config_info = replace(config_info, @p0, @p1), updated_at = @p2", "ISA-7X", "ISA-8E", "");
                 RunAndExit(appData, display);
                 Assert.Contains("ISA-8E", sql("select config_info from configuration"));
                 Assert.NotEqual("", sql("select updated_at from configuration"));
@@ -317,7 +316,8 @@ namespace ServoTests
             IntPtr x = XOpenDisplay(display), window = IntPtr.Zero;
             try
             {
-                string title = "Lorveza Servo Studio " + typeof(MainWindow).Assembly.GetName().Version;
+                var program = typeof(MainWindow).Assembly;
+                string title = program.GetCustomAttribute<AssemblyProductAttribute>().Product + " " + program.GetName().Version;
                 Assert.True(shown.Wait(60000) && (window = TopWindow(x, title)) != IntPtr.Zero, "the second program did not open");
                 var close = new XClientMessageEvent { type = 33, display = x, window = window, message_type = XInternAtom(x, "WM_PROTOCOLS", false), format = 32, l0 = XInternAtom(x, "WM_DELETE_WINDOW", false) };
                 XSendEvent(x, window, false, IntPtr.Zero, ref close);

@@ -186,8 +186,7 @@ namespace ServoUI
             switch (type)
             {
                 case PageType.SETUP:
-                    // The Setup panel belongs to the main window (configPanel); it is no page.
-                    return null;
+                    break;
                 case PageType.PARAMETER:
                     frm = new OverviewForm(_mainPage);
                     break;

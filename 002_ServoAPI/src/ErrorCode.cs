@@ -108,52 +108,5 @@ namespace ServoAPI
         ERROR_READ_FAIL     = (uint)ErrorCodeType.POSITION + 0x010,
         ERROR_COMMAND_FAIL  = (uint)ErrorCodeType.POSITION + 0x020       
     }
-
-    public enum AutoTuningErrorCode : uint
-    {
-        SUCCESS             = (UInt32)0,
-        ERROR               = (uint)ErrorCodeType.AUTO_TUNING + 1,
-        ERROR_CANNOT_ACTIVE = (uint)ErrorCodeType.AUTO_TUNING + 2,
-        ERROR_WRITE_FAIL    = (uint)ErrorCodeType.AUTO_TUNING + 8,
-        ERROR_READ_FAIL     = (uint)ErrorCodeType.AUTO_TUNING + 0x010,
-        ERROR_COMMAND_FAIL  = (uint)ErrorCodeType.AUTO_TUNING + 0x020
-    }
-
-    public enum ECamErrorCode : uint
-    {
-        SUCCESS             = (UInt32)0,
-        ERROR               = (uint)ErrorCodeType.ECAM + 1,
-        ERROR_WRITE_FAIL    = (uint)ErrorCodeType.ECAM + 8,
-        ERROR_READ_FAIL     = (uint)ErrorCodeType.ECAM + 0x010,
-        ERROR_COMMAND_FAIL  = (uint)ErrorCodeType.ECAM + 0x020
-    }
-
-    public enum DIOErrorCode : uint
-    {
-        SUCCESS             = (UInt32)0,
-        ERROR               = (uint)ErrorCodeType.DIO + 1,
-        ERROR_CANNOT_ACTIVE = (uint)ErrorCodeType.DIO + 2,
-        ERROR_WRITE_FAIL    = (uint)ErrorCodeType.DIO + 8,
-        ERROR_READ_FAIL     = (uint)ErrorCodeType.DIO + 0x010
-    }
-
-    public enum FRAErrorCode : uint
-    {
-        SUCCESS             = (UInt32)0,
-        ERROR               = (uint)ErrorCodeType.FRA + 1,
-        ERROR_CANNOT_ACTIVE = (uint)ErrorCodeType.FRA + 2,
-        ERROR_WRITE_FAIL    = (uint)ErrorCodeType.FRA + 8,
-        ERROR_READ_FAIL     = (uint)ErrorCodeType.FRA + 0x010,
-        ERROR_COMMAND_FAIL  = (uint)ErrorCodeType.FRA + 0x020
-    }
-
-    public enum MachineAnalysisErrorCode : uint
-    {
-        SUCCESS             = (UInt32)0,
-        ERROR               = (uint)ErrorCodeType.MACHINE_ANALYSIS + 1,
-        ERROR_CANNOT_ACTIVE = (uint)ErrorCodeType.MACHINE_ANALYSIS + 2,
-        ERROR_WRITE_FAIL    = (uint)ErrorCodeType.MACHINE_ANALYSIS + 8,
-        ERROR_READ_FAIL     = (uint)ErrorCodeType.MACHINE_ANALYSIS + 0x010,
-        ERROR_COMMAND_FAIL  = (uint)ErrorCodeType.MACHINE_ANALYSIS + 0x020
-    }
+    
 }

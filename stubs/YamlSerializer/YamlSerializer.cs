@@ -13,10 +13,9 @@ namespace System.Yaml.Serialization
     {
         public string Serialize(object obj)
         {
-            var sb = new StringBuilder("%YAML 1.2\n---\n");
+            var sb = new StringBuilder("---\n");
             if (obj is IEnumerable list && !(obj is string))
             {
-                sb.Append("!<!System.String[]>\n");
                 foreach (var item in list)
                     sb.Append("- ").Append(Scalar(item)).Append('\n');
             }
@@ -34,7 +33,7 @@ namespace System.Yaml.Serialization
             foreach (var raw in yaml.Replace("\r", "").Split('\n'))
             {
                 var line = raw.TrimEnd();
-                if (line.StartsWith("%") || line.StartsWith("!") || line.Length == 0) continue;
+                if (line.Length == 0) continue;
                 if (line == "---" || line == "...")
                 {
                     if (inDoc) docs.Add(seq != null ? seq.ToArray() : single);

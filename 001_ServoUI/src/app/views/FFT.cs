@@ -46,9 +46,8 @@ namespace ServoUI.app.views
                 int i, j, a, n, er;
                 int IP_Value, L, B2;
                 int SinFlag = 0;
-                // Holds IP + 1 entries, both ends, 0 and IP, set. The butterflies no longer read
-                // this table or B2: their factors did not match the pair (the transform came out
-                // wrong), so each factor is computed from j and L below.
+                // Holds IP + 1 entries, both ends, 0 and IP, set. The butterflies compute each
+                // factor from j and L below.
                 FFT_Store = new double[IP + 1];
 
                 FFT_Store[0] = 0;

@@ -166,12 +166,15 @@ namespace ServoUI.app.views
 
             // The menu item's caption is matched against resource strings to pick the page type,
             // so a page only opens if its caption equals the resource text. "Setup" and "MSC" are
-            // matched as literal captions instead. Setup is no page (addNewPage gives null for it):
-            // it is the panel docked left in this window, shown as Setup > Show shows it.
+            // matched as literal captions instead.
             String buttonName = Convert.ToString(sender);
             if (buttonName.Equals("Setup"))
             {
-                showToolStripMenuItem.Checked = true;
+                form = PageManager.GetInst().addNewPage(PageType.SETUP, new EventHandler(mainWinToolStripMenuItem_Click), false);
+
+                form.WindowState = FormWindowState.Normal;
+                form.Dock = DockStyle.Left;
+
             }
             else if (buttonName.Equals(m_comResMgr.GetString("displayAllToolStripMenuItem.Text")))
             {

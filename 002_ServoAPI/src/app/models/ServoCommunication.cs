@@ -79,7 +79,6 @@ namespace ServoAPI.app.models
                            HSC_UNIQUE_READ = 0xB3, HSC_UNIQUE_WRITE = 0xB6, HSC_CONNECTION = 0xC0;
         // Query (0x66 0x00) type whose answer has bit 0 set when the drive has the new high-speed link.
         private const short QUERY_HSC_VERSION = 0x0001;
-        private const byte NO_SIGNAL = 0x1F;
         private const int MAX_READ_REGISTERS = 124;
         private const int MAX_WRITE_VALUES = 60;
 
