@@ -17,6 +17,7 @@ namespace ServoTests
             var menus = program.Ui(() => program.Main.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Select(i => i.Text).ToArray());
             Assert.Contains("Parameter", menus);
             Assert.Contains("Monitor", menus);
+            Assert.False(program.Ui(() => program.Item("Test mode", "DO force on").Enabled));  // until a drive is connected
         }
     }
 }

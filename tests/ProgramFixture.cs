@@ -40,9 +40,17 @@ namespace ServoTests
             Main = Application.OpenForms.OfType<MainWindow>().First();
         }
 
-        /// <summary>Runs on the program's UI thread and returns its result.</summary>
-        public T Ui<T>(Func<T> f) => (T)Main.Invoke(f);
-        public void Ui(Action a) => Main.Invoke(a);
+        /// <summary>
+        /// Runs on the program's UI thread and returns its result. The test thread's execution
+        /// context does not flow into the call, so what it sets on the UI thread (the UI culture a
+        /// language choice sets) stays, as after a user's click.
+        /// </summary>
+        public T Ui<T>(Func<T> f)
+        {
+            using (ExecutionContext.SuppressFlow())
+                return (T)Main.Invoke(f);
+        }
+        public void Ui(Action a) => Ui(() => { a(); return 0; });
 
         /// <summary>Polls the condition (on the test thread) until it holds or the time is up.</summary>
         public static bool WaitUntil(Func<bool> condition, int ms = 10000)
@@ -78,7 +86,9 @@ namespace ServoTests
         /// </summary>
         public T Dialog<T>(Action click, params Form[] open) where T : Form
         {
-            if (click != null) clicks.Add(Main.BeginInvoke(click));
+            if (click != null)
+                using (ExecutionContext.SuppressFlow())
+                    clicks.Add(Main.BeginInvoke(click));
             T dialog = null;
             Assert.True(WaitUntil(() => (dialog = Shown<T>(open)) != null), "no " + typeof(T).Name + " was shown");
             return dialog;

@@ -119,21 +119,35 @@ namespace ServoTests
         }
 
         [Fact]
-        public void LanguageChoiceComesFromTheDatabase()
+        public void LanguageChoiceChangesTheMenusTheSetupPanelThePagesAndTheMessages()
         {
             var combo = program.Control<ComboBox>("SetupLangComboBox");
             Assert.Equal(new[] { "ENGLISH", "繁體中文", "简体中文" }, program.Ui(() => combo.Items.Cast<string>().ToArray()));
+            program.Menu("Advanced", "Regeneration power");
+            var page = program.Page<RegenerationPowerCalculationForm>();
+            var menu = program.Ui(() => program.Main.MainMenuStrip.Items["parameterToolStripMenuItem"]);
+            var engineering = program.Ui(() => ((ToolStripMenuItem)program.Main.MainMenuStrip.Items["SetupStripMenuItem"]).DropDownItems["engineeringCodeToolStripMenuItem"]);
             try
             {
-                program.Ui(() => combo.SelectedItem = "繁體中文");
-                Assert.True(ProgramFixture.WaitUntil(() => Status("lanStripStatusLabel") == "繁體中文"));
-                Assert.Equal("1028", GlobalValues.LCID);  // the database's texts in that language
+                // Language, its database cid, then a main-menu, a Setup-panel, a page and a dialog
+                // caption, and the status bar's connection text (LanguagePack).
+                foreach (var texts in new[] { new[] { "繁體中文", "1028", "參數", "語言", "回生功率計算", "工程模式", "未連線" },
+                                              new[] { "简体中文", "2052", "参数", "语言", "再生功率计算", "工程模式", "未连接" },
+                                              new[] { "ENGLISH", "1033", "Parameter", "Language", "Regeneration Power Calculation", "Engineering mode", "Disconnected" } })
+                {
+                    program.Ui(() => combo.SelectedItem = texts[0]);
+                    Assert.True(ProgramFixture.WaitUntil(() => Status("lanStripStatusLabel") == texts[0]));
+                    Assert.Equal(texts[1], GlobalValues.LCID);  // the database's texts in that language
+                    var dialog = program.Dialog<EngineeringCodeForm>(() => engineering.PerformClick());
+                    Assert.Equal(texts.Skip(2), program.Ui(() => new[] { menu.Text, program.Control<Label>("LabelLanguage").Text, page.Text, dialog.Text,
+                                                                         Status("connToolStripStatusLabel") }));
+                    program.Answer(dialog, DialogResult.Cancel);
+                }
             }
             finally
             {
                 program.Ui(() => combo.SelectedItem = "ENGLISH");
             }
-            Assert.True(ProgramFixture.WaitUntil(() => Status("lanStripStatusLabel") == "ENGLISH"));
         }
 
         [Fact]
@@ -188,12 +202,14 @@ namespace ServoTests
             try
             {
                 var entry = program.Ui(() => program.Item("Window").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == page.Text));
+                var size = program.Ui(() => page.Size);
                 program.Menu("Window");
                 Assert.True(program.Ui(() => program.Item("Window", "Minimize all").Enabled));
                 program.Menu("Window", "Minimize all");
                 Assert.Equal(FormWindowState.Minimized, program.Ui(() => page.WindowState));
                 program.Ui(() => entry.PerformClick());
                 Assert.Equal(FormWindowState.Normal, program.Ui(() => page.WindowState));
+                Assert.Equal(size, program.Ui(() => page.Size));  // back at the size it had
             }
             finally
             {

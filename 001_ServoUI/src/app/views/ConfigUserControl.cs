@@ -171,6 +171,9 @@ namespace ServoUI.app.views
             {
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-Hans");
             }
+            // The language notice reaches the main window and the pages from other threads, which
+            // take this culture too.
+            CultureInfo.DefaultThreadCurrentUICulture = Thread.CurrentThread.CurrentUICulture;
 
             // Throws KeyNotFoundException if the text was not loaded by initLangListBox. The value
             // sent is the table's cid, not the culture name.

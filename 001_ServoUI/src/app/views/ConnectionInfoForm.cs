@@ -18,7 +18,8 @@ namespace ServoUI.app.views
 
         public ConnectionInfoForm()
         {
-            Label savedNameLabel = new Label() { Text = "Saved connection:", Location = new Point(12, 15), AutoSize = true };
+            PageManager pm = PageManager.GetInst();
+            Label savedNameLabel = new Label() { Text = pm.GetMultiLanguageString("STRING_SAVED_CONNECTION"), Location = new Point(12, 15), AutoSize = true };
             this.savedNameComboBox = new ComboBox()
             {
                 DropDownStyle = ComboBoxStyle.DropDownList,
@@ -34,9 +35,9 @@ namespace ServoUI.app.views
                 Location = new Point(12, 44),
                 Size = new Size(310, 130)
             };
-            this.settingsListView.Columns.Add("Setting", 120);
-            this.settingsListView.Columns.Add("Value", 184);
-            this.closeButton = new Button() { Text = "Close", Location = new Point(247, 184), Size = new Size(75, 27), DialogResult = DialogResult.OK };
+            this.settingsListView.Columns.Add(pm.GetMultiLanguageString("STRING_SETTINGS"), 120);
+            this.settingsListView.Columns.Add(pm.GetMultiLanguageString("STRING_MONITOR_VALUE"), 184);
+            this.closeButton = new Button() { Text = pm.GetMultiLanguageString("STRING_CLOSE"), Location = new Point(247, 184), Size = new Size(75, 27), DialogResult = DialogResult.OK };
             this.savedNameComboBox.SelectedIndexChanged += new EventHandler(this.savedNameComboBox_SelectedIndexChanged);
 
             this.SuspendLayout();
@@ -49,7 +50,7 @@ namespace ServoUI.app.views
             this.AcceptButton = this.closeButton;
             this.CancelButton = this.closeButton;
             this.Name = "ConnectionInfoForm";
-            this.Text = "Connection information";
+            this.Text = pm.GetMultiLanguageString("STRING_CONNECTION_INFORMATION");
             this.Controls.Add(savedNameLabel);
             this.Controls.Add(this.savedNameComboBox);
             this.Controls.Add(this.settingsListView);
@@ -67,25 +68,26 @@ namespace ServoUI.app.views
             if (savedNameComboBox.Items.Count > 0)
                 savedNameComboBox.SelectedIndex = 0;
             else
-                settingsListView.Items.Add(new ListViewItem(new[] { "-", "No saved connection" }));
+                settingsListView.Items.Add(new ListViewItem(new[] { "-", PageManager.GetInst().GetMultiLanguageString("STRING_NO_SAVED_CONNECTION") }));
         }
 
         private void savedNameComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             settingsListView.Items.Clear();
+            PageManager pm = PageManager.GetInst();
             ConnectionOption option = ServiceAPI.GetInst().LoadConnectionSetting(savedNameComboBox.SelectedItem as string);
             ComPort port = option == null ? null : option.myComPort;
             if (port == null)
             {
-                settingsListView.Items.Add(new ListViewItem(new[] { "-", "Not a serial connection" }));
+                settingsListView.Items.Add(new ListViewItem(new[] { "-", pm.GetMultiLanguageString("STRING_NOT_SERIAL_CONNECTION") }));
                 return;
             }
 
-            settingsListView.Items.Add(new ListViewItem(new[] { "Port type", port.PortType }));
-            settingsListView.Items.Add(new ListViewItem(new[] { "Port", port.PortNumber }));
-            settingsListView.Items.Add(new ListViewItem(new[] { "Baud rate", port.BaudRate }));
-            settingsListView.Items.Add(new ListViewItem(new[] { "Data format", port.ExtraSetting }));
-            settingsListView.Items.Add(new ListViewItem(new[] { "Station", port.StationNo }));
+            settingsListView.Items.Add(new ListViewItem(new[] { pm.GetMultiLanguageString("STRING_PORT_TYPE"), port.PortType }));
+            settingsListView.Items.Add(new ListViewItem(new[] { pm.GetMultiLanguageString("STRING_PORT"), port.PortNumber }));
+            settingsListView.Items.Add(new ListViewItem(new[] { pm.GetMultiLanguageString("STRING_BAUD_RATE"), port.BaudRate }));
+            settingsListView.Items.Add(new ListViewItem(new[] { pm.GetMultiLanguageString("STRING_DATA_FORMAT"), port.ExtraSetting }));
+            settingsListView.Items.Add(new ListViewItem(new[] { pm.GetMultiLanguageString("STRING_STATION"), port.StationNo }));
         }
     }
 }

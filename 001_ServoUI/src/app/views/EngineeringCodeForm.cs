@@ -24,10 +24,11 @@ namespace ServoUI.app.views
 
         public EngineeringCodeForm()
         {
-            this.codeLabel = new Label() { Text = "Engineering code:", Location = new Point(12, 15), AutoSize = true };
+            PageManager pm = PageManager.GetInst();
+            this.codeLabel = new Label() { Text = pm.GetMultiLanguageString("STRING_ENGINEERING_CODE"), Location = new Point(12, 15), AutoSize = true };
             this.codeTextBox = new TextBox() { Location = new Point(12, 36), Size = new Size(260, 23), PasswordChar = '*' };
-            this.okButton = new Button() { Text = "OK", Location = new Point(116, 70), Size = new Size(75, 27), DialogResult = DialogResult.OK };
-            this.cancelButton = new Button() { Text = "Cancel", Location = new Point(197, 70), Size = new Size(75, 27), DialogResult = DialogResult.Cancel };
+            this.okButton = new Button() { Text = pm.GetMultiLanguageString("STRING_OK"), Location = new Point(116, 70), Size = new Size(75, 27), DialogResult = DialogResult.OK };
+            this.cancelButton = new Button() { Text = pm.GetMultiLanguageString("STRING_CANCEL"), Location = new Point(197, 70), Size = new Size(75, 27), DialogResult = DialogResult.Cancel };
 
             this.SuspendLayout();
             this.ClientSize = new Size(284, 109);
@@ -39,7 +40,7 @@ namespace ServoUI.app.views
             this.AcceptButton = this.okButton;
             this.CancelButton = this.cancelButton;
             this.Name = "EngineeringCodeForm";
-            this.Text = "Engineering mode";
+            this.Text = pm.GetMultiLanguageString("STRING_ENGINEERING_MODE");
             this.Controls.Add(this.codeLabel);
             this.Controls.Add(this.codeTextBox);
             this.Controls.Add(this.okButton);

@@ -13,6 +13,7 @@ namespace ServoUI.app.views
         public ISAProAboutBox()
         {
             // The name this assembly gives itself (the entry assembly may be another program's).
+            PageManager pm = PageManager.GetInst();
             string programName = ((AssemblyProductAttribute)Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyProductAttribute))).Product;
             Label nameLabel = new Label()
             {
@@ -23,11 +24,11 @@ namespace ServoUI.app.views
             };
             Label versionLabel = new Label()
             {
-                Text = "Version " + Assembly.GetExecutingAssembly().GetName().Version.ToString(),
+                Text = pm.GetMultiLanguageString("STRING_VERSION") + " " + Assembly.GetExecutingAssembly().GetName().Version.ToString(),
                 Location = new Point(12, 44),
                 Size = new Size(260, 20)
             };
-            Button okButton = new Button() { Text = "OK", Location = new Point(197, 74), Size = new Size(75, 27), DialogResult = DialogResult.OK };
+            Button okButton = new Button() { Text = pm.GetMultiLanguageString("STRING_OK"), Location = new Point(197, 74), Size = new Size(75, 27), DialogResult = DialogResult.OK };
 
             this.SuspendLayout();
             this.ClientSize = new Size(284, 113);
@@ -39,7 +40,7 @@ namespace ServoUI.app.views
             this.AcceptButton = okButton;
             this.CancelButton = okButton;
             this.Name = "ISAProAboutBox";
-            this.Text = "About " + programName;
+            this.Text = pm.GetMultiLanguageString("STRING_ABOUT") + " " + programName;
             this.Controls.Add(nameLabel);
             this.Controls.Add(versionLabel);
             this.Controls.Add(okButton);

@@ -16,14 +16,15 @@ namespace ServoUI.app.views
         private bool m_isISA8;
 
         /// <summary>
-        /// Column titles per kind, in the sub-item order ImportForm reads.
+        /// Column titles per kind, in the sub-item order ImportForm reads: LanguagePack keys, and
+        /// the language ids of the description columns as they are.
         /// </summary>
-        private static string[] parameterColumns = { "No", "Reserved", "Mode", "Abbr", "1033", "1028", "2052", "Address", "Unit convert", "Unit", "Range", "Default", "Category" };
-        private static string[] groupColumns = { "Group", "Address", "1033", "1028", "2052" };
-        private static string[] alarmColumns = { "Code", "Reserved", "DO indication", "Priority", "1033", "1028", "2052" };
-        private static string[] digitalIOColumns = { "Abbr", "Code", "1033", "1028", "2052" };
-        private static string[] monitorColumns = { "Name", "Reserved", "Address", "Code", "Brief", "Unit convert", "Unit", "Range", "1033", "1028", "2052" };
-        private static string[] maskColumns = { "Parameter", "Mask", "Option", "1033", "1028", "2052" };
+        private static string[] parameterColumns = { "STRING_IMPORT_NO", "STRING_IMPORT_RESERVED", "STRING_IMPORT_MODE", "STRING_OVERVIEW_ABBR", "1033", "1028", "2052", "STRING_MONITOR_ADDRESS", "STRING_IMPORT_UNIT_CONVERT", "STRING_OVERVIEW_UNIT", "STRING_IMPORT_RANGE", "STRING_OVERVIEW_DEFAULT", "STRING_IMPORT_CATEGORY" };
+        private static string[] groupColumns = { "STRING_OVERVIEW_GROUP", "STRING_MONITOR_ADDRESS", "1033", "1028", "2052" };
+        private static string[] alarmColumns = { "STRING_IMPORT_CODE", "STRING_IMPORT_RESERVED", "STRING_IMPORT_DO_INDICATION", "STRING_IMPORT_PRIORITY", "1033", "1028", "2052" };
+        private static string[] digitalIOColumns = { "STRING_OVERVIEW_ABBR", "STRING_IMPORT_CODE", "1033", "1028", "2052" };
+        private static string[] monitorColumns = { "STRING_IMPORT_NAME", "STRING_IMPORT_RESERVED", "STRING_MONITOR_ADDRESS", "STRING_IMPORT_CODE", "STRING_IMPORT_BRIEF", "STRING_IMPORT_UNIT_CONVERT", "STRING_OVERVIEW_UNIT", "STRING_IMPORT_RANGE", "1033", "1028", "2052" };
+        private static string[] maskColumns = { "STRING_OVERVIEW_PARAMETER", "STRING_IMPORT_MASK", "STRING_IMPORT_OPTION", "1033", "1028", "2052" };
 
         public ListView ImportListView
         {
@@ -52,7 +53,7 @@ namespace ServoUI.app.views
 
             foreach (string column in getColumns(type))
             {
-                m_listView.Columns.Add(column, column, 80);
+                m_listView.Columns.Add(column, LanguagePack.ResourceManager.GetString(column) ?? column, 80);
             }
 
             Controls.Add(m_listView);
@@ -69,7 +70,7 @@ namespace ServoUI.app.views
                 case ImportType.DO: return digitalIOColumns;
                 case ImportType.Monitor: return monitorColumns;
                 case ImportType.ParametersMask: return maskColumns;
-                default: return new string[] { "Name", "1033", "1028", "2052" };
+                default: return new string[] { "STRING_IMPORT_NAME", "1033", "1028", "2052" };
             }
         }
 

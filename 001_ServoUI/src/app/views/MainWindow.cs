@@ -158,6 +158,10 @@ namespace ServoUI.app.views
                 // existing page is restored and raised instead of creating a second one.
                 if ((form = PageManager.GetInst().GetPage(item.Tag.ToString())) != null)
                 {
+                    // Through Maximized: under Mono a minimized page set straight to Normal keeps
+                    // its icon's bounds.
+                    if (form.WindowState == FormWindowState.Minimized)
+                        form.WindowState = FormWindowState.Maximized;
                     form.WindowState = FormWindowState.Normal;
                     form.BringToFront();
                     return;

@@ -1551,8 +1551,8 @@ namespace ServoUI.app.views
             {
                 ZoomToolStripButton.BackColor = System.Drawing.SystemColors.ButtonShadow; ;
                 btnFFT.Enabled = false;
-                StartZoom();
                 scopeSetupControl1.SetTabPageVisible(ScopeSetupControl.TabPageType.ZOOM, true);
+                StartZoom();
             }
             else
             {

@@ -20,6 +20,9 @@ namespace ServoUI.app.views.Scope
         private const string NoSignal = "No Signal Selected";
         private const int RowHeight = 30;
         private static readonly Color[] DefaultColors = { Color.Yellow, Color.Cyan, Color.Magenta, Color.Lime, Color.Orange, Color.White };
+        // The transfer settings in the order of the two combos' items (RefreshRateTexts).
+        private static readonly HscBaudRate[] BaudRates = { HscBaudRate.Baud_Default, HscBaudRate.Baud_450k, HscBaudRate.Baud_625k };
+        private static readonly HscUpdateRate[] UpdateRates = { HscUpdateRate.Update_HalfSampling, HscUpdateRate.Update_SamplingRate, HscUpdateRate.Update_DoubleSampling };
 
         /// <summary>Raised whenever a channel's check, signal or colour changes, and when the mode changes.</summary>
         public event EventHandler<SignalInfoChangedEventArgs> SignalInfoChanged;
@@ -35,8 +38,8 @@ namespace ServoUI.app.views.Scope
 
         private readonly RadioButton rbNormal = new RadioButton { AutoSize = true, Checked = true };
         private readonly RadioButton rbHighSpeed = new RadioButton { AutoSize = true };
-        private readonly ComboBox cbBaudRate = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 100 };
-        private readonly ComboBox cbUpdateRate = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 150 };
+        private readonly ComboBox cbBaudRate = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 120 };
+        private readonly ComboBox cbUpdateRate = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 170 };
         private readonly NumericUpDown nudInterval = new NumericUpDown { Minimum = 1, Maximum = short.MaxValue, Value = 50, Width = 70 };
         private readonly Label lblInterval = new Label { AutoSize = true };
         private readonly Label lblSamplingRate = new Label { AutoSize = true };
@@ -54,18 +57,16 @@ namespace ServoUI.app.views.Scope
         {
             int y = 4;
             Controls.Add(Place(rbNormal, 4, y));
-            Controls.Add(Place(rbHighSpeed, 90, y));
-            Controls.Add(Place(cbBaudRate, 230, y));
-            Controls.Add(Place(cbUpdateRate, 340, y));
-            Controls.Add(Place(lblInterval, 500, y + 4));
-            Controls.Add(Place(nudInterval, 580, y));
-            foreach (HscBaudRate rate in Enum.GetValues(typeof(HscBaudRate)))
-                cbBaudRate.Items.Add(rate);
-            foreach (HscUpdateRate rate in Enum.GetValues(typeof(HscUpdateRate)))
-                if (rate != HscUpdateRate.Update_Off)
-                    cbUpdateRate.Items.Add(rate);
+            Controls.Add(Place(rbHighSpeed, 120, y));
+            // The high-speed transfer settings on a row of their own, under the mode.
+            y += RowHeight;
+            Controls.Add(Place(cbBaudRate, 70, y));
+            Controls.Add(Place(cbUpdateRate, 200, y));
+            Controls.Add(Place(lblInterval, 380, y + 4));
+            Controls.Add(Place(nudInterval, 480, y));
+            RefreshRateTexts();
             cbBaudRate.SelectedIndex = 0;
-            cbUpdateRate.SelectedItem = HscUpdateRate.Update_SamplingRate;
+            cbUpdateRate.SelectedIndex = Array.IndexOf(UpdateRates, HscUpdateRate.Update_SamplingRate);
             rbHighSpeed.CheckedChanged += (s, e) => ModeChanged();
             cbBaudRate.SelectedIndexChanged += (s, e) => RaiseFeatureChanged();
             cbUpdateRate.SelectedIndexChanged += (s, e) => RaiseFeatureChanged();
@@ -76,7 +77,7 @@ namespace ServoUI.app.views.Scope
                 y += RowHeight;
                 int channel = ch;
                 CheckBox chk = new CheckBox { AutoSize = true, Text = "CH" + (ch + 1) };
-                ComboBox cb = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 260 };
+                ComboBox cb = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 240 };
                 Button color = new Button { Size = new Size(40, 23), FlatStyle = FlatStyle.Flat, BackColor = DefaultColors[ch % DefaultColors.Length] };
                 Label scale = new Label { AutoSize = true, Text = "-" };
                 Button range = new Button { Size = new Size(70, 23) };
@@ -88,10 +89,10 @@ namespace ServoUI.app.views.Scope
                 arrows.ButtonClick += (s, e) => RaisePositionChanged(channel + 1, false, s == arrows.Button1);
                 Controls.Add(Place(chk, 4, y + 3));
                 Controls.Add(Place(cb, 70, y));
-                Controls.Add(Place(color, 340, y));
-                Controls.Add(Place(scale, 390, y + 4));
-                Controls.Add(Place(range, 460, y));
-                Controls.Add(Place(arrows, 540, y - 2));
+                Controls.Add(Place(color, 318, y));
+                Controls.Add(Place(scale, 366, y + 4));
+                Controls.Add(Place(range, 430, y));
+                Controls.Add(Place(arrows, 506, y - 2));
                 m_chkChannel.Add(chk);
                 m_cbSignal.Add(cb);
                 m_btnColor.Add(color);
@@ -100,10 +101,10 @@ namespace ServoUI.app.views.Scope
             }
             y += RowHeight;
             Controls.Add(Place(lblTimeAxis, 4, y + 4));
-            Controls.Add(Place(m_timeArrows, 540, y - 2));
+            Controls.Add(Place(m_timeArrows, 506, y - 2));
             Controls.Add(Place(lblSamplingRate, 70, y + 4));
             m_timeArrows.ButtonClick += (s, e) => RaisePositionChanged(0, true, s == m_timeArrows.Button1);
-            Size = new Size(660, y + RowHeight + 4);
+            Size = new Size(620, y + RowHeight + 4);
             RefreshLanguage();
         }
 
@@ -127,13 +128,33 @@ namespace ServoUI.app.views.Scope
 
         public void RefreshLanguage()
         {
-            Font = PageManager.GetInst().GetCurrentFont();
-            rbNormal.Text = "Normal";
-            rbHighSpeed.Text = PageManager.GetInst().GetMultiLanguageString("STRING_HIGH_SPEED_COMMUNICATION");
-            lblInterval.Text = "Interval (ms)";
-            lblTimeAxis.Text = "Time";
+            PageManager pm = PageManager.GetInst();
+            Font = pm.GetCurrentFont();
+            rbNormal.Text = pm.GetMultiLanguageString("STRING_NORMAL_SPEED");
+            rbHighSpeed.Text = pm.GetMultiLanguageString("STRING_HIGH_SPEED_COMMUNICATION");
+            lblInterval.Text = pm.GetMultiLanguageString("STRING_HSC_INTERVAL");
+            lblTimeAxis.Text = pm.GetMultiLanguageString("STRING_CURSOR_TIME");
             foreach (Button range in m_btnRange)
-                range.Text = "Range...";
+                range.Text = pm.GetMultiLanguageString("STRING_RANGE");
+            RefreshRateTexts();
+        }
+
+        /// <summary>Names the transfer settings in the current language; the choices stay.</summary>
+        private void RefreshRateTexts()
+        {
+            PageManager pm = PageManager.GetInst();
+            string[][] texts = { new[] { pm.GetMultiLanguageString("STRING_OVERVIEW_DEFAULT"), "450 kbps", "625 kbps" },
+                new[] { pm.GetMultiLanguageString("STRING_HSC_UPDATE_HALF"), pm.GetMultiLanguageString("STRING_HSC_UPDATE_SAMPLING"), pm.GetMultiLanguageString("STRING_HSC_UPDATE_DOUBLE") } };
+            ComboBox[] boxes = { cbBaudRate, cbUpdateRate };
+            m_isLoading = true;
+            for (int i = 0; i < boxes.Length; i++)
+            {
+                int index = boxes[i].SelectedIndex;
+                boxes[i].Items.Clear();
+                boxes[i].Items.AddRange(texts[i]);
+                boxes[i].SelectedIndex = index;
+            }
+            m_isLoading = false;
         }
 
         public void SetSamplingRate(int samplingRate)
@@ -236,8 +257,8 @@ namespace ServoUI.app.views.Scope
             SignalFeatureChanged?.Invoke(this, new SignalFeatureChangedEventArgs
             {
                 HighSpeed = rbHighSpeed.Checked,
-                HscBaudRate = (HscBaudRate)cbBaudRate.SelectedItem,
-                HscUpdateRate = (HscUpdateRate)cbUpdateRate.SelectedItem,
+                HscBaudRate = BaudRates[cbBaudRate.SelectedIndex],
+                HscUpdateRate = UpdateRates[cbUpdateRate.SelectedIndex],
                 HscGetDataInterval = (short)nudInterval.Value,
             });
         }

@@ -16,8 +16,9 @@ namespace ServoUI.app.views.Tool
 
         public CommunicationTest()
         {
-            this.testButton = new Button() { Text = "Test", Location = new Point(12, 12), Size = new Size(90, 27) };
-            this.closeButton = new Button() { Text = "Close", Location = new Point(182, 12), Size = new Size(90, 27), DialogResult = DialogResult.Cancel };
+            PageManager pm = PageManager.GetInst();
+            this.testButton = new Button() { Text = pm.GetMultiLanguageString("STRING_TEST"), Location = new Point(12, 12), Size = new Size(90, 27) };
+            this.closeButton = new Button() { Text = pm.GetMultiLanguageString("STRING_CLOSE"), Location = new Point(182, 12), Size = new Size(90, 27), DialogResult = DialogResult.Cancel };
             this.resultLabel = new Label()
             {
                 Text = "-",
@@ -36,7 +37,7 @@ namespace ServoUI.app.views.Tool
             this.StartPosition = FormStartPosition.CenterParent;
             this.CancelButton = this.closeButton;
             this.Name = "CommunicationTest";
-            this.Text = "Communication test";
+            this.Text = pm.GetMultiLanguageString("STRING_COMMUNICATION_TEST");
             this.Controls.Add(this.testButton);
             this.Controls.Add(this.closeButton);
             this.Controls.Add(this.resultLabel);
@@ -62,7 +63,7 @@ namespace ServoUI.app.views.Tool
                 this.Cursor = Cursors.Default;
             }
 
-            resultLabel.Text = answered ? "The drive answered." : "No answer from the drive.";
+            resultLabel.Text = PageManager.GetInst().GetMultiLanguageString(answered ? "STRING_DRIVE_ANSWERED" : "STRING_ERROR_TIMEOUT");
             resultLabel.ForeColor = answered ? Color.Green : Color.Red;
         }
     }
