@@ -89,13 +89,13 @@ namespace ServoTests
             var pd = overview.Rows.Cast<DataRow>().Where(r => ((string)r[0]).StartsWith("PD ")).ToList();
             Assert.Equal(50, pd.Count);
             Assert.Contains(pd, r => (string)r[1] == "PD-06" && (string)r[3] == "Digital input source");
-            Assert.Equal("0x040C", _service.getAddrMapped("PD-06"));
+            Assert.Equal("0x030C", _service.getAddrMapped("PD-06"));
             bool refresh = false;
             Assert.Equal("Excessive position error", _service.ParseAlarmInfo(1UL << 7, ref refresh).Single().Alarm_Description);
 
             // The "8" model's file carries the alarm priority the code then reads.
             _service.SetCurrentProduct("ISA-8E");
-            Assert.Equal("0x40CC", _service.getAddrMapped("PD.102"));
+            Assert.Equal("0x18CC", _service.getAddrMapped("PD.102"));
             AlarmTable alarm = _service.ParseAlarmInfo(1UL << 33, ref refresh).Single();
             Assert.Equal(new[] { "AL-033", "Control watchdog timeout", "1" }, new[] { alarm.Alarm_Code, alarm.Alarm_Description, alarm.Alarm_Priority });
         }

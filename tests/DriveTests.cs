@@ -119,12 +119,12 @@ namespace ServoTests
         [Fact]
         public void ParametersAreWrittenAndReadByAddress()
         {
-            Assert.Equal(ParameterWriteResult.Success, Io(Cmd.SET_WORKING_VALUE, 0x0B10, -123456));
-            Assert.Equal(-123456, Io(Cmd.GET_WORKING_VALUE, 0x0B10));
+            Assert.Equal(ParameterWriteResult.Success, Io(Cmd.SET_WORKING_VALUE, 0x0D10, -123456));
+            Assert.Equal(-123456, Io(Cmd.GET_WORKING_VALUE, 0x0D10));
             // 70 values: more than one write frame and more than one read frame.
             int[] values = Enumerable.Range(0, 70).Select(i => i * 100003 - 3000000).ToArray();
-            Assert.Equal(ParameterWriteResult.Success, Io(Cmd.WRITE_PARAMETERS, new object[] { 0x0B20 }.Concat(values.Cast<object>()).ToArray()));
-            Assert.Equal(values, (List<int>)Io(Cmd.READ_PARAMETERS, 0x0B20, 70));
+            Assert.Equal(ParameterWriteResult.Success, Io(Cmd.WRITE_PARAMETERS, new object[] { 0x0D20 }.Concat(values.Cast<object>()).ToArray()));
+            Assert.Equal(values, (List<int>)Io(Cmd.READ_PARAMETERS, 0x0D20, 70));
         }
 
         [Fact]
@@ -249,7 +249,7 @@ namespace ServoTests
             Assert.Null(service.GetParameter(ParameterType.AlarmOnly, null));
             Assert.Equal((int)ErrorMessage.ERR_TIMEOUT, GlobalValues.ErrorMessageID);
             drive.Command("except 3");
-            Assert.Equal(ParameterWriteResult.Error_OverRange, Io(Cmd.SET_WORKING_VALUE, 0x0B10, 5));
+            Assert.Equal(ParameterWriteResult.Error_OverRange, Io(Cmd.SET_WORKING_VALUE, 0x0D10, 5));
             Assert.NotNull(service.GetParameter(ParameterType.AlarmOnly, null));
             Assert.Equal(0, GlobalValues.ErrorMessageID);
 

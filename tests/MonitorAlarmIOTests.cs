@@ -22,7 +22,7 @@ namespace ServoTests
     [Collection("program"), Trait("Category", "Program")]
     public class MonitorAlarmIOTests : IDisposable
     {
-        const int PD06 = 0x040C, PD31 = 0x043E, PD32 = 0x0440, PD44 = 0x0458, PC01 = 0x0302, PC10 = 0x0314;
+        const int PD06 = 0x030C, PD31 = 0x033E, PD32 = 0x0340, PD44 = 0x0358, PC01 = 0x0202, PC10 = 0x0214;
         readonly ProgramFixture program;
 
         public MonitorAlarmIOTests(ProgramFixture fixture)

@@ -120,8 +120,8 @@ namespace ServoTests
             Assert.Equal("31", Estimate("PA-21"));
             Assert.Equal("620", Estimate("PB-12"));
             Answer(() => F<Button>(F<UC_AutoTuneParameters>(form, "uC_AutoTuneParameters1"), "btnWrite").PerformClick(), "OK");
-            Assert.Equal(320, Read(0x0246));  // PB-35
-            Assert.Equal(31, Read(0x012A));   // PA-21
+            Assert.Equal(320, Read(0x0146));  // PB-35
+            Assert.Equal(31, Read(0x002A));   // PA-21
 
             // Fine tune: the user's ratio and level give new estimates.
             program.Ui(() =>

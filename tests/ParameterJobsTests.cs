@@ -243,6 +243,7 @@ namespace ServoTests
             string db = Path.Combine(Environment.GetEnvironmentVariable("APPDATA"), "ISA-Pro",
                 (string)typeof(DeviceInfoDatabase).GetField("_dbFileName", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
             File.Copy(db, db + ".saved", true);
+            program.Connect();
             program.Engineering(true);
             try
             {
@@ -263,6 +264,7 @@ namespace ServoTests
                 Assert.Equal(new[] { "PA-00", "PA-01", "PC-01" }, api.DBE_getTableData(6).Rows.Cast<System.Data.DataRow>().Select(r => r["parameter_group_code"].ToString()));
                 Assert.Equal(new[] { "CtrlMode", "Control mode", "\"0\"...\"2\":DEC", "" }, api.GetParameterDescription("PA-00"));
                 Assert.Equal("0x0202", api.getAddrMapped("PC-01"));
+                Assert.Equal(0x101, Drive("PC-01"));  // the drive's own value at the imported address
                 api.GetParameterDescription("PC-01", out System.Data.DataTable options, out System.Data.DataTable masks);
                 Assert.Equal(new[] { "01", "02", "0" }, masks.Rows.Cast<System.Data.DataRow>().Select(r => r["option_value"].ToString()));
                 Assert.Equal(new[] { "SON", "ARST" }, api.DBE_getTableData(11).Rows.Cast<System.Data.DataRow>().Select(r => r["abbr"].ToString()));

@@ -1,14 +1,15 @@
 -- SERVO.db: reference data of the ISA-7 and ISA-7X drives (products.base_name in INFO.db).
--- Codes "Px-nn"; addr_mapped = group base (PA 0x0100 .. PR 0x0B00) + 2 * nn; monitor block at 0x2000.
+-- Codes "Px-nn"; addr_mapped = group base (PA 0x0000, PB 0x0100 .. PJ 0x0800, PP 0x0C00, PR 0x0D00) + 2 * nn;
+-- monitor block at 0x2000.
 -- Built by Database.targets: sqlite3 SERVO.db < SERVO.sql, run in this folder (for .read).
 
-CREATE TEMP TABLE cfg (sep TEXT, digits INTEGER, group_step INTEGER, monitor_base INTEGER);
-INSERT INTO cfg VALUES ('-', 2, 256, 8192);
+CREATE TEMP TABLE cfg (sep TEXT, digits INTEGER, monitor_base INTEGER);
+INSERT INTO cfg VALUES ('-', 2, 8192);
 
 -- PA PB PC PD PE PF, the MSC groups PG (87), PH (100), PJ (36) as MSCForm reads them, PP, PR.
-CREATE TEMP TABLE grp_range (grp_id INTEGER, first INTEGER, last INTEGER);
-INSERT INTO grp_range VALUES (1, 0, 29), (2, 0, 49), (3, 0, 29), (4, 0, 49), (5, 0, 19), (6, 0, 19), (7, 0, 86), (8, 0, 99),
-    (9, 0, 35), (10, 0, 79), (11, 0, 19);
+CREATE TEMP TABLE grp_range (grp_id INTEGER, first INTEGER, last INTEGER, base INTEGER);
+INSERT INTO grp_range VALUES (1, 0, 29, 0x0000), (2, 0, 49, 0x0100), (3, 0, 29, 0x0200), (4, 0, 49, 0x0300), (5, 0, 19, 0x0400),
+    (6, 0, 19, 0x0500), (7, 0, 86, 0x0600), (8, 0, 99, 0x0700), (9, 0, 35, 0x0800), (10, 0, 79, 0x0C00), (11, 0, 19, 0x0D00);
 
 CREATE TEMP TABLE named (code TEXT, abbr TEXT, descr TEXT, unit TEXT, minv TEXT, maxv TEXT, fmt TEXT, def TEXT, mode TEXT, cat TEXT, opt TEXT);
 INSERT INTO named VALUES

@@ -1,13 +1,13 @@
 -- SERVO8E.db: reference data of the ISA-8E drive. Its name contains "8", which makes the code
--- read alarm priorities. Codes "Px.nnn"; addr_mapped = 0x1000 * (group index + 1) + 2 * nnn;
--- monitor block at 0x9000. Built by Database.targets: sqlite3 SERVO8E.db < SERVO8E.sql.
+-- read alarm priorities. Codes "Px.nnn"; addr_mapped = group base (PA 0x0000, PB 0x0800, PC 0x1000,
+-- PD 0x1800) + 2 * nnn; monitor block at 0x9000. Built by Database.targets: sqlite3 SERVO8E.db < SERVO8E.sql.
 
-CREATE TEMP TABLE cfg (sep TEXT, digits INTEGER, group_step INTEGER, monitor_base INTEGER);
-INSERT INTO cfg VALUES ('.', 3, 4096, 36864);
+CREATE TEMP TABLE cfg (sep TEXT, digits INTEGER, monitor_base INTEGER);
+INSERT INTO cfg VALUES ('.', 3, 36864);
 
-CREATE TEMP TABLE grp_range (grp_id INTEGER, first INTEGER, last INTEGER);
-INSERT INTO grp_range VALUES (1, 0, 19), (1, 200, 209), (1, 300, 304), (2, 0, 19), (2, 100, 124), (3, 0, 9), (3, 100, 109),
-    (4, 0, 9), (4, 100, 109), (4, 200, 209);
+CREATE TEMP TABLE grp_range (grp_id INTEGER, first INTEGER, last INTEGER, base INTEGER);
+INSERT INTO grp_range VALUES (1, 0, 19, 0x0000), (1, 200, 209, 0x0000), (1, 300, 304, 0x0000), (2, 0, 19, 0x0800),
+    (2, 100, 124, 0x0800), (3, 0, 9, 0x1000), (3, 100, 109, 0x1000), (4, 0, 9, 0x1800), (4, 100, 109, 0x1800), (4, 200, 209, 0x1800);
 
 CREATE TEMP TABLE named (code TEXT, abbr TEXT, descr TEXT, unit TEXT, minv TEXT, maxv TEXT, fmt TEXT, def TEXT, mode TEXT, cat TEXT, opt TEXT);
 INSERT INTO named VALUES

@@ -1,8 +1,8 @@
 -- Reference data shared by SERVO.sql (ISA-7 / ISA-7X) and SERVO8E.sql (ISA-8E). Those files fill
 -- these temporary tables and then run ".read reference.sql":
---   cfg(sep, digits, group_step, monitor_base)  code = group || sep || number padded to digits;
---                                               addr_mapped = group_step * group id + 2 * number
---   grp_range(grp_id, first, last)              parameter numbers per group (group ids below)
+--   cfg(sep, digits, monitor_base)              code = group || sep || number padded to digits
+--   grp_range(grp_id, first, last, base)        parameter numbers per group (group ids below);
+--                                               addr_mapped = base + 2 * number
 --   named(code, abbr, descr, unit, minv, maxv, fmt, def, mode, cat, opt)
 --                                               parameters with their own text and range
 --   osc(code)                                   parameters the scope's editor tab lists
@@ -46,11 +46,11 @@ INSERT INTO grp VALUES (1, 'PA', 'Basic settings', '1'), (2, 'PB', 'Gain and fil
 INSERT INTO parameter_groups SELECT id, code, id, 0 FROM grp WHERE id IN (SELECT grp_id FROM grp_range);
 
 CREATE TEMP TABLE gen AS
-WITH RECURSIVE n (rid, grp_id, nn, last) AS (
-    SELECT rowid, grp_id, first, last FROM grp_range
-    UNION ALL SELECT rid, grp_id, nn + 1, last FROM n WHERE nn < last)
+WITH RECURSIVE n (rid, grp_id, nn, last, base) AS (
+    SELECT rowid, grp_id, first, last, base FROM grp_range
+    UNION ALL SELECT rid, grp_id, nn + 1, last, base FROM n WHERE nn < last)
 SELECT g.id AS grp_id, n.nn AS nn, g.code || c.sep || printf('%0*d', c.digits, n.nn) AS code,
-    printf('0x%04X', c.group_step * g.id + 2 * n.nn) AS addr, g.name AS name, g.cat AS cat
+    printf('0x%04X', n.base + 2 * n.nn) AS addr, g.name AS name, g.cat AS cat
 FROM n JOIN grp g ON g.id = n.grp_id, cfg c;
 
 INSERT INTO parameters (parameter_group_id, parameter_group_code, abbr_name, category_id, mode, unit, unit_convert, addr_mapped)

@@ -35,7 +35,7 @@ namespace StandInDrive
 
     class Drive
     {
-        const int PulsesPerRev = 10000, PP77 = 0x0A9A, PP78 = 0x0A9C;
+        const int PulsesPerRev = 10000, PP77 = 0x0C9A, PP78 = 0x0C9C;
         const int Y_CURVE = 0xA000, X_CURVE = 0xA800;
         // The model's register conventions (SetModel), named by the ISA-7X parameters; on the ISA-8E
         // PD30 is PA.200, PB03/PB04 the fixed 0x6808/0x680A, PD31/PD32 PD.103/PD.102, PA00 PA.000,
@@ -80,9 +80,9 @@ namespace StandInDrive
             model = name;
             MonitorBase = e8 ? 0x9000 : 0x2000;
             SamplingRate = name == "7" ? 10000 : e8 ? 16000 : 8000;
-            PD30 = e8 ? 0x1190 : 0x043C; PB03 = e8 ? 0x6808 : 0x0206; PB04 = e8 ? 0x680A : 0x0208; PA00 = e8 ? 0x1000 : 0x0100;
-            PD31 = e8 ? 0x40CE : 0x043E; PD32 = e8 ? 0x40CC : 0x0440; PD44 = e8 ? 0x1020 : 0x0458;
-            PC01 = e8 ? 0x3000 : 0x0302; PC10 = e8 ? 0x30C8 : 0x0314; numDI = e8 ? 6 : 9; numDO = e8 ? 3 : 6;
+            PD30 = e8 ? 0x0190 : 0x033C; PB03 = e8 ? 0x6808 : 0x0106; PB04 = e8 ? 0x680A : 0x0108; PA00 = 0x0000;
+            PD31 = e8 ? 0x18CE : 0x033E; PD32 = e8 ? 0x18CC : 0x0340; PD44 = e8 ? 0x0020 : 0x0358;
+            PC01 = e8 ? 0x1000 : 0x0202; PC10 = e8 ? 0x10C8 : 0x0214; numDI = e8 ? 6 : 9; numDO = e8 ? 3 : 6;
             // Model nibble (1 ISA-7, 2 ISA-7X, 3 ISA-8E), motor 1, 20/23 bit, 400 W, single/three phase.
             productCode = name == "7" ? 0x11221000 : e8 ? 0x31321000 : 0x21221000;
             functionMask = e8 ? 0x00000004 : 0x00000006;  // ECAM; MSC too on the ISA-7 and 7X
@@ -93,9 +93,9 @@ namespace StandInDrive
             {
                 Set32(PP77, productCode);
                 Set32(PP78, functionMask);
-                Set32(0x0A84, 1);     // PP-66 MSC supported
+                Set32(0x0C84, 1);     // PP-66 MSC supported
             }
-            Set32(e8 ? 0x4192 : 0x040C, 1);  // PD-06 / PD.201 software DI
+            Set32(e8 ? 0x1992 : 0x030C, 1);  // PD-06 / PD.201 software DI
             Set32(PD44, 6);           // PD-44 / PA.016 software DO
             Set32(PD30, 300);         // JOG speed (rpm)
             Set32(PB03, 200); Set32(PB04, 200);
