@@ -111,7 +111,7 @@ namespace ServoTests
         {
             var info = service.GetProductCode();
             Assert.Equal((byte)DriveProductModel.ISA_7X, info.Model);
-            Assert.Equal((byte)DriveProductResolution.Bit20, info.Resolution);
+            Assert.Equal((byte)DriveProductResolution.Bit17, info.Resolution);
             Assert.Equal((int)(DriveProductFunctionMask.MASK_BIT01_MSC | DriveProductFunctionMask.MASK_BIT02_ECAM), info.Function);
             Assert.Equal(8000, info.SamplingFreq);
         }

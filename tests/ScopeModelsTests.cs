@@ -56,7 +56,7 @@ namespace ServoTests
                 if (!rb.Enabled) return;
                 rb.Checked = true;
                 F<List<CheckBox>>(page, "m_chkChannel")[0].Checked = true;
-                F<List<ComboBox>>(page, "m_cbSignal")[0].SelectedItem = "[06] Test sine 50 Hz";
+                F<List<ComboBox>>(page, "m_cbSignal")[0].SelectedItem = "[05] DC bus voltage [V]";
             });
             return scope;
         }
@@ -82,7 +82,7 @@ namespace ServoTests
             Assert.True(WaitUntil(() => program.Ui(() => curve().Count) > 8000, 30000), "points: " + program.Ui(() => curve().Count));
             program.Ui(() => run.PerformClick());
             List<PointPair> points = program.Ui(() => { IPointList p = curve(); return Enumerable.Range(0, p.Count).Select(i => p[i]).ToList(); });
-            Assert.InRange(points.Max(p => p.Y), 990, 1000);
+            Assert.Equal(new[] { 308.0, 312.0 }, new[] { points.Min(p => p.Y), points.Max(p => p.Y) });
             Assert.Equal(0.0625, points[2].X - points[1].X, 6);  // 16 kHz
         }
     }

@@ -23,7 +23,7 @@ namespace ServoTests
     [Collection("program"), Trait("Category", "Program")]
     public class ScopeTests : IDisposable
     {
-        const string Sine50 = "[06] Test sine 50 Hz", DcBus = "DcBus: DC bus voltage [V]";
+        const string HscDcBus = "[05] DC bus voltage [V]", DcBus = "DcBus: DC bus voltage [V]";
         readonly ProgramFixture program;
         readonly OscilloscopeForm scope;
 
@@ -99,28 +99,29 @@ namespace ServoTests
         }
 
         [Fact]
-        public void HighSpeedCaptureDisablesTheMenusAndItsFftPeaksAt50Hz()
+        public void HighSpeedCaptureDisablesTheMenusAndItsFftPeaksAtTheDcBusRipple()
         {
-            Pick(true, 1, Sine50);
+            Pick(true, 1, HscDcBus);
             ToolStripMenuItem displayAll = F<ToolStripMenuItem>(program.Main, "displayAllToolStripMenuItem");
-            List<PointPair> points = Capture(1000, () => Assert.True(WaitUntil(() => !program.Ui(() => displayAll.Enabled)), "menus stay enabled"));
+            // 4 s: long enough for the 100 Hz ripple (2 V) to stand above the leakage of the 310 V mean, which the FFT keeps.
+            List<PointPair> points = Capture(4000, () => Assert.True(WaitUntil(() => !program.Ui(() => displayAll.Enabled)), "menus stay enabled"));
             Assert.True(WaitUntil(() => program.Ui(() => displayAll.Enabled)), "menus stay disabled");
-            Assert.True(points.Count > 4000, "points: " + points.Count);
-            Assert.InRange(points.Max(p => p.Y), 990, 1000);
+            Assert.True(points.Count > 16000, "points: " + points.Count);
+            Assert.Equal(new[] { 308.0, 312.0 }, new[] { points.Min(p => p.Y), points.Max(p => p.Y) });
             Assert.Equal(0.125, points[2].X - points[1].X, 6);  // 8 kHz
 
             program.Ui(() => Button("btnFFT").PerformClick());
             LitGraphControl fft = F<LitGraphControl>(scope, "FftGraphControl");
             Assert.True(program.Ui(() => fft.Visible));
-            List<PointPair> spectrum = Points(0, fft).Where(p => p.X < 4000).ToList();
-            double peak = spectrum.OrderByDescending(p => p.Y).First().X;
-            Assert.InRange(peak, 50 - 8000.0 / spectrum.Count, 50 + 8000.0 / spectrum.Count);
+            List<PointPair> spectrum = Points(0, fft);
+            double bin = spectrum[1].X, peak = spectrum.Where(p => p.X > 50 && p.X < 4000).OrderByDescending(p => p.Y).First().X;
+            Assert.InRange(peak, 100 - bin, 100 + bin);
         }
 
         [Fact]
         public void TriggerOnTheSecondChannelStartsAtItsLevelAndEndsAfterItsDuration()
         {
-            Pick(true, 2, Sine50);
+            Pick(true, 2, HscDcBus);
             TriggerUserControl trigger = Setup.TriggerObj;
             program.Ui(() =>
             {
@@ -128,13 +129,13 @@ namespace ServoTests
                 F<List<RadioButton>>(trigger, "m_signalRadioButtonList")[1].Checked = true;
                 F<List<CheckBox>>(trigger, "m_chkConditionList")[2].Checked = true;  // Duration
                 ListViewItem row = F<ListView>(trigger, "m_listViewEx1").Items[1];
-                row.SubItems[1].Text = ">= 900";
+                row.SubItems[1].Text = ">= 311";
                 row.SubItems[3].Text = "1 sec";
                 Button("RunToolStripButton").PerformClick();
             });
             program.Answer(program.Dialog<Form>(null), DialogResult.OK);  // the run has reached the trigger's end
             List<PointPair> points = Points(0);
-            Assert.InRange(points.First().Y, 900, 1000);
+            Assert.InRange(points.First().Y, 311, 312);
             Assert.InRange(points.Last().X - points.First().X, 999, 1001);
             Assert.True(program.Ui(() => Button("RunToolStripButton").Enabled && F<ToolStripComboBox>(scope, "xAxisDuration").Enabled), "the run did not stop");
             program.Ui(() => F<CheckBox>(trigger, "TriggerCheckBox").Checked = false);
@@ -143,7 +144,7 @@ namespace ServoTests
         [Fact]
         public void CursorRangePositionZoomAndDataListWorkOnACapture()
         {
-            Pick(true, 1, Sine50);
+            Pick(true, 1, HscDcBus);
             Capture(1000);
             GraphPane pane = Graph.GraphPane;
 
@@ -180,28 +181,26 @@ namespace ServoTests
             Assert.InRange(program.Ui(() => pane.XAxis.Scale.Min), min + (max - min) / 4 - (max - min) / 50, min + (max - min) / 4 + (max - min) / 50);
             Assert.InRange(program.Ui(() => pane.XAxis.Scale.Max), min + (max - min) * 3 / 4 - (max - min) / 50, min + (max - min) * 3 / 4 + (max - min) / 50);
 
-            // Data list of the zoomed span: max, min, peak to peak, RMS of the sine.
+            // Data list of the zoomed span: max, min, peak to peak, RMS of the DC bus voltage.
             program.Ui(() => Button("DatatoolStripButton").PerformClick());
             ListView data = F<ListView>(Setup.DataObj, "DataListView");
             double[] stats = program.Ui(() => Enumerable.Range(0, 4).Select(i => double.Parse(data.Items[i].SubItems[1].Text)).ToArray());
-            Assert.InRange(stats[0], 990, 1000);
-            Assert.InRange(stats[1], -1000, -990);
-            Assert.Equal(stats[0] - stats[1], stats[2], 3);
-            Assert.InRange(stats[3], 690, 725);
+            Assert.Equal(new[] { 312.0, 308.0, 4.0 }, stats.Take(3));
+            Assert.InRange(stats[3], 309.9, 310.1);
         }
 
         [Fact]
         public void CaptureIsSavedAsImageAndAsCsvWithATimeColumnAndOneColumnPerChannel()
         {
-            Pick(true, 1, Sine50);
-            Pick(true, 2, "[07] Test sine 5 Hz");
+            Pick(true, 1, HscDcBus);
+            Pick(true, 2, "[01] Feedback speed [rpm]");
             Capture(1000);
             string png = Path.GetTempFileName() + ".png", csv = Path.GetTempFileName() + ".csv";
             program.PickFile(F<ToolStripMenuItem>(scope, "imageToolStripMenuItem").PerformClick, png, "Save");
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(png).Take(4));
             program.PickFile(F<ToolStripMenuItem>(scope, "textToolStripMenuItem").PerformClick, csv, "Save");
             string[] lines = File.ReadAllLines(csv);
-            Assert.Equal("Time,[06] Test sine 50 Hz,[07] Test sine 5 Hz,", lines[0]);
+            Assert.Equal("Time,[05] DC bus voltage [V],[01] Feedback speed [rpm],", lines[0]);
             List<PointPair> ch1 = Points(0), ch2 = Points(1);
             Assert.True(ch1.Count + 1 == lines.Length && ch2.Count == ch1.Count, $"{ch1.Count} {ch2.Count} {lines.Length}");
             Assert.Equal($"{ch1[9].X},{ch1[9].Y},{ch2[9].Y},", lines[10]);
@@ -212,7 +211,7 @@ namespace ServoTests
         [Fact]
         public void ParameterEditorReadsAndWritesTheDriveDuringAHighSpeedRun()
         {
-            Pick(true, 1, Sine50);
+            Pick(true, 1, HscDcBus);
             DataGridView grid = F<DataGridView>(scope, "dgvEditParameters");
             program.Ui(() => Button("btnParameterEditor").PerformClick());
             Assert.True(WaitUntil(() => program.Ui(() => grid.Rows.Count) == 5));

@@ -83,9 +83,9 @@ namespace StandInDrive
             PD30 = e8 ? 0x0190 : 0x033C; PB03 = e8 ? 0x6808 : 0x0106; PB04 = e8 ? 0x680A : 0x0108; PA00 = 0x0000;
             PD31 = e8 ? 0x18CE : 0x033E; PD32 = e8 ? 0x18CC : 0x0340; PD44 = e8 ? 0x0020 : 0x0358;
             PC01 = e8 ? 0x1000 : 0x0202; PC10 = e8 ? 0x10C8 : 0x0214; numDI = e8 ? 6 : 9; numDO = e8 ? 3 : 6;
-            // Model nibble (1 ISA-7, 2 ISA-7X, 3 ISA-8E), motor 1, 20/23 bit, 400 W, single/three phase.
-            productCode = name == "7" ? 0x11221000 : e8 ? 0x31321000 : 0x21221000;
-            functionMask = e8 ? 0x00000004 : 0x00000006;  // ECAM; MSC too on the ISA-7 and 7X
+            // Model nibble (1 ISA-7, 2 ISA-7X, 3 ISA-8E), motor 1, 20/17/23 bit, 400 W, single/three phase.
+            productCode = name == "7" ? 0x11221000 : e8 ? 0x31321000 : 0x21121000;
+            functionMask = e8 ? 0x00000000 : 0x00000006;  // MSC and ECAM on the ISA-7 and 7X, neither on the ISA-8E
             hscRate = 0;
             if (maps.TryGetValue(name, out registers)) return;
             maps[name] = registers = new Dictionary<int, ushort>();
