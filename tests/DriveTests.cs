@@ -161,7 +161,7 @@ namespace ServoTests
         public void HighSpeedCaptureStreamsAndRestoresTheLink()
         {
             service.ClearHSCSignalInfo();
-            service.SetHSCSignalInfo(1, 6);  // 50 Hz test sine, amplitude 1000
+            service.SetHSCSignalInfo(1, 5);  // DC bus voltage, 310 V with a 100 Hz ripple of 2 V
             service.SetHSCSignalInfo(2, 3);  // torque, scale 10
             service.UpdateTransmitRate(HscUpdateRate.Update_SamplingRate, HscBaudRate.Baud_450k, 20, 8000);
             Assert.True(service.StartHighSpeedCommunication());
@@ -169,10 +169,10 @@ namespace ServoTests
             Assert.True(service.StopHighSpeedCommunication());
             Thread.Sleep(200);
             var samples = service.GetHSCIntervalSignal(DateTime.MinValue, DateTime.MaxValue);
-            var sine = samples.Where(s => s.channelId == 1).Select(s => s.Value).ToList();
-            Assert.InRange(sine.Count, 2400, 4400);
-            Assert.Equal(sine.Count, samples.Count(s => s.channelId == 2));
-            Assert.InRange(sine.Max(), 990, 1000);
+            var bus = samples.Where(s => s.channelId == 1).Select(s => s.Value).ToList();
+            Assert.InRange(bus.Count, 2400, 4400);
+            Assert.Equal(bus.Count, samples.Count(s => s.channelId == 2));
+            Assert.Equal(new[] { 308.0, 312.0 }, new[] { bus.Min(), bus.Max() });
             Assert.Equal(38400, ServoCommunicationCore.SPort.BaudRate);
             Assert.True(service.CheckConnect());
         }

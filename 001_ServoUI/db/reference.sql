@@ -162,8 +162,7 @@ SELECT '1033', 'do_parameters', d.id, x.descr FROM do_parameters d JOIN dio x ON
 
 -- High-speed signals (address = signal id sent to the drive, hex byte; unit '-' = none).
 INSERT INTO hsc_parameters (description, unit, address) VALUES ('Feedback speed', 'rpm', '01'), ('Command speed', 'rpm', '02'),
-    ('Torque', '%', '03'), ('Position error', 'pulse', '04'), ('DC bus voltage', 'V', '05'),
-    ('Test sine 50 Hz', '-', '06'), ('Test sine 5 Hz', '-', '07');
+    ('Torque', '%', '03'), ('Position error', 'pulse', '04'), ('DC bus voltage', 'V', '05');
 
 INSERT INTO osc_edit_parameter (param_name) SELECT code FROM osc;
 

@@ -159,12 +159,15 @@ namespace StandInDrive
                 case 0x0A: return (int)Math.Round(cmdPos);
                 case 0x0C: return (int)Math.Round(cmdPos - fbPos);
                 case 0x0E: return (int)Math.Round(torque);
-                case 0x10: return (int)Math.Round(310 + 2 * Math.Sin(Now / 1000 * 2 * Math.PI * 100));
+                case 0x10: return (int)Math.Round(DcBus(Now));
                 case 0x12: return (int)Math.Round(load);
                 case 0x14: return 0;
                 default: return (int)Math.Round(35 + load / 5);
             }
         }
+
+        /// <summary>DC bus voltage at time t (ms): 310 V with a 100 Hz ripple.</summary>
+        static double DcBus(double t) => 310 + 2 * Math.Sin(t / 1000 * 2 * Math.PI * 100);
 
         #region Control and faults
 
@@ -482,8 +485,8 @@ namespace StandInDrive
         static int Scale(int id) => id == 3 ? 10 : 1;
 
         /// <summary>Signal id at time t (ms): 1/2 speed feedback/command (FRA command/feedback while FRA runs),
-        /// 3 torque, 4/5 position error and DC bus (torque and speed while machine analysis runs), 6/7 test
-        /// sines, 25-28 FRA and machine-analysis pairs of the V3 link.</summary>
+        /// 3 torque, 4/5 position error and DC bus (torque and speed while machine analysis runs), 25-28 FRA
+        /// and machine-analysis pairs of the V3 link.</summary>
         double Signal(int id, double t)
         {
             ushort[] fra = unique[3], ma = unique[5];
@@ -503,7 +506,7 @@ namespace StandInDrive
                 case 4: case 5: case 27: case 28:
                     {
                         // After the sweep (until the stop) the torque command and so the response are 0.
-                        if (!maOn) return maStart < 0 && id == 4 ? cmdPos - fbPos : maStart < 0 && id == 5 ? Monitor(0x10) : 0;
+                        if (!maOn) return maStart < 0 && id == 4 ? cmdPos - fbPos : maStart < 0 && id == 5 ? DcBus(t) : 0;
                         // Linear sweep from the start to the end frequency over the duration (ms).
                         double T = Math.Max(1, (int)ma[1]) / 1000.0, x = (t - maStart) / 1000, f0 = ma[3], f1 = ma[4];
                         double phase = 2 * Math.PI * (f0 * x + (f1 - f0) * x * x / (2 * T)), amp = ma[2];
@@ -512,8 +515,6 @@ namespace StandInDrive
                         return amp * h.Magnitude * Math.Sin(phase + h.Phase);
                     }
                 case 3: return torque;
-                case 6: return 1000 * Math.Sin(2 * Math.PI * 50 * t / 1000);
-                case 7: return 100 * Math.Sin(2 * Math.PI * 5 * t / 1000);
             }
             return 0;
         }
