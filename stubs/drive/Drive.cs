@@ -36,7 +36,7 @@ namespace StandInDrive
     class Drive
     {
         const int PulsesPerRev = 10000, PP77 = 0x0C9A, PP78 = 0x0C9C;
-        const int Y_CURVE = 0xA000, X_CURVE = 0xA800;
+        const int X_CURVE = 0xA800;
         // The model's register conventions (SetModel), named by the ISA-7X parameters; on the ISA-8E
         // PD30 is PA.200, PB03/PB04 the fixed 0x6808/0x680A, PD31/PD32 PD.103/PD.102, PA00 PA.000,
         // PD44 PA.016, PC01/PC10 PC.000/PC.100.
