@@ -35,8 +35,8 @@ namespace StandInDrive
 
     class Drive
     {
-        const int PulsesPerRev = 10000, PP77 = 0x0A9A, PP78 = 0x0A9C;
-        const int Y_CURVE = 0xA000, X_CURVE = 0xA800;
+        const int PulsesPerRev = 10000, PP77 = 0x0C9A, PP78 = 0x0C9C;
+        const int X_CURVE = 0xA800;
         // The model's register conventions (SetModel), named by the ISA-7X parameters; on the ISA-8E
         // PD30 is PA.200, PB03/PB04 the fixed 0x6808/0x680A, PD31/PD32 PD.103/PD.102, PA00 PA.000,
         // PD44 PA.016, PC01/PC10 PC.000/PC.100.
@@ -80,12 +80,12 @@ namespace StandInDrive
             model = name;
             MonitorBase = e8 ? 0x9000 : 0x2000;
             SamplingRate = name == "7" ? 10000 : e8 ? 16000 : 8000;
-            PD30 = e8 ? 0x1190 : 0x043C; PB03 = e8 ? 0x6808 : 0x0206; PB04 = e8 ? 0x680A : 0x0208; PA00 = e8 ? 0x1000 : 0x0100;
-            PD31 = e8 ? 0x40CE : 0x043E; PD32 = e8 ? 0x40CC : 0x0440; PD44 = e8 ? 0x1020 : 0x0458;
-            PC01 = e8 ? 0x3000 : 0x0302; PC10 = e8 ? 0x30C8 : 0x0314; numDI = e8 ? 6 : 9; numDO = e8 ? 3 : 6;
-            // Model nibble (1 ISA-7, 2 ISA-7X, 3 ISA-8E), motor 1, 20/23 bit, 400 W, single/three phase.
-            productCode = name == "7" ? 0x11221000 : e8 ? 0x31321000 : 0x21221000;
-            functionMask = e8 ? 0x00000004 : 0x00000006;  // ECAM; MSC too on the ISA-7 and 7X
+            PD30 = e8 ? 0x0190 : 0x033C; PB03 = e8 ? 0x6808 : 0x0106; PB04 = e8 ? 0x680A : 0x0108; PA00 = 0x0000;
+            PD31 = e8 ? 0x18CE : 0x033E; PD32 = e8 ? 0x18CC : 0x0340; PD44 = e8 ? 0x0020 : 0x0358;
+            PC01 = e8 ? 0x1000 : 0x0202; PC10 = e8 ? 0x10C8 : 0x0214; numDI = e8 ? 6 : 9; numDO = e8 ? 3 : 6;
+            // Model nibble (1 ISA-7, 2 ISA-7X, 3 ISA-8E), motor 1, 20/17/23 bit, 400 W, single/three phase.
+            productCode = name == "7" ? 0x11221000 : e8 ? 0x31321000 : 0x21121000;
+            functionMask = e8 ? 0x00000000 : 0x00000006;  // MSC and ECAM on the ISA-7 and 7X, neither on the ISA-8E
             hscRate = 0;
             if (maps.TryGetValue(name, out registers)) return;
             maps[name] = registers = new Dictionary<int, ushort>();
@@ -93,9 +93,9 @@ namespace StandInDrive
             {
                 Set32(PP77, productCode);
                 Set32(PP78, functionMask);
-                Set32(0x0A84, 1);     // PP-66 MSC supported
+                Set32(0x0C84, 1);     // PP-66 MSC supported
             }
-            Set32(e8 ? 0x4192 : 0x040C, 1);  // PD-06 / PD.201 software DI
+            Set32(e8 ? 0x1992 : 0x030C, 1);  // PD-06 / PD.201 software DI
             Set32(PD44, 6);           // PD-44 / PA.016 software DO
             Set32(PD30, 300);         // JOG speed (rpm)
             Set32(PB03, 200); Set32(PB04, 200);
@@ -159,12 +159,15 @@ namespace StandInDrive
                 case 0x0A: return (int)Math.Round(cmdPos);
                 case 0x0C: return (int)Math.Round(cmdPos - fbPos);
                 case 0x0E: return (int)Math.Round(torque);
-                case 0x10: return (int)Math.Round(310 + 2 * Math.Sin(Now / 1000 * 2 * Math.PI * 100));
+                case 0x10: return (int)Math.Round(DcBus(Now));
                 case 0x12: return (int)Math.Round(load);
                 case 0x14: return 0;
                 default: return (int)Math.Round(35 + load / 5);
             }
         }
+
+        /// <summary>DC bus voltage at time t (ms): 310 V with a 100 Hz ripple.</summary>
+        static double DcBus(double t) => 310 + 2 * Math.Sin(t / 1000 * 2 * Math.PI * 100);
 
         #region Control and faults
 
@@ -482,8 +485,8 @@ namespace StandInDrive
         static int Scale(int id) => id == 3 ? 10 : 1;
 
         /// <summary>Signal id at time t (ms): 1/2 speed feedback/command (FRA command/feedback while FRA runs),
-        /// 3 torque, 4/5 position error and DC bus (torque and speed while machine analysis runs), 6/7 test
-        /// sines, 25-28 FRA and machine-analysis pairs of the V3 link.</summary>
+        /// 3 torque, 4/5 position error and DC bus (torque and speed while machine analysis runs), 25-28 FRA
+        /// and machine-analysis pairs of the V3 link.</summary>
         double Signal(int id, double t)
         {
             ushort[] fra = unique[3], ma = unique[5];
@@ -503,7 +506,7 @@ namespace StandInDrive
                 case 4: case 5: case 27: case 28:
                     {
                         // After the sweep (until the stop) the torque command and so the response are 0.
-                        if (!maOn) return maStart < 0 && id == 4 ? cmdPos - fbPos : maStart < 0 && id == 5 ? Monitor(0x10) : 0;
+                        if (!maOn) return maStart < 0 && id == 4 ? cmdPos - fbPos : maStart < 0 && id == 5 ? DcBus(t) : 0;
                         // Linear sweep from the start to the end frequency over the duration (ms).
                         double T = Math.Max(1, (int)ma[1]) / 1000.0, x = (t - maStart) / 1000, f0 = ma[3], f1 = ma[4];
                         double phase = 2 * Math.PI * (f0 * x + (f1 - f0) * x * x / (2 * T)), amp = ma[2];
@@ -512,8 +515,6 @@ namespace StandInDrive
                         return amp * h.Magnitude * Math.Sin(phase + h.Phase);
                     }
                 case 3: return torque;
-                case 6: return 1000 * Math.Sin(2 * Math.PI * 50 * t / 1000);
-                case 7: return 100 * Math.Sin(2 * Math.PI * 5 * t / 1000);
             }
             return 0;
         }
