@@ -47,6 +47,8 @@ namespace ServoTests
         /// </summary>
         public T Ui<T>(Func<T> f)
         {
+            if (!Main.InvokeRequired)
+                return f();
             using (ExecutionContext.SuppressFlow())
                 return (T)Main.Invoke(f);
         }
