@@ -905,6 +905,7 @@ namespace ServoUI.app.views
             this.label2.Text = m_comResMgr.GetString("label2.Text");
             this.connectionSettingGroupBox.Text = m_comResMgr.GetString("connectionSettingGroupBox.Text");
             this.cancelDetectButton.Text = m_comResMgr.GetString("cancelDetectButton.Text");
+            this.saveConnButton.Text = m_comResMgr.GetString("saveConnButton.Text");
             this.parityLabel.Text = m_comResMgr.GetString("parityLabel.Text");
             this.DataLabel.Text = m_comResMgr.GetString("DataLabel.Text");
             this.baudLabel.Text = m_comResMgr.GetString("baudLabel.Text");

@@ -761,6 +761,8 @@ namespace ServoUI.app.views
             {
                 this.paramEditMenuStrip.Font = ((System.Drawing.Font)(m_comResMgr.GetObject("$this.Font")));
                 this.SetupStripMenuItem.Text = m_comResMgr.GetString("SetupStripMenuItem.Text");
+                this.createNewToolStripMenuItem.Text = m_comResMgr.GetString("createNewToolStripMenuItem.Text");
+                this.connectionInfoToolStripMenuItem.Text = m_comResMgr.GetString("connectionInfoToolStripMenuItem.Text");
                 this.parameterToolStripMenuItem.Text = m_comResMgr.GetString("parameterToolStripMenuItem.Text");
                 this.windowToolStripMenuItem.Text = m_comResMgr.GetString("windowToolStripMenuItem.Text");
                 this.listAllToolStripMenuItem.Text = m_comResMgr.GetString("listAllToolStripMenuItem.Text");
