@@ -174,7 +174,7 @@ namespace ServoTests
             // Sliding zoom over the middle half of the overview: the graph shows that span.
             program.Ui(() => Button("ZoomToolStripButton").PerformClick());
             var tabs = F<TabControl>(Setup, "SetupTabControl");
-            Assert.True(program.Ui(() => tabs.SelectedTab.Contains(Setup.ZoomObj)), "the Zoom tab is not the one shown");
+            Assert.True(program.Ui(() => tabs.SelectedTab.Contains(Setup.ZoomObj) && tabs.SelectedTab.Visible), "the Zoom tab is not the one shown");
             LitGraphControl overview = F<LitGraphControl>(Setup.ZoomObj, "ZoomGraphControl");
             program.Ui(() => F<ListView>(Setup.ZoomObj, "m_signallist").Items[0].Checked = true);
             Assert.True(WaitUntil(() => program.Ui(() => overview.GraphPane.Chart.Rect.Width) > 50), "overview not drawn");

@@ -222,18 +222,26 @@ namespace ServoTests
         public void HelpOpensTheManualAndAboutShowsTheVersion()
         {
             // Mono's Help.ShowHelp hands the file to the viewer MONO_HELP_VIEWER names; touch
-            // stands in for it, so the manual's time shows that it was asked for.
-            string manual = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "help"), "*_EN.pdf").Single();
-            File.SetLastWriteTime(manual, new DateTime(2001, 1, 1));
+            // stands in for it, so the manual's time shows that it was asked for. The manual
+            // follows the language.
+            var combo = program.Control<ComboBox>("SetupLangComboBox");
+            var help = program.Item("Help", "View help");
             Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", "touch");
             try
             {
-                program.Menu("Help", "View help");
-                Assert.True(ProgramFixture.WaitUntil(() => File.GetLastWriteTime(manual).Year > 2001));
+                foreach (var language in new[] { new[] { "ENGLISH", "_EN" }, new[] { "简体中文", "_Hans" } })
+                {
+                    program.Ui(() => combo.SelectedItem = language[0]);
+                    string manual = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "help"), "*" + language[1] + ".pdf").Single();
+                    File.SetLastWriteTime(manual, new DateTime(2001, 1, 1));
+                    program.Ui(() => help.PerformClick());
+                    Assert.True(ProgramFixture.WaitUntil(() => File.GetLastWriteTime(manual).Year > 2001), manual);
+                }
             }
             finally
             {
                 Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", null);
+                program.Ui(() => combo.SelectedItem = "ENGLISH");
             }
 
             var about = program.Dialog<ISAProAboutBox>(() => program.Item("Help", "About").PerformClick());

@@ -241,7 +241,12 @@ namespace ServoUI.app.views.Scope
                 if (visible)
                     _dictTabPageIndex[tabType].Parent = SetupTabControl;
                 else
+                {
+                    // Mono shows no page when the selected one is removed, so the selection moves off it first.
+                    if (SetupTabControl.SelectedTab == _dictTabPageIndex[tabType])
+                        SetupTabControl.SelectedTab = _dictTabPageIndex[TabPageType.SETTINGS];
                     _dictTabPageIndex[tabType].Parent = null;//關鍵點
+                }
             }
         }
 
