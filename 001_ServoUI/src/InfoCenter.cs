@@ -200,8 +200,8 @@ namespace ServoUI
                                     WaitInProgressForm.GetInstance().Stop();
                             }
 
-                            // Marked only after delivery, so a throw leaves this item and later
-                            // ones unhandled and they are delivered again on the next pass.
+                            // Marked only after delivery; a throw drops this item and leaves later
+                            // ones unhandled so they are delivered on the next pass.
                             info.IsHandled = true;
                         }
                         // Clear removes only items marked handled, so anything queued during this
@@ -212,6 +212,13 @@ namespace ServoUI
                     {
                         Console.WriteLine("InfoCenter exception!");
                         Console.WriteLine(ex.Message);
+                        lock (_lockQueue)
+                        {
+                            DetailInfo failedInfo = _infoQueue.FirstOrDefault(x => x.IsHandled == false);
+                            if (failedInfo != null)
+                                failedInfo.IsHandled = true;
+                        }
+                        processInfoQueue(InfoProcessType.Clear);
                     }
                 }
             }
