@@ -32,6 +32,8 @@ namespace ServoUI.app.views
         bool m_stop = false;
         Thread m_calFrThread = null;
         FrequencyResponse m_freqResp = null;
+        short m_speedOffset = 0;
+        short m_speedAmplitude = 0;
         #endregion Variable
 
       #region Property
@@ -117,6 +119,11 @@ namespace ServoUI.app.views
       #region Proccess Related
       private void btnStart_Click(object sender, EventArgs e)
       {
+        if (!short.TryParse(tbSpeedOffset.Text, out m_speedOffset) || !short.TryParse(tbSpeedAmplitude.Text, out m_speedAmplitude))
+        {
+          MessageBox.Show(PageManager.GetInst().GetMultiLanguageString("STRING_INVALID_VALUE"));
+          return;
+        }
         // Starts at -1 because processFRANext increments the index before using it.
         m_currentFrequencyIndex = -1;
         m_completedSteps = 0;
@@ -171,7 +178,7 @@ namespace ServoUI.app.views
           {
             // The frequency is sent in thousandths of a hertz, rounded, so 12.3456 Hz becomes
             // 12346.
-            FRAParameters fraParams = new FRAParameters((uint)Math.Round(frequency * 1000.0), Convert.ToInt16(tbSpeedOffset.Text), Convert.ToInt16(tbSpeedAmplitude.Text), false);
+            FRAParameters fraParams = new FRAParameters((uint)Math.Round(frequency * 1000.0), m_speedOffset, m_speedAmplitude, false);
 
             // Measurement window in seconds: 5 s up to 1 Hz, then falling linearly to 1 s at 20
             // Hz, and 1 s above that. For example, 10 Hz gives -2.1 + 5.21 = 3.11 s, which is
