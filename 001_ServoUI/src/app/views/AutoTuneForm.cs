@@ -96,11 +96,13 @@ namespace ServoUI.app.views
 
         private void resetUIStatus(bool isHSCMode)
         {
+            bool hasTuningInfo = true;
             if (PageManager.GetInst().IsConnected() && !isHSCMode)
             {
                 OneTouchTuningParameters parameters = PageManager.GetInst().GetAutoTuningInfo();
                 if (parameters == null)
                 {
+                    hasTuningInfo = false;
                     uC_PositionControl1.SetControlItemsVisible(UC_PositionControl.ItemType.BTN_START, true, false);
                     // With no tuning info from the drive, Start and Stop are disabled, but the
                     // controls keep their current Enabled state.
@@ -156,7 +158,7 @@ namespace ServoUI.app.views
             // Write stays hidden until a completed estimation supplies new values in
             // ShowAutoTuningInfo.
             uC_AutoTuneParameters1.SetButtonVisible(UC_AutoTuneParameters.ButtonType.WRITE_BUTTON, false);
-            uC_PositionControl1.SetControlItemsVisible(UC_PositionControl.ItemType.BTN_START, true, true);
+            uC_PositionControl1.SetControlItemsVisible(UC_PositionControl.ItemType.BTN_START, true, hasTuningInfo);
             uC_PositionControl1.SetControlItemsVisible(UC_PositionControl.ItemType.BTN_STOP, true, false);
         }
 
@@ -436,9 +438,8 @@ namespace ServoUI.app.views
                 base.Notify(sender, info);
 
                 uC_AutoTuneParameters1.initializeListViewItem(_lTuningParameters);
-                // resetUIStatus is passed false directly, and the current HSC setting is not read
-                // here.
-                resetUIStatus(false);
+                // resetUIStatus is passed the current HSC setting.
+                resetUIStatus(InfoCenter.GetInst().GetInfoStatus(NotificationInfoType.TYPE_HSC_MODE_ENABLED));
             }
         }
 
