@@ -803,6 +803,7 @@ namespace ServoUI.app.views
 
             InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_DISCONNECTED, false);
             InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_PRODUCT_NAME, sProduct);
+            InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_PRODUCT_MODEL, eSystemModel);
             InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_SAMPLING_FREQUENCY, iSamplingFrq);
             InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_ENCODER_RESOLUTION, eEncoderRes);
             InfoCenter.GetInst().SetSettingsValue(SystemSettingsType.TYPE_MSC_SUPPORTED, bMSCFlag);
