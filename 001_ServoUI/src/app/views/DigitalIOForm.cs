@@ -782,6 +782,7 @@ namespace ServoUI.app.views
             // Reread from the drive so both tabs show what was really written, including after a
             // failed write.
             this.refreshButton_Click(null, null);
+            this.resetDiDoSettingsPage(true);
 
             this.Cursor = Cursors.Default;
         }
