@@ -162,7 +162,7 @@ namespace ServoUI.app.views
             _currentPage.AddItem(parameterInfo);
 
             //check all imported
-            if (m_dictTabPage.Keys.Count == 5) btnAllParameters.Visible = true;
+            if (m_dictTabPage.Keys.Count >= 5 && m_dictTabPage.ContainsKey(ImportType.Groups)) btnAllParameters.Visible = true;
 
             return true;
         }
@@ -567,6 +567,13 @@ namespace ServoUI.app.views
         private void createParametersDBbutton_Click(object sender, EventArgs e)
         {
             Cursor.Current = Cursors.WaitCursor;
+
+            if (!m_dictTabPage.ContainsKey(ImportType.Groups))
+            {
+                Cursor.Current = Cursors.Default;
+                MessageBox.Show("No Groups table imported");
+                return;
+            }
 
             // Existing parameter data is cleared before groups and parameters are written; groups
             // must be written before parameters because parameters use the group ids.
