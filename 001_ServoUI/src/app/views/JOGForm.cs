@@ -180,25 +180,27 @@ namespace ServoUI.app.views
         }
 
         /// <summary>
-        /// This also reads _accDecTime, which throws if the other box is not an integer. The same
-        /// holds the other way round below.
+        /// This sends the jog info only if the other box also holds an integer. The same holds the
+        /// other way round below.
         /// </summary>
         private void motorSpeedTextBox_Validated(object sender, EventArgs e)
         {
             int speed = 0;
+            int accDecTime = 0;
             if (!int.TryParse(motorSpeedTextBox.Text, out speed))
                 MessageBox.Show(PageManager.GetInst().GetMultiLanguageString("STRING_INVALID_SPEED"));
-            else
-                CommandManager.CmdInst.SetJogInfo(_speed, _accDecTime);
+            else if (int.TryParse(accDecTimeTextBox.Text, out accDecTime))
+                CommandManager.CmdInst.SetJogInfo(speed, accDecTime);
         }
 
         private void accDecTimeTextBox_Validated(object sender, EventArgs e)
         {
+            int speed = 0;
             int accDecTime = 0;
             if (!int.TryParse(accDecTimeTextBox.Text, out accDecTime))
                 MessageBox.Show(PageManager.GetInst().GetMultiLanguageString("STRING_INVALID_ACC_DEC_TIME"));
-            else
-                CommandManager.CmdInst.SetJogInfo(_speed, _accDecTime);
+            else if (int.TryParse(motorSpeedTextBox.Text, out speed))
+                CommandManager.CmdInst.SetJogInfo(speed, accDecTime);
         }
 
         public override void Notify(object sender, NotifyInfo info)
