@@ -237,6 +237,7 @@ namespace ServoUI.app.views
             {
                 isMscRWEnabled = false;
             }
+            btnSaveSettings.Enabled = PageManager.GetInst().IsConnected() && isMscRWEnabled;
 
             // 2. Update components of each page
             for (int i = 0; i < _pageList.Count; i++)
@@ -261,7 +262,7 @@ namespace ServoUI.app.views
 
                     MessageBox.Show(msg);
 
-                    break;
+                    return;
                 }
             }
             setStatusInfo(MscResponse.EMPTY, String.Empty);
