@@ -378,7 +378,11 @@ namespace ServoUI.app.views
             else
             {
                 for (int i = 0; i < dataGridView1.Rows.Count; i++)
+                {
                     dataGridView1.Rows[i].Cells[2].Value = "-";
+                    dataGridView1.Rows[i].Cells[2].Style.ForeColor = Color.Black;
+                    dataGridView1.Rows[i].Tag = false;
+                }
             }
         }
 
