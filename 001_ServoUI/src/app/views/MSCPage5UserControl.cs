@@ -664,7 +664,12 @@ namespace ServoUI.app.views
         private void MSCPage5UserControl_ValueChanged(object sender, EventArgs e)
         {
             int functionSettingValue = (int)((sender as FunctionNumericUpDown).Value);
-            Control pRotateSettingValue = instLvList[(int)InstructionListViewEx.Tag].GetEmbeddedControl(1, 2);
+            Control pRotateSettingValue = null;
+            foreach (List<Control> lOwnControls in _embeddedControlLookup.Values)
+            {
+                if (lOwnControls.Contains(sender as Control))
+                    pRotateSettingValue = lOwnControls[2];
+            }
 
             if (functionSettingValue != 0)
             {
@@ -716,12 +721,12 @@ namespace ServoUI.app.views
                 // steps, all set to zero.
                 for (int i = 0; i < 50; i++)
                 {
-                    setValues("PH", i, 0, 0);
+                    setValues("PH", i * PARAM_UNIT_SIZE, 0, 0);
                     
                 }
                 for (int i = 0; i < 0x12; i++)
                 {
-                    setValues("PJ", i, 0, 0);
+                    setValues("PJ", i * PARAM_UNIT_SIZE, 0, 0);
                 }
             }
         }
