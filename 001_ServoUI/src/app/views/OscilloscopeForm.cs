@@ -1285,7 +1285,7 @@ namespace ServoUI.app.views
             if (objSave.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 // The row count comes from curve 0 and applies to every channel.
-                index = NormalGraphControl.GraphPane.CurveList[0].Points.Count;
+                index = NormalGraphControl.GraphPane.CurveList.Count > 0 ? NormalGraphControl.GraphPane.CurveList[0].Points.Count : 0;
                 try
                 {
                     using (StreamWriter objWriter = new StreamWriter(objSave.OpenFile()))
@@ -1322,7 +1322,10 @@ namespace ServoUI.app.views
                     }
 
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
 
