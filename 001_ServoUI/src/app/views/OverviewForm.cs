@@ -120,7 +120,8 @@ namespace ServoUI.app.views
             // A language-only refresh walks the rows in the same order as the full build and
             // applies the same group filters. Because of that, groupIndex and rowIndex line up
             // with the tab pages and rows that were created earlier.
-            if (m_refreshLanguageOnly && m_paramTable != null)
+            if (m_refreshLanguageOnly && m_paramTable != null && m_paramTable.Data_Table != null
+                && m_paramTabPageList != null)
             {
                 string groupName = string.Empty;
                 int groupIndex = -1, rowIndex = 0;
@@ -196,6 +197,7 @@ namespace ServoUI.app.views
             }
             else
             {
+                m_refreshLanguageOnly = false;
                 if (m_paramTable != null && m_paramTable.Data_Table != null)
                 {
                     m_paramTabPageList = new List<ParameterTabPage>();
@@ -255,9 +257,10 @@ namespace ServoUI.app.views
                             oneRow[7].ToString());
                     }
 
-                    // This throws if no row passed the filters, because paramTabPage is still null
-                    // at that point.
-                    LayoutArrangement(paramTabPage);
+                    // paramTabPage is still null here if no row passed the filters, so nothing
+                    // is laid out then.
+                    if (paramTabPage != null)
+                        LayoutArrangement(paramTabPage);
                 }
             }
             Application.UseWaitCursor = false;
@@ -400,6 +403,12 @@ namespace ServoUI.app.views
             if (product != null && product.Contains("8"))
                 characterLength = 6;
 
+            if (m_paramTabPageList == null)
+            {
+                MessageBox.Show(PageManager.GetInst().GetMultiLanguageString(
+                    "STRING_NO_DATA"));
+                return;
+            }
             List<ParameterCell> selectedItems = new List<ParameterCell>();
             foreach (ParameterTabPage paramTabPage in m_paramTabPageList)
             {
@@ -425,11 +434,12 @@ namespace ServoUI.app.views
                         if (oneRow.Tag.Equals("HEX") == true)
                         {
                             int tmp = 0;
-                            // A failed hex parse leaves tmp at 0, so 0 is what gets written. For
+                            // A row whose text fails the hex parse is not written. For
                             // example, "1F" is sent as "31".
-                            int.TryParse(strWorkingValue,
+                            if (!int.TryParse(strWorkingValue,
                                 System.Globalization.NumberStyles.HexNumber,
-                                null, out tmp);
+                                null, out tmp))
+                                continue;
                             strWorkingValue = tmp.ToString();
                         }
                         ParameterCell oneCell = new ParameterCell(
@@ -513,6 +523,12 @@ namespace ServoUI.app.views
             if (product != null && product.Contains("8"))
                 characterLength = 6;
 
+            if (m_paramTabPageList == null)
+            {
+                MessageBox.Show(PageManager.GetInst().GetMultiLanguageString(
+                    "STRING_NO_DATA"));
+                return;
+            }
             SaveFileDialog sfd = new SaveFileDialog();
             sfd.Filter = "CSV files(*.csv) | *.csv";
             sfd.RestoreDirectory = true ;
@@ -554,6 +570,12 @@ namespace ServoUI.app.views
             if (product != null && product.Contains("8"))
                 characterLength = 6;
 
+            if (m_paramTabPageList == null)
+            {
+                MessageBox.Show(PageManager.GetInst().GetMultiLanguageString(
+                    "STRING_NO_DATA"));
+                return;
+            }
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Title = PageManager.GetInst().GetMultiLanguageString("STRING_OPEN_SAVED_FILE");
             if (openFileDialog.ShowDialog() == DialogResult.OK)
