@@ -441,10 +441,9 @@ namespace ServoUI.app.views
                 if (e.Argument is List<ParameterCategoryInfo>)
                 {
                     // The wait cursor is set for the whole application while the fetch runs, and
-                    // it is reset only if the fetch returns normally.
-                    System.Windows.Forms.Application.UseWaitCursor = true;
+                    // it is reset by the completion handler.
+                    this.Invoke((MethodInvoker)(() => System.Windows.Forms.Application.UseWaitCursor = true));
                     PageManager.GetInst().GetWorkingValueOfParameterCategory(e.Argument as List<ParameterCategoryInfo>);
-                    System.Windows.Forms.Application.UseWaitCursor = false;
                 }
             }
             else
@@ -457,6 +456,7 @@ namespace ServoUI.app.views
 
         private void bwFetchWorkingValue_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            System.Windows.Forms.Application.UseWaitCursor = false;
             if (e.Cancelled)
                 return;
             toolStripStatusLabel1.Text = PageManager.GetInst().GetMultiLanguageString("STRING_LOADING");
@@ -498,11 +498,10 @@ namespace ServoUI.app.views
                         }
                         else //change of device type cause uninity of parameter category information 
                         {
-                            // A category that does not match the current node has its pending
-                            // edits discarded. Because every node is compared against every
-                            // category, any fetch clears edits for categories other than the one
-                            // matched first.
-                            info.ParameterChanged.Clear();
+                            // A category that has no node in the tree has its pending edits
+                            // discarded.
+                            if (treeView1.Nodes[0].Nodes.Find(info.CategoryName, false).Length == 0)
+                                info.ParameterChanged.Clear();
                         }
                     }
                 }
