@@ -395,6 +395,7 @@ namespace ServoUI.app.views
 
             string temp = _sr.ReadLine();
             ParametersMaskDesc item = null;
+            bool skipMaskRows = true;
 
             while (_sr.Peek() >= 0)
             {
@@ -407,7 +408,8 @@ namespace ServoUI.app.views
                 {
                     // Rows whose first column does not start with "P" are skipped, and so are
                     // their child rows until the next mask row.
-                    if (!splitTemp[0].StartsWith("P")) continue;
+                    if (!splitTemp[0].StartsWith("P")) { skipMaskRows = true; continue; }
+                    skipMaskRows = false;
 
                     // A mask is reported only when the next mask starts or at end of file, because
                     // its children arrive on the rows that follow it.
@@ -426,6 +428,10 @@ namespace ServoUI.app.views
                     itemParent.description_1033 = splitTemp[3];
                     itemParent.description_1028 = splitTemp[4];
                     itemParent.description_2052 = splitTemp[5];
+                }
+                else if (skipMaskRows)
+                {
+                    continue;
                 }
                 else if (!splitTemp[1].Equals(string.Empty))
                 {
