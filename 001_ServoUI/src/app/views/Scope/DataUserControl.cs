@@ -172,7 +172,7 @@ namespace ServoUI.app.views.Scope
                 }
             }
 
-            if (!iMaxIdx.HasValue)
+            if (!iMaxIdx.HasValue || iMaxIdx.Value < iMinIdx.Value)
                 return false;
 
             for (int i = iMinIdx.Value; i <= iMaxIdx; i++)
