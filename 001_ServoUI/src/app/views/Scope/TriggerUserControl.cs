@@ -624,11 +624,14 @@ namespace ServoUI.app.views.Scope
                             else
                             {
                                 double value = 0;
-                                // If parsing fails, value stays 0 and the condition still gets its
-                                // type.
-                                if (!double.TryParse(excuteInfo.Split(' ')[1], out value)) Console.WriteLine("Not valid");
-
-                                if (excuteInfo.Substring(0, 2).Equals(">="))
+                                // If parsing fails, value stays 0 and the condition is reported
+                                // as None.
+                                if (!double.TryParse(excuteInfo.Split(' ')[1], out value))
+                                {
+                                    Console.WriteLine("Not valid");
+                                    condition.Type = ConditionExpressionType.None;
+                                }
+                                else if (excuteInfo.Substring(0, 2).Equals(">="))
                                 {
                                     condition.Type = ConditionExpressionType.Rise;
                                     condition.Value = value;
