@@ -141,6 +141,8 @@ namespace ServoUI.app.views.Scope
             if (signalCount> 0)
             {
                 m_signallist.Items.Clear();
+                for (int i = 0; i < m_lchkSignal.Count; i++)
+                    m_lchkSignal[i] = false;
                 for (int i = 0; i < e.lSignalChecked.Count; i++)
                 {
                     if (e.lSignalChecked[i] && !e.lSignalName[i].Equals("No Signal Selected"))
