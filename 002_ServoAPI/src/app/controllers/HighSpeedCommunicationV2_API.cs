@@ -168,6 +168,12 @@ namespace ServoAPI.app.controllers
 
         private void startRecevingSignal()
         {
+            // Threads from an earlier run are stopped and waited for first, so they cannot see
+            // the cleared flags and keep running.
+            _stopReader = true;
+            _readerThread?.Join();
+            _processorThread?.Join();
+
             // Both stop flags are cleared before the threads start; otherwise the reader would
             // exit at once and the processor would stop when the buffer is empty.
             GlobalValues.HighSpeedCommStop = false;
@@ -263,9 +269,18 @@ namespace ServoAPI.app.controllers
                     // Ticks are 100 ns each, so TimeOut * 10 ticks equals TimeOut microseconds.
                     if (DateTime.Now.Ticks - startTick > GlobalValues.TimeOut * 10)
                     {
+                        lock (_rwCmd)
+                        {
+                            // A request the reader finished meanwhile keeps its own result.
+                            if (_rwCmd.isDone)
+                            {
+                                break;
+                            }
+                            _rwCmd.issueCmd = false;
+                        }
                         Console.WriteLine("[HSC ReadWriteParameter] Timeout!");
-                        // On timeout issueCmd stays set, so the reader may still carry out this
-                        // request later and overwrite the slot's result.
+                        // On timeout the request is withdrawn, so the reader will not carry it
+                        // out later.
                         _rwCmd.result = HscDataOutput.ErrorType.ERROR_TIMEOUT;
 
                         break;
@@ -336,6 +351,15 @@ namespace ServoAPI.app.controllers
                 {
                     if (DateTime.Now.Ticks - startTick > GlobalValues.TimeOut * 10)
                     {
+                        lock (_rwCmd)
+                        {
+                            // A request the reader finished meanwhile keeps its own result.
+                            if (_rwCmd.isDone)
+                            {
+                                break;
+                            }
+                            _rwCmd.issueCmd = false;
+                        }
                         Console.WriteLine("[HSC ReadWriteUniqueParameter] Timeout!");
                         _rwCmd.result = HscDataOutput.ErrorType.ERROR_TIMEOUT;
 
@@ -391,6 +415,14 @@ namespace ServoAPI.app.controllers
                 // streaming data keeps flowing during parameter access.
                 if (_rwCmd.issueCmd)
                 {
+                    // The slot is held while the request runs, so a caller that gives up
+                    // waiting can withdraw it only before or after, never midway.
+                    lock (_rwCmd)
+                    {
+                    if (!_rwCmd.issueCmd)
+                    {
+                        continue;
+                    }
                     HscDataOutput result = null;
                     if (_rwCmd.ioType == CommandIOType.READ)
                     {
@@ -442,6 +474,7 @@ namespace ServoAPI.app.controllers
                     _rwCmd.issueCmd = false;
 
                     _rwCmd.isDone = true;
+                    }
                 }
                 else
                 {
@@ -512,6 +545,8 @@ namespace ServoAPI.app.controllers
         private void dataProcessorThread()
         {
             uint timeIndex = 0;
+            // Channels are taken once, matching the scales read at Start.
+            int[] channels = _channelSignalPair.Keys.ToArray();
             while (true)
             {
                 if (_innerDataList.Count != 0)
@@ -552,7 +587,7 @@ namespace ServoAPI.app.controllers
                         int m = i;
                         // A frame is added whole, so the drawing side never takes half of one.
                         lock (_lockSignalAccess)
-                        foreach (int realCh in _channelSignalPair.Keys)
+                        foreach (int realCh in channels)
                         {
                             // A scale of 0 is treated as 1 to avoid dividing by zero.
                             int scale = (_channelScalePair[realCh] == 0) ? 1 : _channelScalePair[realCh];
@@ -574,7 +609,7 @@ namespace ServoAPI.app.controllers
 
                         ++timeIndex;
 
-                        i += _channelSignalPair.Count;
+                        i += channels.Length;
                     }
 
                     // The packet is removed only after all of its frames are turned into signals,
@@ -613,9 +648,8 @@ namespace ServoAPI.app.controllers
                 if (_signalData[i].datetime < stopTime.Ticks)
                 {
                     // The value was formatted with the current culture and is parsed with the
-                    // installed UI culture, so the two cultures must share the same decimal
-                    // separator.
-                    TrendChannel ch = new TrendChannel(_signalData[i].channelId, Convert.ToDouble(_signalData[i].value, System.Globalization.CultureInfo.InstalledUICulture),
+                    // same culture.
+                    TrendChannel ch = new TrendChannel(_signalData[i].channelId, Convert.ToDouble(_signalData[i].value, System.Globalization.CultureInfo.CurrentCulture),
                         _signalData[i].faketime);
 
                     wave_cs.Add(ch);
