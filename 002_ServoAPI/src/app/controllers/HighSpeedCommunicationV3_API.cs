@@ -76,6 +76,7 @@ namespace ServoAPI.app.controllers
 
         internal override bool Stop()
         {
+            _stopTimer.Stop();
             _communication.StartStopHighSpeedCommunication(false, this._channelSignalPair.Values.ToArray<object>());
 
             this._stopReceiverProc = true;
