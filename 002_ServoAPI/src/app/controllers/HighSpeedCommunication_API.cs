@@ -325,10 +325,10 @@ namespace ServoAPI.app.controllers
                         }
                         else
                         {
-                            // The writer ends only after the reader has stopped and the leftover
-                            // bytes cannot hold a frame. Otherwise bytes still in the buffer would
+                            // The writer ends only after the reader has stopped and no new bytes
+                            // arrived during the scan. Otherwise bytes still in the buffer would
                             // be dropped.
-                            if (m_readerStop && length < 8)
+                            if (m_readerStop && m_bufferMgr.getRealWriteSpace() == length)
                             {
                                 m_writerStop = true;
                             }
@@ -384,7 +384,7 @@ namespace ServoAPI.app.controllers
                 {
                     TrendChannel tmpData = new TrendChannel(HighSpeedCommunication_API.signalData[i].channelId,
                         null, Convert.ToDouble(HighSpeedCommunication_API.signalData[i].value,
-                        CultureInfo.InstalledUICulture), HighSpeedCommunication_API.signalData[i].datetime,
+                        CultureInfo.CurrentCulture), HighSpeedCommunication_API.signalData[i].datetime,
                         HighSpeedCommunication_API.signalData[i].faketime);
                     values.Add(tmpData);
                 }
@@ -734,7 +734,7 @@ namespace ServoAPI.app.controllers
 					var i = index;
 					for (int j = 0; j < 8; j++)
 					{
-						if (i >= DataBuffer.Length) { i = 0; }
+						if (i >= DataBuffer.Length) { i -= DataBuffer.Length; }
 						packet[j] = DataBuffer[i++];
 					}
 
