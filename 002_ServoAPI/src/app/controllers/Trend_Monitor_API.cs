@@ -165,7 +165,7 @@ namespace ServoAPI.app.controllers
         public void StartTrend(bool isMultiRead = false)
         {
             // Old samples are cleared even when no callback is set and nothing starts.
-            signalData.Clear();
+            lock (signalData) { signalData.Clear(); }
             m_searchID = 0;
             _isReadMultipleSignals = isMultiRead;
             if (_UIinterface == null)
@@ -254,8 +254,8 @@ namespace ServoAPI.app.controllers
                                     GlobalValues.ParameterProperty[addr].value / GlobalValues.ParameterProperty[addr].dot :
                                     GlobalValues.ParameterProperty[addr].value * GlobalValues.ParameterProperty[addr].dot;
 
-                                Signal signal_tmp = new Signal(GlobalValues.Trend_signal_setting[i].channelId, Convert.ToString(tmp_value), now.Ticks, GlobalValues.ParameterProperty[addr].now_tick);
-                                signalData.Add(signal_tmp);
+                                Signal signal_tmp = new Signal(GlobalValues.Trend_signal_setting[i].channelId, Convert.ToString(tmp_value, CultureInfo.InvariantCulture), now.Ticks, GlobalValues.ParameterProperty[addr].now_tick);
+                                lock (signalData) { signalData.Add(signal_tmp); }
                             }
                         }
                         disTrend = false;
@@ -333,8 +333,8 @@ namespace ServoAPI.app.controllers
 
                             // Stores the wall-clock ticks used by GetIntervalSignal for filtering,
                             // along with the sample's own fetchTicks.
-                            Signal signal_tmp = new Signal(GlobalValues.Trend_signal_setting[i].channelId, Convert.ToString(tmp_value), now.Ticks, GlobalValues.ParameterProperty[addr].DataList[0].fetchTicks);
-                            signalData.Add(signal_tmp);
+                            Signal signal_tmp = new Signal(GlobalValues.Trend_signal_setting[i].channelId, Convert.ToString(tmp_value, CultureInfo.InvariantCulture), now.Ticks, GlobalValues.ParameterProperty[addr].DataList[0].fetchTicks);
+                            lock (signalData) { signalData.Add(signal_tmp); }
                         }
                         // The sample is removed whether or not it was valid, so invalid samples
                         // produce no Signal.
@@ -359,17 +359,20 @@ namespace ServoAPI.app.controllers
                 m_searchID = 0;
             }
             int i;
-            for (i = m_searchID; i < signalData.Count; i++)
+            lock (signalData)
             {
-                if ((signalData[i].datetime >= start.Ticks) && (signalData[i].datetime < stop.Ticks))
+                for (i = m_searchID; i < signalData.Count; i++)
                 {
-                    TrendChannel tmp = new TrendChannel(signalData[i].channelId, null, Convert.ToDouble(signalData[i].value, CultureInfo.InstalledUICulture), signalData[i].datetime, signalData[i].faketime);
-                    fecthData.Add(tmp);
+                    if ((signalData[i].datetime >= start.Ticks) && (signalData[i].datetime < stop.Ticks))
+                    {
+                        TrendChannel tmp = new TrendChannel(signalData[i].channelId, null, Convert.ToDouble(signalData[i].value, CultureInfo.InvariantCulture), signalData[i].datetime, signalData[i].faketime);
+                        fecthData.Add(tmp);
+                    }
                 }
+                // The cursor moves to the end of the list, so later real-time calls skip every earlier
+                // sample, even one outside this interval.
+                m_searchID = i;
             }
-            // The cursor moves to the end of the list, so later real-time calls skip every earlier
-            // sample, even one outside this interval.
-            m_searchID = i;
             return fecthData;
         }
         #endregion Method
