@@ -1065,7 +1065,7 @@ namespace ServoAPI.app.models
                 sqlCmd = "SELECT p.*, po.option_value, po.option_value2, po.default_value, ms.string_value option_description," +
                         "ms1.string_value parameter_description FROM parameter_options po " +
                     "LEFT JOIN parameters p ON p.id = po.id " +
-                    "LEFT JOIN multilanguage_strings ms ON ms.object_type = 'parameters_options' AND ms.object_id = po.id AND ms.cid = '" + GlobalValues.LCID + "' " +
+                    "LEFT JOIN multilanguage_strings ms ON ms.object_type = 'parameter_options' AND ms.object_id = po.id AND ms.cid = '" + GlobalValues.LCID + "' " +
                     "LEFT JOIN multilanguage_strings ms1 ON ms1.object_type = 'parameters' AND ms1.object_id = p.id AND ms1.cid = '" + GlobalValues.LCID + "'";
 
                 dataTablePatched = SqliteCore.GetDataTable(sqlCmd, _dbPatchedName);
