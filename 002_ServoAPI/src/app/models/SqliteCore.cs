@@ -270,7 +270,7 @@ namespace ServoAPI.app.models
         /// </summary>
         private static void UpdateDBFile(string srcFileName)
         {
-            String get_db_table_name_cmd = "SELECT tbl_name from sqlite_master";
+            String get_db_table_name_cmd = "SELECT DISTINCT tbl_name from sqlite_master";
             // The "LOC_" prefix reads the shipped file, and the bare name reads the installed,
             // password-protected file.
             DataTable old_db_list = GetDataTable(get_db_table_name_cmd, "LOC_" + srcFileName);
