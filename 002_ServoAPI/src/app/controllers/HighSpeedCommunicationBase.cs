@@ -169,9 +169,9 @@ namespace ServoAPI.app.controllers
             {
                 if (_signalData[i].datetime < stopTime.Ticks)
                 {
-                    // Each value is converted using the installed UI culture, and faketime is
-                    // carried over as the chart time.
-                    TrendChannel signal = new TrendChannel(_signalData[i].channelId, Convert.ToDouble(_signalData[i].value, System.Globalization.CultureInfo.InstalledUICulture), _signalData[i].faketime);
+                    // Each value is parsed with the current culture it was formatted with, and
+                    // faketime is carried over as the chart time.
+                    TrendChannel signal = new TrendChannel(_signalData[i].channelId, Convert.ToDouble(_signalData[i].value, System.Globalization.CultureInfo.CurrentCulture), _signalData[i].faketime);
                     res.Add(signal);
                     removeCnt++;
                 }
