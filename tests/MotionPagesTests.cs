@@ -144,6 +144,10 @@ namespace ServoTests
             try
             {
                 var form = Open<AnalyzerForm>("Test mode", "Frequency analysis");
+                // A speed offset that is no whole number is refused before the sweep locks the page.
+                program.Ui(() => F<TextBox>(form, "tbSpeedOffset").Text = "1.5");
+                Answer(() => F<Button>(form, "btnStart").PerformClick(), "OK");
+                Assert.True(program.Ui(() => F<Button>(form, "btnStart").Enabled && F<GroupBox>(form, "groupBox2").Enabled));
                 program.Ui(() =>
                 {
                     F<NumericUpDown>(form, "nudStartFreq").Value = 20;

@@ -124,6 +124,13 @@ namespace ServoTests
                     Assert.Equal(System.Drawing.Color.Red, pb04.Cells[(int)OverviewForm.ColumnIndex.WorkingValue].Style.ForeColor);
                     Assert.Equal(1, Tabs(form).SelectMany(t => ((DataGridView)t.Controls[0]).Rows.Cast<DataGridViewRow>()).Count(r => r.Cells[0].Value is bool b && b));
                 });
+
+                // A hex value in the file that is no hex number is not written as 0.
+                restore.Add("PC-01");
+                File.WriteAllLines(path, lines.Select(l => l == "PC-01,101" ? "PC-01,1G" : l));
+                program.PickFile(() => F<ToolStripButton>(form, "openFileToolStripButton").PerformClick(), path, "Open");
+                program.Ui(() => F<ToolStripButton>(form, "writeToolStripButton").PerformClick());
+                Assert.Equal(0x101, Drive("PC-01"));
             }
             finally { File.Delete(path); }
         }
@@ -247,6 +254,20 @@ namespace ServoTests
             program.Engineering(true);
             try
             {
+                // The Parameters button refuses a parameters file without its groups before it
+                // clears anything.
+                int parameters = ServiceAPI.GetInst().DBE_getTableData(6).Rows.Count;
+                program.Menu("Parameter", "Import");
+                var alone = program.Page<ImportForm>();
+                var aloneSelection = F<ImportFilePathSelection>(alone, "m_selectionPage");
+                program.PickFile(() => F<Button>(aloneSelection, "m_btnParameters").PerformClick(), SampleFile("Parameters.txt"), "Open");
+                program.Ui(() => F<Button>(aloneSelection, "btnOK").PerformClick());
+                var refusal = program.Dialog<Form>(() => F<Button>(alone, "btnParameters").PerformClick());
+                Assert.Equal("No Groups table imported", Message(refusal));
+                program.Answer(refusal, "OK");
+                Assert.Equal(parameters, ServiceAPI.GetInst().DBE_getTableData(6).Rows.Count);
+                program.Ui(() => alone.Close());
+
                 program.Menu("Parameter", "Import");
                 var form = program.Page<ImportForm>();
                 var selection = F<ImportFilePathSelection>(form, "m_selectionPage");
