@@ -11,7 +11,7 @@ using static ServoAPI.app.models.DataStructure;
 
 namespace ServoTests
 {
-    // The pages and controls of issue 7, driven as their callers drive them (needs the UI project
+    // Pages and controls on their own, driven as their callers drive them (needs the UI project
     // referenced and a display: xvfb-run).
     public class PagesTests
     {
