@@ -71,10 +71,10 @@ namespace ServoUI
             _dictSettingsValue.Add(SystemSettingsType.TYPE_LANGUAGE, "ENGLISH");
 
             //Init。
-            for (int i = 0; i < 14; i++)
+            for (int i = 0; i < (int)NotificationInfoType.NUM_OF_NOTIFICATION; i++)
             {
-                // Only enum values 0 to 13 get a switch; the processor checks the value is below
-                // 14 before reading it, so higher types never reach the indexer.
+                // Only the types before NUM_OF_NOTIFICATION get a switch; the processor checks the
+                // value is below it before reading it, so later types never reach the indexer.
                 NotificationSwitch.Add((NotificationInfoType)i, true);
             }
 
@@ -175,9 +175,9 @@ namespace ServoUI
                                 _dictSpecialInfo[info.InfoType] = (bool)info.InfoData;
                             }
 
-                            // Types at or above 14 have no switch and are not broadcast; only the
-                            // two wait types below act on them.
-                            if ((int)info.InfoType < 14 && NotificationSwitch[info.InfoType])
+                            // Types from NUM_OF_NOTIFICATION on have no switch and are not
+                            // broadcast; only the two wait types below act on them.
+                            if ((int)info.InfoType < (int)NotificationInfoType.NUM_OF_NOTIFICATION && NotificationSwitch[info.InfoType])
                             {
                                 // PageType.NONE means broadcast to every listener; any other value
                                 // targets one page.

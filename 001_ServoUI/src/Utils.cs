@@ -20,8 +20,8 @@ namespace ServoUI
         TYPE_PRODUCT_CHANGED,
         TYPE_HSC_MODE_ENABLED,
         /// <summary>
-        /// NUM_OF_NOTIFICATION is 13, yet five members follow it with values 14 to 18, so it is not
-        /// the member count.
+        /// NUM_OF_NOTIFICATION is 14, the count of the types before it; the four members after it,
+        /// 15 to 18, are not counted.
         /// </summary>
         NUM_OF_NOTIFICATION,
         TYPE_JOG_MODE,
