@@ -178,8 +178,7 @@ namespace ServoUI.app.views
 
             m_dictGroupId = new Dictionary<string,int>();
             m_dictGroupAddress = new Dictionary<int, string>();
-            DataTable table = new DataTable();
-            table = ServiceAPI.GetInst().DBE_getTableData(4);
+            DataTable table = ServiceAPI.GetInst().DBE_getTableData(4);
             table.Columns.Add("1033");
             table.Columns.Add("1028");
             table.Columns.Add("2052");
@@ -438,8 +437,7 @@ namespace ServoUI.app.views
                 return;
             }
 
-            DataTable table2 = new DataTable();
-            table2 = ServiceAPI.GetInst().DBE_getTableData(13);
+            DataTable table2 = ServiceAPI.GetInst().DBE_getTableData(13);
             table2.Columns.Add("1033");
             table2.Columns.Add("1028");
             table2.Columns.Add("2052");
@@ -479,8 +477,7 @@ namespace ServoUI.app.views
                 return;
             }
 
-            DataTable table3 = new DataTable();
-            table3 = ServiceAPI.GetInst().DBE_getTableData(10);
+            DataTable table3 = ServiceAPI.GetInst().DBE_getTableData(10);
             table3.Columns.Add("1033");
             table3.Columns.Add("1028");
             table3.Columns.Add("2052");
@@ -542,8 +539,7 @@ namespace ServoUI.app.views
                 return;
             }
 
-            DataTable table5 = new DataTable();
-            table5 = ServiceAPI.GetInst().DBE_getTableData(12);
+            DataTable table5 = ServiceAPI.GetInst().DBE_getTableData(12);
             table5.Columns.Add("1033");
             table5.Columns.Add("1028");
             table5.Columns.Add("2052");
