@@ -7,7 +7,7 @@
 # under xvfb-run.
 set -euo pipefail
 root="$(cd "$(dirname "$0")" && pwd)"
-out="$root/001_ServoUI/bin/Debug/net48"
+out="$root/ServoUI/bin/Debug/net48"
 [ -f "$out/ServoUI.exe" ] || dotnet build "$root/ServoUI.slnx" -nologo -v q
 export MONO_IOMAP=all
 # Help > View help hands the manual to the viewer Mono names here.
