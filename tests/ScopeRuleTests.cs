@@ -12,7 +12,7 @@ using Cond = ServoUI.app.views.Scope.TriggerUserControl.ConditionExpressionType;
 
 namespace ServoTests
 {
-    /// <summary>The rules the scope's capture rests on: trigger filter, FFT, sample scaling.</summary>
+    /// <summary>The rules the scope's capture rests on: trigger filter, FFT, sample scaling, error names.</summary>
     public class ScopeRuleTests
     {
         static TriggerUserControl.TriggerInfo Trigger(Cond start, double startValue, Cond stop, double stopValue, int duration) => new TriggerUserControl.TriggerInfo
@@ -60,6 +60,13 @@ namespace ServoTests
             Assert.Equal(512, Math.Sqrt(re[8] * re[8] + im[8] * im[8]), 6);
             Assert.Equal(512, Math.Sqrt(re[1016] * re[1016] + im[1016] * im[1016]), 6);
             Assert.All(Enumerable.Range(0, 1024).Where(k => k != 8 && k != 1016), k => Assert.True(Math.Abs(re[k]) + Math.Abs(im[k]) < 1e-6));
+        }
+
+        [Fact]
+        public void AReportedErrorCodeIsNamedByTheEnumOfItsCategory()
+        {
+            Assert.Equal(HscErrorCode.ERROR_TIMEOUT, ErrorCodeParser.ParseErrorCode(ErrorCodeType.HSC_MONITOR, (uint)HscErrorCode.ERROR_TIMEOUT));
+            Assert.Equal(JogErrorCode.ERROR_WRITE_FAIL, ErrorCodeParser.ParseErrorCode(ErrorCodeType.JOG, (uint)JogErrorCode.ERROR_WRITE_FAIL));
         }
     }
 

@@ -52,6 +52,8 @@ namespace ServoAPI
                 case ErrorCodeType.MACHINE_ANALYSIS:
                     return Type.GetType("ServoAPI.MachineAnalysisErrorCode");
 
+                case ErrorCodeType.JOG:
+                    return Type.GetType("ServoAPI.JogErrorCode");
                 case ErrorCodeType.POSITION:
                     return Type.GetType("ServoAPI.PositionErrorCode");
                 case ErrorCodeType.PARAMETER:
