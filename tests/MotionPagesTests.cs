@@ -102,6 +102,18 @@ namespace ServoTests
             Assert.False(program.Ui(() => F<Button>(form, "upButton").Enabled));
             Assert.True(WaitUntil(() => program.Ui(() => F<Button>(form, "upButton").Enabled && !F<Button>(form, "stopButton").Enabled), 15000), "the move did not complete");
             Assert.InRange(Read(0x2008) - start, 39998, 40002);
+
+            // A move cut off by going offline: closing the page ends its polling thread.
+            program.Ui(() =>
+            {
+                F<TextBox>(form, "motorSpeedTextBox").Text = "100";
+                F<CheckBox>(form, "cbRepeatTime").Checked = false;
+                F<Button>(form, "upButton").PerformClick();
+            });
+            var polling = program.Ui(() => F<System.Threading.Thread>(form, "m_CheckStateThread"));
+            program.Disconnect();
+            program.Ui(() => form.Close());
+            Assert.True(WaitUntil(() => !polling.IsAlive, 3000), "the polling thread outlives the page");
         }
 
         [Fact]

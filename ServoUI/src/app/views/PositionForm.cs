@@ -259,11 +259,12 @@ namespace ServoUI.app.views
             {
                 CmdInst.DisablePositionMode( PageType.POSITION);
                 InfoCenter.GetInst().SetInfo(this, NotificationInfoType.TYPE_POSITION_MODE, false, PageType.NONE);
-
-                // Aborting the thread stops it from calling Invoke on a form that is closing.
-                if (m_CheckStateThread != null && m_CheckStateThread.IsAlive)
-                    m_CheckStateThread.Abort();
             }
+
+            // Aborting the thread stops it from calling Invoke on a form that is closing, also
+            // after a disconnect, when it would otherwise poll forever.
+            if (m_CheckStateThread != null && m_CheckStateThread.IsAlive)
+                m_CheckStateThread.Abort();
         }
 
         public override void Notify(object sender, NotifyInfo info)
