@@ -239,6 +239,20 @@ namespace ServoTests
             Assert.Equal(before, ServiceAPI.GetInst().GetHscEditableParameters(false)["PB-18"]);
         }
 
+        static void Validate(UC_TestMode test, string box, string text)
+        {
+            F<TextBox>(test, box).Text = text;
+            test.GetType().GetMethod("tbParameters_Validated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(test, new object[] { F(test, box), EventArgs.Empty });
+        }
+
+        /// <summary>Runs a click that the page refuses with the invalid-value message, and closes the message.</summary>
+        void Refused(Action click)
+        {
+            Form box = program.Dialog<Form>(() => click());
+            Assert.Equal(PageManager.GetInst().GetMultiLanguageString("STRING_INVALID_VALUE"), program.Ui(() => F<string>(box, "msgbox_text")));
+            program.Answer(box, "OK");
+        }
+
         [Fact]
         public void TestModeTabJogsAndMovesTheDriveAndRestoresTheJogSettingsOnLeaving()
         {
@@ -255,8 +269,7 @@ namespace ServoTests
             program.Ui(() =>
             {
                 F<Button>(test, "btnServoOn").PerformClick();
-                F<TextBox>(test, "tbMotorSpeed").Text = "200";
-                test.GetType().GetMethod("tbParameters_Validated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(test, new object[] { F(test, "tbMotorSpeed"), EventArgs.Empty });
+                Validate(test, "tbMotorSpeed", "200");
             });
             Button up = F<Button>(test, "btnJogRotateUp");
             Mouse(up, new PointF(5, 5), release: false);
@@ -264,18 +277,34 @@ namespace ServoTests
             Mouse(up, new PointF(5, 5));
             Run(false);
             Assert.InRange(Points(0).Max(p => p.Y), 195, 205);
+            // The speed set back to the drive's own is what the next jog turns at.
+            program.Ui(() => Validate(test, "tbMotorSpeed", speed.ToString()));
+            Assert.Equal(speed, CommandManager.CmdInst.GetUniqueCmdHandler(ServoAPI.app.models.DataStructure.UniqueCommandType.JOG).RotationSpeed);
             program.Ui(() => F<Button>(test, "btnServoOn").PerformClick());
             Assert.True(WaitUntil(() => Monitor(0x2004) == 0), "the jog did not stop");
 
-            // A position move of 10000 pulses.
+            // An empty speed leaves the servo off.
+            Refused(() => { Validate(test, "tbMotorSpeed", ""); F<Button>(test, "btnServoOn").PerformClick(); });
+            Assert.False(program.Ui(() => F<Button>(test, "btnJogRotateUp").Enabled || F<bool>(test, "_isServoOn")));
+            program.Ui(() => F<TextBox>(test, "tbMotorSpeed").Text = speed.ToString());
+
+            // A position move of 10000 pulses, once its empty repeat count has been refused.
             int start = Monitor(0x2008);
             program.Ui(() =>
             {
                 F<RadioButton>(test, "PositionRadioButton").Checked = true;
                 F<Button>(test, "btnServoOn").PerformClick();
                 F<TextBox>(test, "tbDistance").Text = "10000";
-                F<TextBox>(test, "tbRepeat").Text = "1";
+                F<TextBox>(test, "tbRepeat").Text = "";
                 F<TextBox>(test, "tbDwellTime").Text = "0";
+            });
+            Refused(() => F<Button>(test, "btnPositionRotateUp").PerformClick());
+            Assert.False(program.Ui(() => F<Button>(test, "btnPositionStop").Enabled));
+            program.Ui(() =>
+            {
+                // Under Mono the message box disables the page, and that turns the servo off.
+                if (!F<bool>(test, "_isServoOn")) F<Button>(test, "btnServoOn").PerformClick();
+                F<TextBox>(test, "tbRepeat").Text = "1";
                 F<Button>(test, "btnPositionRotateUp").PerformClick();
             });
             Assert.True(WaitUntil(() => program.Ui(() => F<Button>(test, "btnPositionRotateDown").Enabled), 20000), "move not done " + (Monitor(0x2008) - start));

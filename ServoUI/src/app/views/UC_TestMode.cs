@@ -187,6 +187,14 @@ namespace ServoUI.app.views
             }
             else
             {
+                // An empty box or a value above 65535 is refused before anything changes; the key
+                // filter only blocks non-digit characters.
+                ushort speed = 0, accDecTime = 0;
+                if (_currentType == TestModeType.JOG && !(UInt16.TryParse(tbMotorSpeed.Text, out speed) && UInt16.TryParse(tbAccDecTime.Text, out accDecTime)))
+                {
+                    MessageBox.Show(PageManager.GetInst().GetMultiLanguageString("STRING_INVALID_VALUE"));
+                    return;
+                }
                 btnServoOn.Image = Resources.Settings_Connect_48;
                 btnJogRotateUp.Enabled = true;
                 btnJogRotateDown.Enabled = true;
@@ -196,9 +204,7 @@ namespace ServoUI.app.views
                 if (_currentType == TestModeType.JOG)
                 {
                     CmdInst.EnableJOG();
-                    // Convert.ToUInt16 throws on an empty box or a value above 65535; the key
-                    // filter only blocks non-digit characters.
-                    CmdInst.SetJogInfo(Convert.ToUInt16(tbMotorSpeed.Text), Convert.ToUInt16(tbAccDecTime.Text));
+                    CmdInst.SetJogInfo(speed, accDecTime);
                 }
                 else
                 {
@@ -220,6 +226,14 @@ namespace ServoUI.app.views
         /// </summary>
         private void btnPositionRotateUpDown_Click(object sender, EventArgs e)
         {
+            ushort accTime, speed, repeatTimes, dwellTime;
+            uint distance;
+            if (!(UInt16.TryParse(tbAccDecTime.Text, out accTime) && UInt16.TryParse(tbMotorSpeed.Text, out speed) && UInt32.TryParse(tbDistance.Text, out distance) &&
+                UInt16.TryParse(tbRepeat.Text, out repeatTimes) && UInt16.TryParse(tbDwellTime.Text, out dwellTime)))
+            {
+                MessageBox.Show(PageManager.GetInst().GetMultiLanguageString("STRING_INVALID_VALUE"));
+                return;
+            }
             _checkPositionStateThread = new Thread(this.checkMotionState);
             _checkPositionStateThread.Name = "checkMotionState";
 
@@ -229,12 +243,12 @@ namespace ServoUI.app.views
             btnPositionStop.Enabled = true;
 
             if (_posCmdHdr == null) _posCmdHdr = CmdInst.GetUniqueCmdHandler(ServoAPI.app.models.DataStructure.UniqueCommandType.POSITION);
-            _posCmdHdr.AccTime = Convert.ToUInt16(tbAccDecTime.Text);
-            _posCmdHdr.RotationSpeed = Convert.ToUInt16(tbMotorSpeed.Text);
-            _posCmdHdr.Distance = Convert.ToUInt32(tbDistance.Text);
-            _posCmdHdr.RepeatTimes = Convert.ToUInt16(tbRepeat.Text);
+            _posCmdHdr.AccTime = accTime;
+            _posCmdHdr.RotationSpeed = speed;
+            _posCmdHdr.Distance = distance;
+            _posCmdHdr.RepeatTimes = repeatTimes;
             _posCmdHdr.IsOneWayRepeat = chkOneWayRepeat.Checked;
-            _posCmdHdr.DwellTime = Convert.ToUInt16(tbDwellTime.Text);
+            _posCmdHdr.DwellTime = dwellTime;
 
             CmdInst.ExecuteMotionCmd(_posCmdHdr, (sender as Button).Name.Equals(btnPositionRotateUp.Name) ? 
                 ServoAPI.app.models.DataStructure.MotionState.ROTATE_UP : ServoAPI.app.models.DataStructure.MotionState.ROTATE_DOWN, true);
@@ -368,9 +382,10 @@ namespace ServoUI.app.views
         }
 
         /// <summary>
-        /// Resends the jog settings when the edited value differs from the stored one, or when it
-        /// cannot be compared at all; nothing is sent before Initialize has read the settings (the
-        /// boxes are still empty, and Mono validates every box when the scope closes).
+        /// Resends the jog settings when the edited value differs from the stored one, which then
+        /// takes it, or when it cannot be compared at all; nothing is sent before Initialize has
+        /// read the settings (the boxes are still empty, and Mono validates every box when the
+        /// scope closes) or while either box holds no number.
         /// </summary>
         private void tbParameters_Validated(object sender, EventArgs e)
         {
@@ -382,15 +397,17 @@ namespace ServoUI.app.views
                 // and acc/dec time raise this event.
                 if (val != _parameterValue[ctrl]) _isSettingsChanged = true;
                 else _isSettingsChanged = false;
+                _parameterValue[ctrl] = val;
             }
             else
             {
                 _isSettingsChanged = true;
             }
 
-            if(_isSettingsChanged && _orgSettings.IsSet)
+            int speed = 0, accDecTime = 0;
+            if(_isSettingsChanged && _orgSettings.IsSet && int.TryParse(tbMotorSpeed.Text, out speed) && int.TryParse(tbAccDecTime.Text, out accDecTime))
             {
-                CmdInst.SetJogInfo(Convert.ToInt32(tbMotorSpeed.Text), Convert.ToInt32(tbAccDecTime.Text));
+                CmdInst.SetJogInfo(speed, accDecTime);
             }
         }
         #endregion
