@@ -248,7 +248,7 @@ namespace ServoTests
         /// <summary>Runs a click that the page refuses with the invalid-value message, and closes the message.</summary>
         void Refused(Action click)
         {
-            Form box = program.Dialog<Form>(() => click());
+            Form box = program.Dialog<Form>(click);
             Assert.Equal(PageManager.GetInst().GetMultiLanguageString("STRING_INVALID_VALUE"), program.Ui(() => F<string>(box, "msgbox_text")));
             program.Answer(box, "OK");
         }
